@@ -1,0 +1,12 @@
+#region Imports
+
+using System;
+
+#endregion Imports
+
+namespace Miroro.Common.Core.Model
+{
+  public class UserPasswordLockedException : Exception
+  {
+  }
+}

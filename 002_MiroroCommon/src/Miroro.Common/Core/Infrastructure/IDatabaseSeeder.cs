@@ -1,0 +1,7 @@
+namespace Miroro.Common.Core.Infrastructure
+{
+	public interface IDatabaseSeeder
+	{
+		void Seed(DatabaseContext context);
+	}
+}

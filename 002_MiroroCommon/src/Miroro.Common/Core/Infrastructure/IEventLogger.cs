@@ -1,0 +1,11 @@
+namespace Miroro.Common.Core.Infrastructure
+{
+	public interface IEventLogger
+	{
+		#region Public Methods
+
+		void Log(int eventId, params string[] eventData);
+
+		#endregion
+	}
+}

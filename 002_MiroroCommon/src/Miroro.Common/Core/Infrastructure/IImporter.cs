@@ -1,0 +1,11 @@
+namespace Miroro.Common.Core.Infrastructure
+{
+	public interface IImporter
+	{
+		#region Public Methods
+
+		ImportResults Import(string filePath, bool persistChanges);
+
+		#endregion
+	}
+}

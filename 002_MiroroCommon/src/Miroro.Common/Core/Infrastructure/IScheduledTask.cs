@@ -1,0 +1,9 @@
+using Miroro.Common.Core.Model;
+
+namespace Miroro.Common.Core.Infrastructure
+{
+	public interface IScheduledTask
+	{
+		void Execute(ScheduledTask task);
+	}
+}

@@ -1,0 +1,18 @@
+namespace Iris.Core.Api.V1
+{
+    using System.Runtime.Serialization;
+
+    [DataContract(Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    public abstract class ModelBaseDto : IExtensibleDataObject
+    {
+        public ExtensionDataObject ExtensionData { get; set; }
+
+        /// <summary>
+        /// Constructes a <see cref="ModelBaseDto"/> object
+        /// </summary>
+        public ModelBaseDto()
+        {
+
+        }
+    }
+}

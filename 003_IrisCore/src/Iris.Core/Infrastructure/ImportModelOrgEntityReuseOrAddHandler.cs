@@ -1,0 +1,15 @@
+using Iris.Core.Model;
+using Miroro.Common.Core.Infrastructure;
+using Miroro.Common.Core.Model;
+
+namespace Iris.Core.Infrastructure
+{
+	public class ImportModelOrgEntityReuseOrAddHandler<TModel> : ImportModelOrgEntityReuseHandler<TModel>
+		where TModel : ModelOrgEntity
+	{
+		public ImportModelOrgEntityReuseOrAddHandler(IRepository repository, IAuthorizer authorizer, 
+			IModelMatcher<TModel> matcher, IModelDistinctor<TModel> distinctor)
+			: base(repository, authorizer, matcher, distinctor, true, true)
+		{ }
+	}
+}

@@ -1,0 +1,15 @@
+using Iris.Core.Model;
+using Miroro.Common.Core.Infrastructure;
+using Miroro.Common.Core.Model;
+
+namespace Iris.Core.Infrastructure
+{
+	public class ImportModelOrgEntityReusePartialOrAddHandler<TModel> : ImportModelOrgEntityReuseHandler<TModel>
+		where TModel : ModelOrgEntity
+	{
+		public ImportModelOrgEntityReusePartialOrAddHandler(IRepository repository, IAuthorizer authorizer, 
+			IModelMatcher<TModel> matcher, IModelDistinctor<TModel> distinctor)
+			: base(repository, authorizer, matcher, distinctor, false, true)
+		{ }
+	}
+}

@@ -1,0 +1,28 @@
+namespace Iris.Core.Infrastructure.Migration
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.2-31219")]
+    public sealed partial class Migration5 : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new global::System.Resources.ResourceManager(typeof(Migration5));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201810041735491_Migration5"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System.Threading.Tasks;
+using System.Web;
+using System.Web.Security;
+using Miroro.Common.Core.Infrastructure;
+using Miroro.Common.Core.Model;
+using System.Security.Principal;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Collections.Generic;
+using System.Net.Http.Formatting;
+using System.Web.Configuration;
+
+namespace Miroro.Common.Mvc.Security
+{
+    public class SsoAuthenticator : InfrastructureService, ISsoAuthenticator
+    {
+        private class TokenValidationResult
+        {
+            public bool Valid { get; set; }
+            public string Uid { get; set; }
+            public string Realm { get; set; }
+        }
+
+        public bool Enabled { get; }
+        public string SignInUrl { get; }
+        public string SignOutUrl { get; }
+        public string AccountUrl { get; }
+
+        private readonly IUserSession _userSession;
+        private readonly string openAmEndpoint;
+        private readonly string openAmTokenCookie;
+
+        public SsoAuthenticator(ISystemSettingsProvider settings, IUserSession userSession)
+        {
+            _userSession = userSession;
+            openAmEndpoint = settings.GetValue<string>(Settings.OpenAM_Endpoint);
+            openAmTokenCookie = settings.GetValue<string>(Settings.OpenAM_Cookie_Name);
+
+            Enabled = settings.GetValue<bool>(Settings.SSO_Enabled, true);
+            SignInUrl = settings.GetValue<string>(Settings.SSO_Signin_URL);
+            SignOutUrl = settings.GetValue<string>(Settings.SSO_Signout_URL);
+            AccountUrl = settings.GetValue<string>(Settings.SSO_Account_URL);
+        }
+
+        public async Task<bool> SignIn()
+        {
+            var cookie = HttpContext.Current.Request.Cookies[openAmTokenCookie];
+            if (cookie == null || string.IsNullOrEmpty(cookie.Value) || cookie.Value == "." || cookie.Value == "..")
+            {
+                return false;
+            }
+            using (var client = new HttpClient())
+            {
+                client.BaseAddress = new System.Uri(openAmEndpoint);
+                client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+
+
+                var response = await client.PostAsJsonAsync("sessions/" + System.Uri.EscapeDataString(cookie.Value) + "?_action=validate", new object());
+                if (!response.IsSuccessStatusCode)
+                {
+                    return false;
+                }
+                List<MediaTypeFormatter> formatters = new List<MediaTypeFormatter>()
+                {
+                    new JsonMediaTypeFormatter()
+                };
+
+                TokenValidationResult validationResult = await response.Content.ReadAsAsync<TokenValidationResult>(formatters);
+
+                if (validationResult.Valid)
+                {
+                    SetCurrentUser(validationResult.Uid);
+                    _userSession.Refresh();
+                }
+
+                return validationResult.Valid;
+            }
+        }
+        
+        public void SignOut()
+        {
+            FormsAuthentication.SignOut();
+        }
+
+        private static void SetCurrentUser(string username)
+        {
+            HttpCookie authCookie = FormsAuthentication.GetAuthCookie(username, false);
+            HttpCookieCollection cookies = HttpContext.Current.Response.Cookies;
+            if (cookies.Get(authCookie.Name) != null)
+            {
+                cookies.Set(authCookie);
+            }
+            else
+            {
+                cookies.Add(authCookie);
+            }
+
+            var ticket = FormsAuthentication.Decrypt(authCookie.Value);
+
+            HttpContext.Current.User = new GenericPrincipal(
+                new FormsIdentity(ticket),
+                new string[0]
+            );
+        }
+    }
+}

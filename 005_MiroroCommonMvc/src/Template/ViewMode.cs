@@ -1,0 +1,8 @@
+namespace Miroro.Common.Mvc.Template
+{
+    public enum ViewMode
+    {
+        Display,
+        Edit
+    }
+}
