@@ -70,14 +70,14 @@ namespace Miroro.Common.Core.Model
         public override TChild Add(TChild model)
         {
             var parent = GetParentSafe(model.ParentId);
-            AssertPermission(Permissions.Update, parent);
+            AssertPermission((int)OperationType.Update, parent);
 
             _repository.Add(model.Join);
             model = _repository.Add(model);
 
             _repository.Save();
 
-            Log(LogEventType.ChildModelCreate, parent, typeof(TChild).GetDescription());
+            Log((int)LogEvent.AddChild, parent, typeof(TChild).GetDescription());
             return model;
         }
 
@@ -91,7 +91,7 @@ namespace Miroro.Common.Core.Model
         public override TChild Update(TChild model, params object[] origKeyValues)
         {
             var modelOrig = GetSafe(model.ParentId, model.JoinId);
-            AssertPermission(Permissions.Update, modelOrig.Parent);
+            AssertPermission((int)OperationType.Update, modelOrig.Parent);
 
             _repository.Update(model.Join);
 
@@ -99,7 +99,7 @@ namespace Miroro.Common.Core.Model
             model = _repository.Update(model);
 
             _repository.Save();
-            Log(LogEventType.ChildModelUpdate, modelOrig.Parent, typeof(TChild).GetDescription());
+            Log((int)LogEvent.UpdateChild, modelOrig.Parent, typeof(TChild).GetDescription());
             return model;
         }
 
@@ -113,14 +113,14 @@ namespace Miroro.Common.Core.Model
             var model = GetSafe(keyValues);
             var parent = model.Parent;
 
-            AssertPermission(Permissions.Update, model.Parent);
+            AssertPermission((int)OperationType.Update, model.Parent);
 
             model = _repository.Remove(model);
             _repository.Remove<TJoin>(model.JoinId);
 
             _repository.Save();
 
-            Log(LogEventType.ChildModelRemove, parent, typeof(TChild).GetDescription());
+            Log((int)LogEvent.RemoveChild, parent, typeof(TChild).GetDescription());
             return model;
         }
 

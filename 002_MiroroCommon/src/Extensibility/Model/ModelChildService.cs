@@ -7,24 +7,6 @@ using Miroro.Common.Core.Utility;
 namespace Miroro.Common.Core.Model
 {
     /// <summary>
-    /// A generic interface providing the basis for manipulating a repository of child data models.
-    /// </summary>
-    /// <typeparam name="TParent">The parent model type.</typeparam>
-    /// <typeparam name="TChild">The child model type.</typeparam>
-    public interface IModelChildService<TParent, TChild>
-        : IModelChildService<TChild>
-        where TParent : ModelBase, IModelEntity
-        where TChild : ModelChild<TParent>
-    {
-        /// <summary>
-        /// Gets all models in the repository for the specified model key value.
-        /// </summary>
-        /// <param name="keyValue">The model key value.</param>
-        /// <returns>The models in the repository for the specified model key value.</returns>
-        IEnumerable<TChild> GetAll(int keyValue);
-    }
-
-    /// <summary>
     /// An abstract service class providing the basis for providing access to a repository of child data models.
     /// </summary>
     /// <typeparam name="TTarget">Target model type.</typeparam>
@@ -113,7 +95,7 @@ namespace Miroro.Common.Core.Model
         public virtual IEnumerable<TChild> GetAll(int id)
         {
             var parent = GetParentSafe(id);
-            AssertPermission(Permissions.View, parent);
+            AssertPermission((int)OperationType.Read, parent);
 
             return Order(_repository.GetAll<TChild>(m => m.ParentId == id));
         }
@@ -126,7 +108,7 @@ namespace Miroro.Common.Core.Model
         public virtual TChild Get(params object[] keyValues)
         {
             var model = GetSafe(keyValues);
-            AssertPermission(Permissions.View, model.Parent);
+            AssertPermission((int)OperationType.Read, model.Parent);
             return model;
         }
 
@@ -154,7 +136,7 @@ namespace Miroro.Common.Core.Model
         public virtual TChild Add(TChild model)
         {
             var parent = GetParentSafe(model.ParentId);
-            AssertPermission(Permissions.Update, parent);
+            AssertPermission((int)OperationType.Update, parent);
 
             OnAdding(model);
             model = _repository.Add(model);
@@ -162,7 +144,7 @@ namespace Miroro.Common.Core.Model
 
             _repository.Save();
 
-            Log(LogEventType.ChildModelCreate, parent, typeof(TChild).GetDescription());
+            Log((int)LogEvent.AddChild, parent, typeof(TChild).GetDescription());
             return model;
         }
 
@@ -179,7 +161,7 @@ namespace Miroro.Common.Core.Model
             var modelOrig = (origKeyValues.Length > 0 ? GetSafe(origKeyValues) : GetSafe(model.GetKeyValues()));
             if (model.ParentId != modelOrig.ParentId)
                 throw new Exception("Parent cannot be changed in an update.");
-            AssertPermission(Permissions.Update, modelOrig.Parent);
+            AssertPermission((int)OperationType.Update, modelOrig.Parent);
 
             OnUpdating(modelOrig, model);
             if (model.Equals(modelOrig))
@@ -193,7 +175,7 @@ namespace Miroro.Common.Core.Model
 
             _repository.Save();
 
-            Log(LogEventType.ChildModelUpdate, modelOrig.Parent, typeof(TChild).GetDescription());
+            Log((int)LogEvent.UpdateChild, modelOrig.Parent, typeof(TChild).GetDescription());
             return model;
         }
 
@@ -207,7 +189,7 @@ namespace Miroro.Common.Core.Model
             var model = GetSafe(keyValues);
             var parent = model.Parent;
 
-            AssertPermission(Permissions.Update, model.Parent);
+            AssertPermission((int)OperationType.Update, model.Parent);
 
             OnRemoving(model);
             model = _repository.Remove(model);
@@ -215,7 +197,7 @@ namespace Miroro.Common.Core.Model
 
             _repository.Save();
 
-            Log(LogEventType.ChildModelRemove, parent, typeof(TChild).GetDescription());
+            Log((int)LogEvent.RemoveChild, parent, typeof(TChild).GetDescription());
             return model;
         }
 

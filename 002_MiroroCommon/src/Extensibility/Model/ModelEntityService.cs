@@ -8,80 +8,6 @@ using System.Linq.Expressions;
 
 namespace Miroro.Common.Core.Model
 {
-    public interface IModelEntityService<TModel> : IModelServiceBase<TModel>
-        where TModel : ModelBase, IModelEntity
-    {
-        /// <summary>
-        /// Gets all models in the repository.
-        /// </summary>
-        /// <returns>The models in the repository.</returns>
-        /// <exception cref="System.ArgumentNullException">orderAndOffset</exception>
-        /// <exception cref="System.ArgumentException">Model type is not sortable</exception>
-        IEnumerable<TModel> GetAll();
-
-        /// <summary>
-        /// Gets all models in the repository.
-        /// </summary>
-        /// <param name="orderedOffset">The ordered offset to get.</param>
-        /// <returns>The models in the repository.</returns>
-        /// <exception cref="System.ArgumentNullException">orderAndOffset</exception>
-        /// <exception cref="System.ArgumentException">Model type is not sortable</exception>
-        IEnumerable<TModel> GetAll(OrderedOffset orderedOffset);
-        
-        /// <summary>
-        /// Gets the model in the repository with the specified model identifier.
-        /// </summary>
-        /// <param name="id">The model identifier.</param>
-        /// <returns>The model in the repository.</returns>
-        TModel Get(int id);
-
-        /// <summary>
-        /// Gets the model in the repository with the specified model name.
-        /// </summary>
-        /// <param name="name">The model name.</param>
-        /// <returns>The model in the repository.</returns>
-        TModel Get(string name);
-
-        /// <summary>
-        /// Searches for models in the repository based on the specified query.
-        /// </summary>
-        /// <param name="query">The query.</param>
-        /// <returns>The models in the repository matching the query.</returns>
-        /// <exception cref="System.ArgumentNullException">query</exception>
-        /// <exception cref="System.ArgumentException">query
-        /// or
-        /// Model type is not sortable</exception>
-        IEnumerable<TModel> Search(string query);
-
-        /// <summary>
-        /// Gets the models in the repository based on the specified query.
-        /// </summary>
-        /// <param name="query">The query.</param>
-        /// <param name="orderedOffset">The ordered offset to get.</param>
-        /// <returns>The models in the repository matching the query.</returns>
-        /// <exception cref="System.ArgumentNullException">orderAndOffset</exception>
-        /// <exception cref="System.ArgumentException">query
-        /// or
-        /// Model type is not sortable</exception>
-        IEnumerable<TModel> Search(string query, OrderedOffset orderedOffset);
-
-        /// <summary>
-        /// Adds the unified (and necessary related) model(s) to the repository.
-        /// </summary>
-        /// <param name="model">The unified model.</param>
-        /// <returns>The model added to the repository.</returns>
-        /// <exception cref="System.ArgumentNullException">If the specified model is null.</exception>
-        TModel AddUnified(TModel model);
-
-        /// <summary>
-        /// Updates the unified (and necessary related) model(s) in the repository.
-        /// </summary>
-        /// <param name="model">The model.</param>
-        /// <returns>The model updated in the repository.</returns>
-        /// <exception cref="System.ArgumentNullException">If the specified model is null.</exception>
-        TModel UpdateUnified(TModel model);
-    }
-
     /// <summary>
     /// An abstract service class providing the basis for providing access to a repository of data models.
     /// </summary>
@@ -220,7 +146,7 @@ namespace Miroro.Common.Core.Model
         public virtual TModel Get(int id)
         {
             var model = GetSafe(id);
-            AssertPermission(Permissions.View, model);
+            AssertPermission((int)OperationType.Read, model);
             return model;
         }
 
@@ -232,7 +158,7 @@ namespace Miroro.Common.Core.Model
         public virtual TModel Get(string name)
         {
             var model = GetSafe(name);
-            AssertPermission(Permissions.View, model);
+            AssertPermission((int)OperationType.Read, model);
             return model;
         }
 
@@ -244,9 +170,9 @@ namespace Miroro.Common.Core.Model
         /// <exception cref="System.ArgumentNullException">If the specified model is null.</exception>
         public virtual TModel Add(TModel model)
         {
-            AssertPermission(Permissions.Create, model);
+            AssertPermission((int)OperationType.Create, model);
             model = AddInternal(model);
-            Log(LogEventType.ModelCreate, model);
+            Log((int)LogEvent.Create, model);
             return model;
         }
 
@@ -258,9 +184,9 @@ namespace Miroro.Common.Core.Model
         /// <exception cref="System.ArgumentNullException">If the specified model is null.</exception>
         public virtual TModel AddUnified(TModel model)
         {
-            AssertPermission(Permissions.Create, model);
+            AssertPermission((int)OperationType.Create, model);
             model = AddInternal(model, true);
-            Log(LogEventType.ModelCreate, model);
+            Log((int)LogEvent.Create, model);
             return model;
         }
 
@@ -273,9 +199,9 @@ namespace Miroro.Common.Core.Model
         public virtual TModel Update(TModel model)
         {
             var modelOrig = GetSafe(model.Id);
-            AssertPermission(Permissions.Update, modelOrig, model);
+            AssertPermission((int)OperationType.Update, modelOrig, model);
             model = UpdateInternal(model, modelOrig);
-            Log(LogEventType.ModelUpdate, model);
+            Log((int)LogEvent.Update, model);
             return model;
         }
 
@@ -288,9 +214,9 @@ namespace Miroro.Common.Core.Model
         public virtual TModel UpdateUnified(TModel model)
         {
             var modelOrig = GetSafe(model.Id);
-            AssertPermission(Permissions.Update, modelOrig, model);
+            AssertPermission((int)OperationType.Update, modelOrig, model);
             model = UpdateInternal(model, modelOrig, true);
-            Log(LogEventType.ModelUpdate, model);
+            Log((int)LogEvent.Update, model);
             return model;
         }
 
@@ -302,9 +228,9 @@ namespace Miroro.Common.Core.Model
         public virtual TModel Remove(int id)
         {
             var model = GetSafe(id);
-            AssertPermission(Permissions.Delete, model);
+            AssertPermission((int)OperationType.Delete, model);
             model = RemoveInternal(model);
-            Log(LogEventType.ModelRemove, model);
+            Log((int)LogEvent.Delete, model);
             return model;
         }
 
@@ -320,7 +246,7 @@ namespace Miroro.Common.Core.Model
 
         public virtual IEnumerable<Log> GetLogs(TModel model)
         {
-            AssertPermission(Permissions.View, model);
+            AssertPermission((int)OperationType.Read, model);
 
             return _logger.GetAll(model, LogEventType.Information);
         }
@@ -371,7 +297,7 @@ namespace Miroro.Common.Core.Model
         /// <returns>Entities database this service has permission to see.</returns>
         protected virtual IQueryable<TModel> GetContextEntities()
         {
-            AssertPermission(Permissions.View);
+            AssertPermission((int)OperationType.Read);
             return _repository.GetAll<TModel>();
         }
 

@@ -48,7 +48,7 @@ namespace Miroro.Common.Core.Infrastructure
         }
         public void AddRow(TModel model)
         {
-            _authorizer.AssertPermission(_targetId, (int)CrudOperation.Read, model);
+            _authorizer.AssertPermission(_targetId, (int)OperationType.Read, model);
             _rows.Add(model);
         }
 

@@ -508,7 +508,7 @@ namespace Miroro.Common.Core.Infrastructure
                     model = h.Import(manager, modelTypeMeta, model);
 
                     if (manager.PersistChanges)
-                        l.Log(manager.CurrentUser.Id, modelTypeMeta.TargetId, LogType.Import, model);
+                        l.Log(manager.CurrentUser.Id, modelTypeMeta.TargetId, (int)LogEvent.Import, model);
                 }
                 catch (Exception ex)
                 {

@@ -1,3 +1,4 @@
+using Miroro.Common.Core.Utility;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -125,7 +126,7 @@ namespace Miroro.Common.Core.Infrastructure
         {
             var typeName = modelType.Name;
             var targetId = _repository.GetAll<Target>(m => m.Type == typeName).Single().Id;
-            _authorizer.AssertPermission(targetId, (int)CrudOperation.Read);
+            _authorizer.AssertPermission(targetId, (int)OperationType.Read);
         }
 
         private XmlWriter OpenXmlFile(string filePath)

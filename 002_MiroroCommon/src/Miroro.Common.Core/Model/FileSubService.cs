@@ -63,7 +63,7 @@ namespace Miroro.Common.Core.Model
         public override TFile Get(params object[] keyValues)
         {
             var file = GetSafe(keyValues);
-            _authorizer.AssertPermission(_targetId, Operation.GetDetails, file);
+            _authorizer.AssertPermission(_targetId, (int)OperationType.Read, file);
             file.Join.Path = _fileManager.GetFilePath(file.JoinId);
 
             return file;
@@ -73,12 +73,12 @@ namespace Miroro.Common.Core.Model
         {
             var parent = GetParentSafe(model.ParentId);
 
-            _authorizer.AssertPermission(_targetId, Operation.Update, parent);
+            _authorizer.AssertPermission(_targetId, (int)OperationType.Update, parent);
             var file = _fileManager.AddFile(model.Join);
             model.JoinId = file.Id;
             model = _repository.Add(model);
             _repository.Save();
-            Log(EventType.AddTargetRef, parent, typeof(TFile).GetDescription());
+            Log((int)LogEvent.AddChild, parent, typeof(TFile).GetDescription());
 
             return model;
         }
@@ -88,11 +88,11 @@ namespace Miroro.Common.Core.Model
             var file = GetSafe(keyValues);
             var parent = file.Parent;
 
-            _authorizer.AssertPermission(_targetId, Operation.Update, file);
+            _authorizer.AssertPermission(_targetId, (int)OperationType.Update, file);
             file = _repository.Remove(file);
             _fileManager.RemoveFile(file.JoinId);
             _repository.Save();
-            Log(EventType.RemoveTargetRef, parent, typeof(TFile).GetDescription());
+            Log((int)LogEvent.RemoveChild, parent, typeof(TFile).GetDescription());
 
             return file;
         }

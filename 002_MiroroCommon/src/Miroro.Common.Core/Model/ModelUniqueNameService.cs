@@ -19,7 +19,7 @@ namespace Miroro.Common.Core.Model
 
         public override TModel Add(TModel model)
         {
-            AssertPermission(Operation.Add, model);
+            AssertPermission((int)OperationType.Create, model);
 
             model = AddInternal(model);
 
@@ -36,7 +36,7 @@ namespace Miroro.Common.Core.Model
                 return matchModel;
 
             model = base.AddInternal(model, isUnified);
-            Log(EventType.AddTarget, model);
+            Log((int)LogEvent.Create, model);
 
             return model;
         }

@@ -100,7 +100,7 @@ namespace Miroro.Common.Core.Infrastructure
 		protected void AssertPermission(int targetId)
 		{
 			if (_authorizedTargetSet.Contains(targetId)) return;
-			_authorizer.AssertPermission(targetId, TargetAccess.Add);
+			_authorizer.AssertPermission(targetId, (int)OperationType.Create);
 			_authorizedTargetSet.Add(targetId);
 		}
 

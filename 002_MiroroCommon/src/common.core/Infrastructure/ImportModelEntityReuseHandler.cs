@@ -1,3 +1,4 @@
+using Miroro.Common.Core.Utility;
 using System;
 
 using Miroro.Common.Core.Model;

@@ -147,7 +147,7 @@ namespace Miroro.Common.Core.Infrastructure
 
         private static void HandleSuccess(IRepository repository, IEventLogger logger, ScheduledTask task)
         {
-            logger?.Log(EventCode.ScheduledTaskSucceeded, task.Name, task.Parameters);
+            logger?.Log((int)LogEvent.ScheduledTaskSucceeded, task.Name, task.Parameters);
             if (repository != null)
             {
                 if (task.RecurInterval.HasValue) RescheduleTask(repository, task, task.RecurInterval.Value);
@@ -158,7 +158,7 @@ namespace Miroro.Common.Core.Infrastructure
 
         private static void HandleFailure(IRepository repository, IEventLogger logger, ScheduledTask task, Exception exception)
         {
-            logger?.Log(EventCode.ScheduledTaskFailed, task.Name, task.Parameters, exception.Message, exception.StackTrace);
+            logger?.Log((int)LogEvent.ScheduledTaskFailed, task.Name, task.Parameters, exception.Message, exception.StackTrace);
             if (repository != null)
             {
                 RescheduleTask(repository, task, Interval);

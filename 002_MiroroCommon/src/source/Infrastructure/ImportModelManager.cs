@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Miroro.Common.Core.Model;
 using Miroro.Common.Core.Utility;
-using Miroro.Common.Core.Validation;
 
 namespace Miroro.Common.Core.Infrastructure
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Miroro.Common.Core.Model;
-using Miroro.Common.Core.Validation;
 
 namespace Miroro.Common.Core.Infrastructure
 {

@@ -22,7 +22,7 @@ namespace Belrelin.Core.Model
         {
             _orderers = new OrdererList<DefinitionCombined>()
             {
-                new Orderer<DefinitionCombined, string>(m => m.Name, ascending: true),
+                new Orderer<DefinitionCombined, string>(m => m.Name, isAscending: true),
             };
         }
 

@@ -8,4 +8,8 @@ namespace Miroro.Common.Core.Infrastructure
 
 		#endregion
 	}
+
+	public interface IEventLogger<T> : IEventLogger
+	{
+	}
 }

@@ -8,4 +8,16 @@ namespace Miroro.Common.Core.Infrastructure
 
 		#endregion
 	}
+
+	public interface ICsvImporter : IImporter
+	{
+	}
+
+	public interface ICsvImporter<TModel> : ICsvImporter
+	{
+	}
+
+	public interface IXmlImporter : IImporter
+	{
+	}
 }

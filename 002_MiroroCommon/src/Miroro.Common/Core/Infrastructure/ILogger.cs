@@ -14,4 +14,8 @@ namespace Miroro.Common.Core.Infrastructure
 		IEnumerable<Log> GetAll(ModelBase model);
 		IEnumerable<Log> GetAll(ModelBase model, LogEventType maxEventType);
 	}
+
+	public interface ILogger<T> : ILogger
+	{
+	}
 }

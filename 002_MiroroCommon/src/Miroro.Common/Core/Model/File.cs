@@ -4,6 +4,7 @@ namespace Miroro.Common.Core.Model
 {
 	public enum FileType
 	{
+		Unknown = 0,
 		Text = 1,
 		Image = 2,
 		[Description("PDF")] Pdf = 3,

@@ -24,6 +24,11 @@ namespace Miroro.Common.Core.Model
 	}
 
 
+	public interface IModelChildEntity : IModelChild, IModelEntity
+	{
+	}
+
+
 	public interface IModelChildJoin : IModelChild, IModelBase
 	{
 		#region Properties

@@ -110,7 +110,7 @@ namespace Miroro.Common.Core.Infrastructure
 				{
 					IImportHandler handler = (IImportHandler)subContext.GetService(modelTypeMeta.HandlerType);
 					model = handler.Import(manager, modelTypeMeta, model);
-					if (manager.PersistChanges) logger.Log(manager.CurrentUser.Id, modelTypeMeta.TargetId, EventId.Import, model);
+					if (manager.PersistChanges) logger.Log(manager.CurrentUser.Id, modelTypeMeta.TargetId, (int)LogEvent.Import, model);
 				}
 				catch (Exception ex)
 				{

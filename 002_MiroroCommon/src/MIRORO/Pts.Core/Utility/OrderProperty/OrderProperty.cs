@@ -12,7 +12,7 @@ namespace Miroro.Common.Core.Utility
 
         public bool IsAscending { get; private set; }
 
-        public Orderer(Expression<Func<TClass, TProperty>> column, bool isAscending)
+        public Orderer(Expression<Func<TClass, TProperty>> column, bool isAscending = true)
         {
             _column = column;
             IsAscending = isAscending;
