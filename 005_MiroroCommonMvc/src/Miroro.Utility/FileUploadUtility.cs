@@ -20,7 +20,7 @@ namespace Miroro.Common.Mvc.Utility
         {
             var filePath = GetTempFilePath(Path.GetRandomFileName());
 
-            var size = _settingsProvider.GetValue<int>(Settings.Maximum_Upload_File_Size, 10485760);
+            var size = _settingsProvider.GetValue<int>(Settings.FileUploadMaxSize, 10485760);
 
             if (postedFile.ContentLength > size) throw new Exception(string.Format("Uploaded file must not exeed {0} bytes.", size));
 

@@ -30,7 +30,7 @@ namespace Miroro.Common.Mvc.Security
 
             UserPasswordService.Add(username, newPassword, isSingleUsePassword);
 
-            _logger.Log(_currentUser.CurrentUser.Id, (int)log.systems.MIRORO, (int)log.audits.User_Create, new string[] { username });
+            _logger.Log(_currentUser.CurrentUser.Id, Target.NoTargetId, (int)LogEvent.CreateAccount, new string[] { username });
 
             return true;
         }
@@ -44,7 +44,7 @@ namespace Miroro.Common.Mvc.Security
             if (success)
             {
                 UserPasswordService.Add(username, newPassword, false);
-                _logger.Log(_currentUser.CurrentUser.Id, (int)log.systems.MIRORO, (int)log.audits.Password_Change, new string[] { username });
+                _logger.Log(_currentUser.CurrentUser.Id, Target.NoTargetId, (int)LogEvent.ChangePassword, new string[] { username });
             }
 
             return success;
@@ -86,7 +86,7 @@ namespace Miroro.Common.Mvc.Security
             if (success)
             {
                 UserPasswordService.Add(username, newPassword, false);
-                _logger.Log(_currentUser.CurrentUser.Id, (int)log.systems.MIRORO, (int)log.audits.Password_Reset, new string[] { username });
+                _logger.Log(_currentUser.CurrentUser.Id, Target.NoTargetId, (int)LogEvent.ResetPassword, new string[] { username });
             }
 
             return success;
@@ -103,7 +103,7 @@ namespace Miroro.Common.Mvc.Security
             if (success)
             {
                 UserPasswordService.Add(username, newPassword, true);
-                _logger.Log(_currentUser.CurrentUser.Id, (int)log.systems.MIRORO, (int)log.audits.Password_Reset, new string[] { username });
+                _logger.Log(_currentUser.CurrentUser.Id, Target.NoTargetId, (int)LogEvent.ResetPassword, new string[] { username });
             }
 
             return success;
@@ -114,7 +114,7 @@ namespace Miroro.Common.Mvc.Security
             var success = _membershipProvider.DeleteUser(username, true);
 
             if (success)
-                _logger.Log(_currentUser.CurrentUser.Id, (int)log.systems.MIRORO, (int)log.audits.User_Delete, new string[] { username });
+                _logger.Log(_currentUser.CurrentUser.Id, Target.NoTargetId, (int)LogEvent.DeleteAccount, new string[] { username });
 
             return success;
         }

@@ -33,13 +33,14 @@ namespace Miroro.Common.Mvc.Security
         public SsoAuthenticator(ISystemSettingsProvider settings, IUserSession userSession)
         {
             _userSession = userSession;
-            openAmEndpoint = settings.GetValue<string>(Settings.OpenAM_Endpoint);
-            openAmTokenCookie = settings.GetValue<string>(Settings.OpenAM_Cookie_Name);
+            openAmEndpoint = settings.GetValue<string>(Settings.OpenAmEndpoint);
+            openAmTokenCookie = settings.GetValue<string>(Settings.OpenAmTokenCookie);
 
-            Enabled = settings.GetValue<bool>(Settings.SSO_Enabled, true);
-            SignInUrl = settings.GetValue<string>(Settings.SSO_Signin_URL);
-            SignOutUrl = settings.GetValue<string>(Settings.SSO_Signout_URL);
-            AccountUrl = settings.GetValue<string>(Settings.SSO_Account_URL);
+            var ssoEnabled = settings.GetValue<string>(Settings.SsoEnabled); // GetValue<bool>(…, true) would read a stored false as "not set"
+            Enabled = string.IsNullOrEmpty(ssoEnabled) ? SettingDefaults.SsoEnabled : System.Convert.ToBoolean(ssoEnabled);
+            SignInUrl = settings.GetValue<string>(Settings.SsoSignInUrl);
+            SignOutUrl = settings.GetValue<string>(Settings.SsoSignOutUrl);
+            AccountUrl = settings.GetValue<string>(Settings.SsoAccountUrl);
         }
 
         public async Task<bool> SignIn()

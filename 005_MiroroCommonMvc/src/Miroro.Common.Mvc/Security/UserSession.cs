@@ -44,7 +44,7 @@ namespace Miroro.Common.Mvc.Security
             {
                 _currentUser.CurrentUsername = username;
                 Initialize();
-                _logger.Log(_userPasswordService.GetUser(username).Id, (int)log.systems.MIRORO, (int)log.audits.User_Login);
+                _logger.Log(_userPasswordService.GetUser(username).Id, Target.NoTargetId, (int)LogEvent.LogIn);
                 _userPasswordService.HandleSuccess(username);
             }
             else _userPasswordService.HandleInvalidAttempt(username);
@@ -61,7 +61,7 @@ namespace Miroro.Common.Mvc.Security
             Clear();
 
             if (!string.IsNullOrEmpty(username))
-                _logger.Log(_userPasswordService.GetUser(username).Id, (int)log.systems.MIRORO, (int)log.audits.User_Logout);
+                _logger.Log(_userPasswordService.GetUser(username).Id, Target.NoTargetId, (int)LogEvent.LogOut);
         }
 
         public virtual void Initialize()

@@ -54,7 +54,7 @@ namespace Belrelin.Core.Api.Legacy
 
             Name = model.Name;
             Tier = (int)(model.Tier);
-            BrarotraId = model.BrarotraId;
+            BrarotraId = model.FemaId;
             Status = model.Status.Name;
             StatusDescription = model.Status.Description;
             Updated = model.Updated;

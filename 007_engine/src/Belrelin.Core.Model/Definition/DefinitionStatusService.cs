@@ -28,7 +28,7 @@ namespace Belrelin.Core.Model
 
             // Get the resources
             var definitionResources = _repository.GetAll<Resource.DefinitionResource>()
-                .Where(dr => dr.StatusId == id && dr.Tier == 1 && dr.IsPublished)
+                .Where(dr => dr.StatusId == id && dr.Tier == Tier.National && dr.IsPublished)
                 .OrderBy(dr => dr.Name);
 
             foreach (var definitionResource in definitionResources)
@@ -38,7 +38,7 @@ namespace Belrelin.Core.Model
 
             // Get the positions
             var definitionPositions = _repository.GetAll<Position.DefinitionPosition>()
-                .Where(dp => dp.StatusId == id && dp.Tier == 1 && dp.IsPublished)
+                .Where(dp => dp.StatusId == id && dp.Tier == Tier.National && dp.IsPublished)
                 .OrderBy(dp => dp.Name);
 
             foreach (var definitionPosition in definitionPositions)

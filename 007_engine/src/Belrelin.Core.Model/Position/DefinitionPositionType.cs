@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Miroro.Common.Core.Model;
-using Belrelin.Core.Model.Referrals;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -4,7 +4,6 @@ namespace Belrelin.Core.Model
     using System.Linq;
 
     using Miroro.Common.Core.Infrastructure;
-    using Miroro.Common.Core.Validation;
 
     using LinqKit;
 
@@ -42,7 +41,7 @@ namespace Belrelin.Core.Model
             // resources
             foreach (Definition definitionResource in (from drt in _repository.GetAll<DefinitionResourceType>()
                                                        select new { drt, dr = drt.Parent })
-                                                      .Where(drt => drt.drt.JoinId == id && drt.dr.Tier == 1 && drt.dr.IsPublished)
+                                                      .Where(drt => drt.drt.JoinId == id && drt.dr.Tier == Tier.National && drt.dr.IsPublished)
                                                       .OrderBy(drt => drt.dr.Name)
                                                       .Select(drt => drt.dr))
             {
@@ -52,7 +51,7 @@ namespace Belrelin.Core.Model
             // resource capabilities
             foreach (Definition definitionResource in (from drct in _repository.GetAll<DefinitionResourceCapabilityType>()
                                                        select new { drct, dr = drct.Parent.Parent })
-                                                      .Where(drct => drct.drct.TypeId == id && drct.dr.Tier == 1 && drct.dr.IsPublished)
+                                                      .Where(drct => drct.drct.TypeId == id && drct.dr.Tier == Tier.National && drct.dr.IsPublished)
                                                       .OrderBy(drt => drt.dr.Name)
                                                       .Select(drt => drt.dr))
             {
@@ -62,7 +61,7 @@ namespace Belrelin.Core.Model
             // definition positions
             foreach (Definition definitionResource in (from dpt in _repository.GetAll<DefinitionPositionType>()
                                                        select new { dpt, dp = dpt.Parent })
-                                                      .Where(dpt => dpt.dpt.JoinId == id && dpt.dp.Tier == 1 && dpt.dp.IsPublished)
+                                                      .Where(dpt => dpt.dpt.JoinId == id && dpt.dp.Tier == Tier.National && dpt.dp.IsPublished)
                                                       .OrderBy(dpt => dpt.dp.Name)
                                                       .Select(dpt => dpt.dp))
             {
@@ -72,7 +71,7 @@ namespace Belrelin.Core.Model
             // definition position category types
             foreach (Definition definitionResource in (from dpct in _repository.GetAll<DefinitionPositionCategoryType>()
                                                        select new { dpct, dp = dpct.Parent.Parent })
-                                                      .Where(dpct => dpct.dpct.TypeId == id && dpct.dp.Tier == 1 && dpct.dp.IsPublished)
+                                                      .Where(dpct => dpct.dpct.TypeId == id && dpct.dp.Tier == Tier.National && dpct.dp.IsPublished)
                                                       .OrderBy(dpt => dpt.dp.Name)
                                                       .Select(dpt => dpt.dp))
             {

@@ -1,7 +1,6 @@
 using Miroro.Common.Core.Model;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations.Schema;
-using miroro=Miroro.Common.Core.Security;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 using Miroro.Common.Core.Infrastructure;

@@ -1,6 +1,5 @@
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
-using Miroro.Common.Core.Security;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel;

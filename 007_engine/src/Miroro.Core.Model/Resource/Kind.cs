@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
-using Miroro.Common.Core.Security;
 
 namespace Belrelin.Core.Model.Resource
 {

@@ -70,7 +70,7 @@ namespace Belrelin.Core.Model
             var orPredicate = PredicateBuilder.False<TDef>();
 
             orPredicate = orPredicate.Or(m => m.Name.Contains(keyword));
-            orPredicate = orPredicate.Or(m => m.BrarotraId.Contains(keyword));
+            orPredicate = orPredicate.Or(m => m.FemaId.Contains(keyword));
             orPredicate = orPredicate.Or(m => m.Status.Name.Contains(keyword));
             orPredicate = orPredicate.Or(m => m.Category.Name.Contains(keyword));
             orPredicate = orPredicate.Or(m => m.CoreCapabilityPrimary.Name.Contains(keyword));
@@ -126,7 +126,7 @@ namespace Belrelin.Core.Model
                     Type = DefinitionCombinedType.Resource,
                     TypeName = resourceType,
                     Id = dr.Id,
-                    BrarotraId = dr.BrarotraId,
+                    BrarotraId = dr.FemaId,
                     Name = dr.Name,
                     Tier = dr.Tier,
                     IsPublished = dr.IsPublished,
@@ -139,7 +139,7 @@ namespace Belrelin.Core.Model
                     Type = DefinitionCombinedType.Position,
                     TypeName = positionType,
                     Id = dp.Id,
-                    BrarotraId = dp.BrarotraId,
+                    BrarotraId = dp.FemaId,
                     Name = dp.Name,
                     Tier = dp.Tier,
                     IsPublished = dp.IsPublished,

@@ -19,14 +19,14 @@ namespace Belrelin.Core.Model
         public override IEnumerable<Definition> GetNationalTierReferences(int id)
         {
             foreach (var r in this._repository.GetAll<DefinitionResource>()
-                .Where(dr => dr.CategoryId == id && (DefinitionTier)dr.Tier == DefinitionTier.National && dr.IsPublished)
+                .Where(dr => dr.CategoryId == id && dr.Tier == Tier.National && dr.IsPublished)
                 .OrderBy(dr => dr.Name))
             {
                 yield return r;
             }
 
             foreach (var p in this._repository.GetAll<DefinitionPosition>()
-                .Where(dp => dp.CategoryId == id && (DefinitionTier)dp.Tier == DefinitionTier.National && dp.IsPublished)
+                .Where(dp => dp.CategoryId == id && dp.Tier == Tier.National && dp.IsPublished)
                 .OrderBy(dp => dp.Name))
             {
                 yield return p;

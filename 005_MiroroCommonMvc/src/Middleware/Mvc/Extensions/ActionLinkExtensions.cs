@@ -73,7 +73,7 @@ namespace Miroro.Common.Mvc.Extensions
             }
 
             UrlHelper helper = new UrlHelper(html.ViewContext.RequestContext, html.RouteCollection);
-            return helper.Action(actionName, controllerName, routeValues);
+            return helper.Action(actionName, controllerName, routeValuesDict);
         }
         #endregion
 

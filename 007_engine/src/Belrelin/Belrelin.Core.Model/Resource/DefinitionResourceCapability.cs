@@ -1,4 +1,3 @@
-using Belrelin.Core.Model.Resource.DataAccess;
 using Newtonsoft.Json;
 using Miroro.Common.Core.Model;
 using System;

@@ -1,5 +1,4 @@
 using Belrelin.Core.Model.Resource;
-using Belrelin.Core.Model.Resource.DataAccess;
 using Newtonsoft.Json;
 using Miroro.Common.Core.Model;
 using System;

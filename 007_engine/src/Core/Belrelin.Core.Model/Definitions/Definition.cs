@@ -45,10 +45,10 @@ namespace Belrelin.Core.Model
         [Required]
         [Column(Order = 2)]
         [StringLength(30)]
-        [Index("IX_BrarotraId_IsPublished", IsUnique = true, Order = 1)]
+        [Index("IX_FemaId_IsPublished", IsUnique = true, Order = 1)]
         [Display(Name = "Definition ID")]
         [DataMember]
-        public virtual string BrarotraId { get; set; }
+        public virtual string FemaId { get; set; }
 
         /// <summary>
         /// Definition's name.
@@ -68,7 +68,7 @@ namespace Belrelin.Core.Model
         /// </summary>
         [Required]
         [Column(Order = 5)]
-        [Index("IX_BrarotraId_IsPublished", IsUnique = true, Order = 2)]
+        [Index("IX_FemaId_IsPublished", IsUnique = true, Order = 2)]
         [Index("IX_Name_IsPublished", IsUnique = true, Order = 2)]
         [Display(Name = "Published")]
         [DataMember]
@@ -224,7 +224,7 @@ namespace Belrelin.Core.Model
             base.Copy(_sourceModel, deep, keepIds);
 
             Tier = _sourceModel.Tier;
-            BrarotraId = _sourceModel.BrarotraId;
+            FemaId = _sourceModel.FemaId;
             IsPublished = _sourceModel.IsPublished;
             StatusId = _sourceModel.StatusId;
             UserId = _sourceModel.UserId;

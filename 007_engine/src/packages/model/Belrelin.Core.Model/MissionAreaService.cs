@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LinqKit;
 using Miroro.Common.Core.Infrastructure;
-using Miroro.Common.Core.Infrastructure.Pager;
 using Miroro.Common.Core.Model;
 using Belrelin.Core.Model.Position;
 using Belrelin.Core.Model.Resource;
@@ -67,7 +66,7 @@ namespace Belrelin.Core.Model
 
         public IEnumerable<CoreCapability> GetCoreCapabilities()
         {
-            _authorizer.AssertPermission<CoreCapability>(Operation.Search);
+            _authorizer.AssertPermission<CoreCapability>((int)OperationType.Read);
             return _repository.GetAll<CoreCapability>().OrderBy(m => m.Name);
         }
     }

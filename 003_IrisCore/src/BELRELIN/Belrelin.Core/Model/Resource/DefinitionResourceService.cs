@@ -227,7 +227,7 @@ namespace Iris.Core.Model
 
         protected override IEnumerable GetAffectedModels(DefinitionResource def)
         {
-            var resources = _repository.GetAll<Resource>().Where(r => r.Definition != null && (r.Definition.BrarotraId.Equals(def.BrarotraId, StringComparison.OrdinalIgnoreCase)));
+            var resources = _repository.GetAll<Resource>().Where(r => r.Definition != null && (r.Definition.FemaId.Equals(def.FemaId, StringComparison.OrdinalIgnoreCase)));
 
             return resources.ToList();
         }

@@ -240,7 +240,7 @@ namespace Iris.Core.Model
 
         protected override IEnumerable GetAffectedModels(DefinitionPosition def)
         {
-            return this._repository.GetAll<PersonPosition>().Where(pp => pp.Join.BrarotraId.Equals(def.BrarotraId, StringComparison.OrdinalIgnoreCase)).ToList();
+            return this._repository.GetAll<PersonPosition>().Where(pp => pp.Join.FemaId.Equals(def.FemaId, StringComparison.OrdinalIgnoreCase)).ToList();
         }
 
         protected override void PostPublishUpdate(DefinitionPosition def, IEnumerable affectedModels)

@@ -105,7 +105,7 @@ namespace Belrelin.Core.Api.V1
                 return;
             }
 
-            this.Id = model.BrarotraId;
+            this.Id = model.FemaId;
             this.Tier = (int) model.Tier;
             this.Name = model.Name;
 
@@ -165,7 +165,7 @@ namespace Belrelin.Core.Api.V1
                 return;
             }
 
-            Id = model.BrarotraId;
+            Id = model.FemaId;
             Name = model.Name;
             Status = model.StatusName;
             Updated = model.Updated;

@@ -1,5 +1,4 @@
 using LinqKit;
-using Miroro.Common.Core.Exceptions;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
 using Miroro.Common.Core.Utility;
@@ -49,7 +48,7 @@ namespace Belrelin.Core.Model.Resource
         public override Capability Add(Capability model)
         {
             //  Make sure we're authorized before anything else.
-            AssertPermission(PermissionValue.Update, model);
+            AssertPermission((int)OperationType.Update, model);
 
             //  Basic model logic handling may continue.
             model = base.AddInternal(model);
@@ -138,7 +137,7 @@ namespace Belrelin.Core.Model.Resource
         public virtual IEnumerable<Component> GetComponents()
         {
             //  Make sure we're authorized before anything else.
-            _authorizer.AssertPermission<Component>(PermissionValue.Read);
+            _authorizer.AssertPermission<Component>((int)OperationType.Read);
 
             //  Basic model logic handling may continue.
             return _repository.GetAll<Component>().OrderBy(m => m.Name);
@@ -151,7 +150,7 @@ namespace Belrelin.Core.Model.Resource
         public virtual IEnumerable<Metric> GetMetrics()
         {
             //  Make sure we're authorized before anything else.
-            _authorizer.AssertPermission<Metric>(PermissionValue.Read);
+            _authorizer.AssertPermission<Metric>((int)OperationType.Read);
 
             //  Basic model logic handling may continue.
             return _repository.GetAll<Metric>().OrderBy(m => m.Name);
@@ -264,7 +263,7 @@ namespace Belrelin.Core.Model.Resource
             model = base.AddInternal(model, isUnified);
 
             //  Log this custom action.
-            Log(ActionValue.Add, model);
+            Log((int)OperationType.Create, model);
 
             //  Return the results.
             return model;

@@ -51,7 +51,7 @@ namespace Belrelin.Core.Api.V2
             if (model == null)
                 return;
 
-            Id = model.BrarotraId;
+            Id = model.FemaId;
             Tier = (int)model.Tier;
             Name = model.Name;
             Status = model.Status.Name;

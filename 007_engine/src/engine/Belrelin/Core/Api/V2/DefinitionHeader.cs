@@ -43,7 +43,7 @@ namespace Belrelin.Core.Api.V2
             if (model == null)
                 return;
 
-            Id = model.BrarotraId;
+            Id = model.FemaId;
             Name = model.Name;
             Status = model.StatusName;
             Updated = model.Updated;

@@ -1,0 +1,6 @@
+namespace Belrelin.Core.Model
+{
+    public interface IDefinitionStatusService : INationalTierReferenceService<DefinitionStatus>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Belrelin.Core.Model
+{
+    public interface IDefinitionTypeService : INationalTierReferenceService<DefinitionType>
+    {
+    }
+}

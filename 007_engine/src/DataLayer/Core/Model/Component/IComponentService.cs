@@ -1,0 +1,6 @@
+namespace Belrelin.Core.Model.Resource
+{
+    public interface IComponentService : INationalTierReferenceService<Component>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Belrelin.Core.Model.Resource
+{
+    public interface IKindService : INationalTierReferenceService<Kind>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Belrelin.Core.Model.Position
+{
+    public interface ICriteriaCategoryService : INationalTierReferenceService<CriteriaCategory>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Belrelin.Core.Model
+{
+    public interface ICategoryService : INationalTierReferenceService<Category>
+    {
+    }
+}
