@@ -1,0 +1,9 @@
+#!/bin/bash
+# Installs what is missing (Debian packages), builds IRIS, starts PostgreSQL and runs the tests under Mono.
+set -e
+cd "$(dirname "$0")"
+. ./env.sh
+install_missing
+dotnet build tests/Iris.Tests/Iris.Tests.csproj -nologo -v q -clp:ErrorsOnly
+start_postgres
+mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/Iris.Tests/bin/Iris.Tests.dll -noshadow -parallel none
