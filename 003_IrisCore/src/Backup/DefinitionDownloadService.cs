@@ -259,7 +259,7 @@ namespace Iris.Core.Model
 		{
 			if (existingDef != null)
 			{
-				existingDef.Tier = Tier.PortableDatabaseDefinition;
+				existingDef.Tier = Tier.Local;
 				existingDef.FemaId = DefinitionService<TDef>.GetNewFemaId();
 				existingDef.Name = existingDef.FemaId;
 				existingDef.StatusId = _obsoleteStatusId;
@@ -285,7 +285,7 @@ namespace Iris.Core.Model
 		{
 			if (existingDef != null)
 			{
-				existingDef.Tier = Tier.PortableDatabaseDefinition;
+				existingDef.Tier = Tier.Local;
 				existingDef.FemaId = DefinitionService<TDef>.GetNewFemaId();
 				existingDef.StatusId = _initialStatusId;
 				repository.UpdatePartial(existingDef)

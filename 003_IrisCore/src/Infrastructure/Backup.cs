@@ -69,7 +69,7 @@ namespace Iris.Core.Infrastructure
             string metadataPath = Path.Combine(basePath, timestamp, _metadataFileName);
             DataContractSerializer serializer = new DataContractSerializer(typeof(Backup));
             
-            if (!File.Exists(metadataPath))
+            if (!System.IO.File.Exists(metadataPath))
             {
                 return null;
             }

@@ -22,7 +22,7 @@ namespace Iris.Core.Infrastructure
         public BackupService(IRepository repository, IAuthorizer authorizer, ISystemSettingsProvider settings, ILogger<IBackupService> logger)
             : base(repository, authorizer, logger)
         {
-            string homePath = settings.GetValue<string>(Miroro.Common.Core.Model.Settings.HomePath);
+            string homePath = settings.GetValue<string>(Miroro.Common.Core.Model.Settings.BasePath);
 
             _settings = settings;
             _targetId = authorizer.GetOperationTarget<object>();
@@ -34,7 +34,7 @@ namespace Iris.Core.Infrastructure
                 _basePath = Path.Combine(homePath, _basePath.Substring(2));
             }
 
-            _fileUploadsPath = _settings.GetValue<string>(Miroro.Common.Core.Model.Settings.FileUploadsPath, "~\\App_Data\\Uploads");
+            _fileUploadsPath = _settings.GetValue<string>(Miroro.Common.Core.Model.Settings.UploadPath, "~\\App_Data\\Uploads");
 
             if (_fileUploadsPath.StartsWith("~\\"))
             {
@@ -44,21 +44,21 @@ namespace Iris.Core.Infrastructure
 
         public IEnumerable<Backup> GetAll()
         {
-            _authorizer.AssertPermission(_targetId, Operation.Read);
+            _authorizer.AssertPermission(_targetId, (int)Iris.Core.Model.CustomOperationType.BackupRestore);
 
             return GetBackupsInternal();
         }
 
         public IEnumerable<Backup> GetAllExpired()
         {
-            _authorizer.AssertPermission(_targetId, Operation.Read);
+            _authorizer.AssertPermission(_targetId, (int)Iris.Core.Model.CustomOperationType.BackupRestore);
 
             return GetExpiredBackupsInternal();
         }
 
         public Backup Get(string timestamp)
         {
-            _authorizer.AssertPermission(_targetId, Operation.Read);
+            _authorizer.AssertPermission(_targetId, (int)Iris.Core.Model.CustomOperationType.BackupRestore);
 
             return Backup.Load(_basePath, timestamp);
         }
@@ -67,12 +67,12 @@ namespace Iris.Core.Infrastructure
         {
             int expirationDays = _settings.GetValue<int>(Iris.Core.Model.CustomSettings.BackupExpirationDays, 90);
             Backup backup = new Backup(_basePath, name, description, expirationDays);
-            SqlConnection connection = new SqlConnection(_connectionString);
-            string databaseName = connection.Database;
-            Server server = new Server(connection.DataSource);
+            ServerConnection connection = new ServerConnection { ConnectionString = _connectionString };
+            string databaseName = connection.DatabaseName;
+            Server server = new Server(connection);
             Microsoft.SqlServer.Management.Smo.Backup smoBackup = new Microsoft.SqlServer.Management.Smo.Backup();
 
-            _authorizer.AssertPermission(_targetId, Operation.Read);
+            _authorizer.AssertPermission(_targetId, (int)Iris.Core.Model.CustomOperationType.BackupRestore);
 
             backup.Save();
 
@@ -88,12 +88,12 @@ namespace Iris.Core.Infrastructure
 
             ZipFile.CreateFromDirectory(_fileUploadsPath, backup.FileUploadsPath);
 
-            _logger.Log(_authorizer.CurrentUser.Id, Category.Administration, Iris.Core.Model.ActivityTypes.Backup, backup.Name);
+            _logger.Log(_authorizer.CurrentUser.Id, _targetId, (int)Iris.Core.Model.CustomLogEvent.CreateBackup, backup.Name);
         }
 
         public void Update(string timestamp, string name, string description)
         {            
-            _authorizer.AssertPermission(_targetId, Operation.Read);
+            _authorizer.AssertPermission(_targetId, (int)Iris.Core.Model.CustomOperationType.BackupRestore);
 
             Backup backup = Backup.Load(_basePath, timestamp);
             
@@ -101,26 +101,26 @@ namespace Iris.Core.Infrastructure
             backup.Description = description;
             backup.Save();
 
-            _logger.Log(_authorizer.CurrentUser.Id, Category.Administration, Iris.Core.Model.ActivityTypes.BackupUpdate, name);
+            _logger.Log(_authorizer.CurrentUser.Id, _targetId, (int)Iris.Core.Model.CustomLogEvent.UpdateBackup, name);
         }
 
         public void Restore(string timestamp)
         {
-            _authorizer.AssertPermission(_targetId, Operation.Read);
+            _authorizer.AssertPermission(_targetId, (int)Iris.Core.Model.CustomOperationType.BackupRestore);
 
             Backup backup = Backup.Load(_basePath, timestamp);
             
             if (backup != null)
             {
-                SqlConnection connection = new SqlConnection(_connectionString);
-                Server server = new Server(connection.DataSource);
-                Database database = server.Databases[connection.Database];
+                ServerConnection connection = new ServerConnection { ConnectionString = _connectionString };
+                Server server = new Server(connection);
+                Database database = server.Databases[connection.DatabaseName];
                 RecoveryModel recoveryModel = database.DatabaseOptions.RecoveryModel;
                 Microsoft.SqlServer.Management.Smo.Restore smoRestore = new Microsoft.SqlServer.Management.Smo.Restore();
                 string databaseFilePath = string.Empty;
                 string logFilePath = string.Empty;
 
-                smoRestore.Database = connection.Database;
+                smoRestore.Database = connection.DatabaseName;
                 smoRestore.ReplaceDatabase = true;
                 smoRestore.NoRecovery = false;
                 smoRestore.Devices.Add(new BackupDeviceItem(backup.DatabasePath, DeviceType.File));
@@ -169,24 +169,24 @@ namespace Iris.Core.Infrastructure
 
         public void Remove(string timestamp)
         {
-            _authorizer.AssertPermission(_targetId, Operation.Read);
+            _authorizer.AssertPermission(_targetId, (int)Iris.Core.Model.CustomOperationType.BackupRestore);
 
             Backup backup = Backup.Load(_basePath, timestamp);
             
             backup.Remove();
 
-            _logger.Log(_authorizer.CurrentUser.Id, Category.Administration, Iris.Core.Model.ActivityTypes.BackupDelete, backup.Name);
+            _logger.Log(_authorizer.CurrentUser.Id, _targetId, (int)Iris.Core.Model.CustomLogEvent.DeleteBackup, backup.Name);
         }
 
         public void Cleanup()
         {
-            _authorizer.AssertPermission(_targetId, Operation.Read);
+            _authorizer.AssertPermission(_targetId, (int)Iris.Core.Model.CustomOperationType.BackupRestore);
 
             foreach (Backup backup in GetExpiredBackupsInternal())
             {
                 backup.Remove();
 
-                _logger.Log(_authorizer.CurrentUser.Id, Category.Administration, Iris.Core.Model.ActivityTypes.BackupDelete, backup.Name);
+                _logger.Log(_authorizer.CurrentUser.Id, _targetId, (int)Iris.Core.Model.CustomLogEvent.DeleteBackup, backup.Name);
             }
         }
 

@@ -3,7 +3,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Iris.Hub.Core.Model;
 
-    [DataContract(Name = "Instance", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "Instance", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class InstanceDto : ModelBaseDto
     {
         [DataMember(Order = 1)]

@@ -3,7 +3,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Miroro.Common.Core.Model;
 
-    [DataContract(Name = "Link", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "Link", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class LinkDto : ModelEntityDto
     {
         [DataMember(Order = 2)]

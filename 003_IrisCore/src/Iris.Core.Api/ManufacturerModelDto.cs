@@ -4,7 +4,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Iris.Core.Model;
 
-    [DataContract(Name = "ManufacturerModel", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "ManufacturerModel", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class ManufacturerModelDto : ModelEntityDto
     {
         [DataMember(Order = 2)]

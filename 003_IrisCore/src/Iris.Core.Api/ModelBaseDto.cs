@@ -2,7 +2,7 @@ namespace Iris.Core.Api.V1
 {
     using System.Runtime.Serialization;
 
-    [DataContract(Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public abstract class ModelBaseDto : IExtensibleDataObject
     {
         public ExtensionDataObject ExtensionData { get; set; }

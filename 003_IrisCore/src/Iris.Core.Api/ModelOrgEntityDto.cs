@@ -5,7 +5,7 @@ namespace Iris.Core.Api.V1
     using Iris.Core.Model;
     using Miroro.Common.Core.Model;
 
-    [DataContract(Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public abstract class ModelOrgEntityDto : ModelEntityDto
     {
         [DataMember(Order = 2)]

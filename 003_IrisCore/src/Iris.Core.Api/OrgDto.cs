@@ -4,7 +4,7 @@ namespace Iris.Core.Api.V1
     using Iris.Core.Model;
     using Miroro.Common.Core.Model;
 
-    [DataContract(Name = "Org", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "Org", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class OrgDto : ModelEntityDto
     {
         /// <summary>

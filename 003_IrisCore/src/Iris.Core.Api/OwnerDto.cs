@@ -3,7 +3,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Iris.Core.Model;
 
-    [DataContract(Name = "Owner", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "Owner", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class OwnerDto : ModelOrgEntityDto
     {
         [DataMember(Order = 4)]

@@ -3,7 +3,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Miroro.Common.Core.Utility;
 
-    [DataContract(Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public abstract class PagedResultDto : IExtensibleDataObject
     {
         [DataMember(Order = 1)]

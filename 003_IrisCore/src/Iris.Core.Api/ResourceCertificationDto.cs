@@ -5,7 +5,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Iris.Core.Model;
 
-    [DataContract(Name = "ResourceCertification", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "ResourceCertification", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class ResourceCertificationDto : ModelBaseDto
     {
         [DataMember(Order = 0)]

@@ -8,7 +8,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Iris.Core.Model;
 
-    [DataContract(Name = "Resource", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "Resource", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     [Description("External Resource")]
     public class ResourceDto : ModelOrgEntityDto
     {

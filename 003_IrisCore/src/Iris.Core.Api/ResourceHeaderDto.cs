@@ -3,7 +3,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Iris.Core.Model;
 
-    [DataContract(Name = "ResourceHeader", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "ResourceHeader", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class ResourceHeaderDto : ModelOrgEntityDto
     {
         [DataMember(Order = 4)]

@@ -6,7 +6,7 @@ namespace Iris.Core.Api.V1
     using Iris.Core.Model;
     using Miroro.Common.Core.Utility;
 
-    [DataContract(Name = "ResourceHeaderSet", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "ResourceHeaderSet", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class ResourceHeaderSetDto : PagedResultDto
     {
         [DataMember(Order = 6)]

@@ -6,7 +6,7 @@ namespace Iris.Core.Api.V1
     using Iris.Core.Model;
     using Miroro.Common.Core.Utility;
 
-    [DataContract(Name = "ResourceSet", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "ResourceSet", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class ResourceSetDto : PagedResultDto
     {
         [DataMember(Order = 6)]

@@ -3,7 +3,7 @@ namespace Iris.Core.Api.V1
     using System.Runtime.Serialization;
     using Iris.Core.Model;
 
-    [DataContract(Name = "Text", Namespace = "http://www.solvilin.org/Iris.Core.Api.V1")]
+    [DataContract(Name = "Text", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
     public class ResourceTextDto : ModelBaseDto
     {
         [DataMember(Order = 0)]

@@ -16,6 +16,14 @@ using System;
 
 namespace Iris.Core.Model
 {	
+    public static class ModelOrg
+    {
+        /// <summary>
+        /// Models of this organization ("All") are shared with every organization.
+        /// </summary>
+        public const int SharedOrgId = Org.AllOrgsId;
+    }
+
     [DataContract]
     public abstract class ModelOrgEntity : ModelEntity, IModelOrg
     {
@@ -85,13 +93,13 @@ namespace Iris.Core.Model
             //FILTER BY CURRENT ORG
             if (_userSession.CurrentOrg != null)
             {
-                _authorizer.AssertPermission(_targetId, ModelPermission.Get, _userSession.CurrentOrg);
+                _authorizer.AssertPermission(_targetId, (int)OperationType.Read, _userSession.CurrentOrg);
                 return _repository.GetAll<TModel>(m => m.OrgId == _userSession.CurrentOrg.Id);
             }
 
           
             //FILTER BY ACCESS RIGHTS
-            var orgs = _authorizer.GetOrgs(_targetId, ModelPermission.Get).Select(o => o.Id); //this filters the quesry implicitly 
+            var orgs = ((IOrgAuthorizer)_authorizer).GetOrgs(_targetId, (int)OperationType.Read).Select(o => o.Id); //this filters the quesry implicitly 
 
             return _repository.GetAll<TModel>(m => orgs.Contains(m.OrgId));
         }

@@ -1,6 +1,4 @@
 using Iris.Core.Model;
-using Miroro.Common.Core.Contracts;
-using Miroro.Common.Core.Exceptions;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
 

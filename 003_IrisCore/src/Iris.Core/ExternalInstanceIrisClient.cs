@@ -3,7 +3,6 @@ using Iris.Hub.Core.Model;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
 using Miroro.Common.Core.Utility;
-using Miroro.Common.Core.Utility.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

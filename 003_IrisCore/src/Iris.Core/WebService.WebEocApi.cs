@@ -201,6 +201,17 @@ namespace Iris.Core.WebEoc.Api.V1
 
 
         public CustomAttributeValueDto() { }
+        public CustomAttributeValueDto(ModelDtoArgs args) : base(args) 
+        {
+            if (args != null && args.Model != null && args.Model is Iris.Core.Model.CustomAttributeValue)
+            {
+                var m = (Iris.Core.Model.CustomAttributeValue)args.Model;
+
+                this.Org = m.Parent != null ? m.Parent.OrgName : null;
+                this.Name = m.CustomAttributeName;
+                this.CustomAttributeValue_Value = m.Name;
+            }
+        }
     }
 
     [DataContract]

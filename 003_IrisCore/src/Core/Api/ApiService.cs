@@ -24,7 +24,7 @@ namespace Iris.Core.Api
         protected IQueryable<TModel> GetContextEntities<TModel>()
             where TModel : ModelBase, IModelOrg
         {
-            var orgs = _apiAuthorizer.GetOrgs<TModel>(Permission.Action.View).Select(o => o.Id);
+            var orgs = _apiAuthorizer.GetOrgs<TModel>((int)OperationType.Read).Select(o => o.Id);
             return _repository.GetAll<TModel>()
                 .Where(m => orgs.Contains(m.OrgId));
         }

@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Iris.Core.Utility;
 using Newtonsoft.Json;
 using Miroro.Common.Core.Model;
 using Miroro.Common.Core.Utility;

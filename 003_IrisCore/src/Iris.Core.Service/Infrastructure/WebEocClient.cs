@@ -1,9 +1,5 @@
 using LinqKit;
-using Miroro.Common.Core.Commands;
-using Miroro.Common.Core.Exceptions;
 using Miroro.Common.Core.Infrastructure;
-using Miroro.Common.Core.Service.Validation;
-using Miroro.Common.Image;
 using Iris.Hub.Core.Model;
 using Iris.Core.Model;
 using RestSharp;
@@ -18,6 +14,8 @@ using DefinitionResource = Belrelin.Core.Model.Resource.DefinitionResource;
 
 namespace Iris.Core.Infrastructure
 {
+    using WebEoc = Iris.Core.Model.WebEoc;
+
     public partial class WebEocClient : InfrastructureService, IWebEocClient, IScheduledTask
     {
         private void InitializeDataOperations(WebEoc webEoc)
@@ -69,7 +67,7 @@ namespace Iris.Core.Infrastructure
                     InternalIds = rc.JoinId.ToString(),
                 }
                 )).Distinct());
-            InitializeAddOperations(WebEocType.Resource, webEoc, data);
+            InitializeAddOperations<Resource>(WebEocType.Resource, webEoc, data);
             InitializeAddOperations(WebEocType.ResourceCertification, webEoc, data, _repository.GetAll<ResourceCertification>().Select(m => new ModelOrgJoin
             {
                 OrgId = m.Parent.OrgId,
@@ -188,18 +186,6 @@ namespace Iris.Core.Infrastructure
                 TargetType = typeof(Resource).Name,
                 TargetKeys = r.Id.ToString(),
             })));
-        }
-
-        private class ModelOrgJoin
-        {
-            public int OrgId { get; set; }
-            public string InternalIds { get; set; }
-        }
-
-        private class ModelOrgLogJoin : ModelOrgJoin
-        {
-            public string TargetType { get; set; }
-            public string TargetKeys { get; set; }
         }
     }
 }

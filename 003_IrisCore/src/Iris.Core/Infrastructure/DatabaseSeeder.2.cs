@@ -128,10 +128,10 @@ namespace Iris.Core.Infrastructure
             // Seed Mime-Types
             var mimes = new Dictionary<string, FileType>
                             {
-                                { "image/jpeg", FileType.Picture },
-                                { "image/pjpeg", FileType.Picture },
-                                { "image/gif", FileType.Picture },
-                                { "image/png", FileType.Picture },
+                                { "image/jpeg", FileType.Image },
+                                { "image/pjpeg", FileType.Image },
+                                { "image/gif", FileType.Image },
+                                { "image/png", FileType.Image },
                                 { "text/plain", FileType.Text },
                                 { "application/octet-stream", FileType.Other }
                             };
@@ -155,7 +155,7 @@ namespace Iris.Core.Infrastructure
             //// Update the database
             var instance = context.Set<Instance>().Single(i => i.Id == 1);
 
-            var newVersion = _appSettings.GetValue<Version>(Settings.ApplicationVersion, new Version()).ToString();
+            var newVersion = _appSettings.GetValue<Version>(Settings.Version, new Version()).ToString();
 
             if (instance.Version != newVersion)
             {
@@ -192,7 +192,7 @@ namespace Iris.Core.Infrastructure
 
                 // Get the setting
                 var settingEntry = settings.Single(
-                    ss => ss.Name.Equals(Settings.SystemMigration.ToString(), StringComparison.OrdinalIgnoreCase));
+                    ss => ss.Name.Equals(Settings.DataMigrationVersion.ToString(), StringComparison.OrdinalIgnoreCase));
 
                 // If the migration number is lower
                 if (int.Parse(settingEntry.Value) < migrationNumber)
@@ -223,8 +223,8 @@ namespace Iris.Core.Infrastructure
 
             var mimes = new Dictionary<string, FileType>
                             {
-                                { "image/tiff", FileType.Picture },
-                                { "image/bmp", FileType.Picture }
+                                { "image/tiff", FileType.Image },
+                                { "image/bmp", FileType.Image }
                             };
 
             foreach (var entry in mimes)

@@ -5,8 +5,6 @@ using System.Management;
 using Iris.Core.Model;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
-using Belrelin.Core.Infrastructure;
-using Belrelin.Core.Infrastructure.Model;
 using Belrelin.Core.Model;
 using System.Text.RegularExpressions;
 using static Iris.Core.Model.CustomSettings;

@@ -12,11 +12,8 @@ using System.ServiceModel.Security;
 using Iris.Core.Model;
 using Iris.Core.WebEoc.Api.V1;
 using Iris.Hub.Core.Model;
-using Miroro.Common.Core.Exceptions;
-using Miroro.Common.Core.Extensions;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
-using Miroro.Common.Image.Extensions;
 using Belrelin.Core.Model;
 
 #endregion

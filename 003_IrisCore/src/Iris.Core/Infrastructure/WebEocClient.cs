@@ -3,13 +3,14 @@ using System.Linq;
 using System.Linq.Expressions;
 using Iris.Core.Model;
 using Newtonsoft.Json;
-using Miroro.Common.Core.Configuration;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
 using RestSharp;
 
 namespace Iris.Core.Infrastructure
 {
+	using WebEoc = Iris.Core.Model.WebEoc;
+
 	public partial class WebEocClient : InfrastructureService, IWebEocClient, IScheduledTask {
 
 		// Helper methods

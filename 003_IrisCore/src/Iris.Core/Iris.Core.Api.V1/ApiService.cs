@@ -19,6 +19,6 @@ namespace Iris.Core.Api.V1
     }
     public static class Namespaces
     {
-        public const string Api = "http://www.resourceapi.example/Iris.Core.Api.V1";
+        public const string Api = "http://www.ptaccenter.org/Iris.Core.Api.V1";
     }
 }

@@ -18,7 +18,7 @@ namespace Iris.Core.Api.V2
         TDefDto GetAssetDefinition<TAsset, TDef, TDefDto>(string ip, int assetId, int definitionId) where TAsset : Iris.Core.Model.Asset where TDef : Belrelin.Core.Model.Definition where TDefDto : Belrelin.Core.Api.V2.DefinitionDto;
     }
     [System.ComponentModel.DescriptionAttribute("External Resource")]
-    [System.Runtime.Serialization.DataContractAttribute(Name="Resource", Namespace="http://www.resourceapi.example/Iris.Core.Api.V2")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="Resource", Namespace="http://www.ptaccenter.org/Iris.Core.Api.V2")]
     public class ResourceDto : Iris.Core.Api.V2.AssetDto
     {
         [System.Runtime.Serialization.DataMemberAttribute(Order=9)]
@@ -175,7 +175,7 @@ namespace Iris.Core.Api.V2
             }
         }
     }
-    [System.Runtime.Serialization.DataContractAttribute(Name="Text", Namespace="http://www.resourceapi.example/Iris.Core.Api.V2")]
+    [System.Runtime.Serialization.DataContractAttribute(Name="Text", Namespace="http://www.ptaccenter.org/Iris.Core.Api.V2")]
     public class ResourceTextDto : Iris.Core.Api.V2.ModelBaseDto
     {
         [System.Runtime.Serialization.DataMemberAttribute(Order=0)]
@@ -198,7 +198,7 @@ namespace Iris.Core.Api.V2
     }
     public static class Namespaces
     {
-        public const string Api = "http://www.resourceapi.example/Iris.Core.Api.V2";
+        public const string Api = "http://www.ptaccenter.org/Iris.Core.Api.V2";
     }
     public interface IAssetDefinitionDto
     {

@@ -40,7 +40,7 @@ namespace Iris.Core.Model
 
         public void Update(string serviceUrl, double refreshInterval)
         {
-            _authorizer.AssertPermission<DefinitionConfig>(Permission.Edit);
+            _authorizer.AssertPermission<DefinitionConfig>((int)OperationType.Update);
             _settings.SetValue<string>(CustomSettings.DefinitionServiceUrl, serviceUrl);
             _settings.SetValue<double>(CustomSettings.DefinitionServiceRefreshInterval, refreshInterval);
             _settings.Save();
@@ -82,7 +82,7 @@ namespace Iris.Core.Model
 
         public DefinitionHeaderDownloadResults DownloadHeaders()
         {
-            _authorizer.AssertPermission<DefinitionConfig>(Permission.Edit);
+            _authorizer.AssertPermission<DefinitionConfig>((int)OperationType.Update);
             var resourceResults = _definitionClient.DownloadHeaders<DefinitionResource>();
             var positionResults = _definitionClient.DownloadHeaders<DefinitionPosition>();
 
@@ -103,7 +103,7 @@ namespace Iris.Core.Model
 
         public DefinitionFullDownloadResults Download(IDictionary<string, DefinitionUpdateOption> defOptions)
         {
-            _authorizer.AssertPermission<DefinitionConfig>(Permission.Edit);
+            _authorizer.AssertPermission<DefinitionConfig>((int)OperationType.Update);
             var initialStatusId = _settings.GetValue<int>(CustomSettings.InitialStatusId);
             var obsoleteStatusId = _settings.GetValue<int>(CustomSettings.ObsoleteStatusId);
 

@@ -15,7 +15,12 @@ namespace Iris.Core.Model
         #endregion
 
         #region constuctor
-
+        public DefinitionImportHandler(IRepository repository, IAuthorizer authorizer, ISystemSettingsProvider settings)
+            : base(repository, authorizer, new DefinitionMatcher(repository), null, false, true)
+        {
+            _publishStatusId = settings.GetValue<int>(CustomSettings.PublishStatusId);
+            _obsoleteStatusId = settings.GetValue<int>(CustomSettings.ObsoleteStatusId);
+        }
         #endregion
 
         #region base class method overrides
@@ -29,14 +34,14 @@ namespace Iris.Core.Model
                 {
                     // We reuse the collision instead of the national model, so we don't need to import any children models.. just map
                     modelTypeMeta.ReuseSkipChildren(model.Id, collisionModel.Id);
-                    result.Action = ImportModelAction.UpdateReference;
+                    result.Action = ImportModelAction.ReuseSkipChildren;
                     result.Model = collisionModel;
                 }
                 else
                 {
                     modelTypeMeta.RemoveSkipChildren(model.Id);
                     modelTypeMeta.Results.InfoMessages.Add("National Tier " + modelTypeMeta.Type.GetDescription() + " is obsolete and was not imported: " + collisionModel.Name);
-                    result.Action = ImportModelAction.NoOperation;
+                    result.Action = ImportModelAction.None;
                     result.Model = default(TDef);
                 }
             }
@@ -44,7 +49,7 @@ namespace Iris.Core.Model
             {
                 // We reuse the regional/national collision instead of the imported model, so we don't need to import any children models.. just map
                 modelTypeMeta.ReuseSkipChildren(model.Id, collisionModel.Id);
-                result.Action = ImportModelAction.UpdateReference;
+                result.Action = ImportModelAction.ReuseSkipChildren;
                 result.Model = collisionModel;
             }
 
@@ -63,7 +68,7 @@ namespace Iris.Core.Model
             }
             else
             {
-                model.Tier = Tier.Regional;
+                model.Tier = Tier.Local;
                 model.FemaId = DefinitionService<TDef>.GetNewFemaId();
                 model.IsPublished = true;
                 model.StatusId = _publishStatusId;

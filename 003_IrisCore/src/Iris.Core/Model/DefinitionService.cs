@@ -89,7 +89,7 @@ namespace Iris.Core.Model
 			var model = _repository.GetAll<TDef>(d => d.FemaId == femaId && d.IsPublished == isPublished).FirstOrDefault();
 			if (model != null)
             {
-                AssertPermission(PermissionRequest.Read, model);
+                AssertPermission((int)OperationType.Read, model);
             }
 
 			return model;
@@ -120,7 +120,7 @@ namespace Iris.Core.Model
             TDef result = (TDef)publishedModel.Copy(true, false);
 
             InitializeDefault(result);
-            AssertPermission(PermissionRequest.Read, result);
+            AssertPermission((int)OperationType.Read, result);
 
             return result;
 		}
@@ -144,7 +144,7 @@ namespace Iris.Core.Model
 			defNew.StatusId = _publishStatusId;
 			defNew.Updated = DateTime.Now;
 
-            AssertPermission(PermissionRequest.Publish, defOrig, defNew);
+            AssertPermission((int)OperationType.Update, defOrig, defNew);
 
             // If the FEMA ID already exists as published, then save the current published definition as an older definition
             TDef defOldPublished = _repository.GetAll<TDef>().SingleOrDefault(d => d.FemaId.Equals(defOrig.FemaId, StringComparison.OrdinalIgnoreCase) && d.IsPublished == true);
@@ -200,7 +200,7 @@ namespace Iris.Core.Model
         /// <returns>A list of <see cref="Belrelin.Core.Model.MissionArea"/>.</returns>
 		public IEnumerable<MissionArea> GetMissionAreas()
 		{
-            _authorizer.AssertPermission<MissionArea>(PermissionRequest.Read);
+            _authorizer.AssertPermission<MissionArea>((int)OperationType.Read);
 			return _repository.GetAll<MissionArea>().OrderBy(m => m.Name);
 		}
 
@@ -210,7 +210,7 @@ namespace Iris.Core.Model
         /// <returns>A List of <see cref="Belrelin.Core.Model.CoreCapability"/>.</returns>
 		public IEnumerable<CoreCapability> GetCoreCapabilities()
 		{
-            _authorizer.AssertPermission<CoreCapability>(PermissionRequest.Read);
+            _authorizer.AssertPermission<CoreCapability>((int)OperationType.Read);
 			return _repository.GetAll<CoreCapability>().OrderBy(m => m.Name);
 		}
 
@@ -220,7 +220,7 @@ namespace Iris.Core.Model
         /// <returns>A List of <see cref="Belrelin.Core.Model.Category"/>.</returns>
 		public IEnumerable<Category> GetCategories()
 		{
-            _authorizer.AssertPermission<Category>(PermissionRequest.Read);
+            _authorizer.AssertPermission<Category>((int)OperationType.Read);
 			return _repository.GetAll<Category>().OrderBy(m => m.Name);
 		}
 
@@ -230,7 +230,7 @@ namespace Iris.Core.Model
         /// <returns>A List of <see cref="Belrelin.Core.Model.DefinitionType"/>.</returns>
 		public IEnumerable<DefinitionType> GetTypes()
 		{
-            _authorizer.AssertPermission<DefinitionType>(PermissionRequest.Read);
+            _authorizer.AssertPermission<DefinitionType>((int)OperationType.Read);
 			return _repository.GetAll<DefinitionType>().OrderBy(dt => dt.Order);
         }
 
@@ -377,7 +377,7 @@ namespace Iris.Core.Model
         /// <param name="model">The resource definition.</param>
         private void InitializeDefault(TDef model)
         {
-            model.Tier = Tier.Regional;
+            model.Tier = Tier.Local;
             model.IsPublished = false;
             model.StatusId = _initialStatusId;
             model.Status = _repository.Get<DefinitionStatus>(_initialStatusId);

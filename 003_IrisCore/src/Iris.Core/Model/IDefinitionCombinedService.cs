@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Iris.Core.Model
 {
-    public interface IDefinitionCombinedService : IDefinitionCombinedBaseService, IDisposable
+    public partial interface IDefinitionCombinedService : IDefinitionCombinedBaseService, IDisposable
     {
         int ObsoleteStatusId { get; }
 

@@ -9,7 +9,7 @@ namespace Iris.Core.Model
         {
             var serializers = new List<CsvImportSerializer>();
 
-            serializers.Add(new CsvImportSerializer<Location>(r => r.Get("Name", string.Empty), r => !(string.IsNullOrEmpty((string)r["Name"])), new[]
+            serializers.Add(new CsvImportSerializer<Location>(r => r.Get("Name", string.Empty), r => !(string.IsNullOrEmpty((string)r["Name"])), new CsvImportColumnMapping[]
             {
                 new CsvImportColumnMapping<Location, string>(r => r["Name"], (m, v) => m.Name = v),
                 new CsvImportColumnMapping<Location, string>(r => r.Get("Description", (string)null), (m, v) => m.Description = v),

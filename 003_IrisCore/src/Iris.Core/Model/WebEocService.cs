@@ -16,15 +16,18 @@ namespace Iris.Core.Model
         private readonly Int32 _resourceTargetId;
         private readonly IWebEocClient _client;
         private readonly IScheduler _scheduler;
+        private readonly IOrgAuthorizer _orgAuthorizer;
         private IEnumerable<Org> _orgs;
 
         public WebEocService(IRepository repository, IUserSettingsProvider settings, IUserOrgSession userSession, IOrgAuthorizer authorizer, 
             ILogger<IWebEocService> logger, IScheduler scheduler, IServiceResolver serviceResolver)
             : base(repository, authorizer, logger, settings)
         {
+            this._orgAuthorizer    = authorizer;
+
             // single time look up static properties
             this._resourceTargetId = this._authorizer.GetOperationTarget<WebEoc>();
-            this._client           = new WebEocClient(this._repository, this.GetOrgs(), serviceResolver);
+            this._client           = new WebEocClient(this._repository, this.GetOrgs(), serviceResolver, true);
             this._scheduler        = scheduler;
 
             // register service event handlers
@@ -45,28 +48,28 @@ namespace Iris.Core.Model
 
         public WebEoc Add(WebEoc model, IEnumerable<Int32> orgIds)
         {
-            this.AssertPermission<WebEoc>(OperationType.Create.ToInt32(), model);
-            this.OnAdding(model, skipSave: false);
+            this.AssertPermission<WebEoc>((int)OperationType.Create, model);
+            this.OnAdding(model, false);
                 model = this._repository.Add<WebEoc>(model);
                 this.ReplaceOrgsInternal(model, orgIds);
-            this.OnAdded(model, skipSave: false);
+            this.OnAdded(model, false);
             this._repository.Save();
 
-            this.Log(iLogEvent.WebEocCreate, model);
+            this.Log((int)LogEvent.Create, model);
             return model;
         }
 
         public WebEoc Update(WebEoc model, IEnumerable<Int32> orgIds)
         {
             WebEoc original = this.GetSafe(model.Id);
-            this.AssertPermission<WebEoc>(OperationType.Update.ToInt32(), original, model);
-            this.OnUpdating(original, model, skipSave: false);
+            this.AssertPermission<WebEoc>((int)OperationType.Update, original, model);
+            this.OnUpdating(original, model, false);
                 model = this._repository.Update<WebEoc>(model);
                 this.ReplaceOrgsInternal(model, orgIds);
-            this.OnUpdated(original, model, skipSave: false);
+            this.OnUpdated(original, model, false);
             this._repository.Save();
 
-            this.Log(iLogEvent.WebEocUpdate, model);
+            this.Log((int)LogEvent.Update, model);
             return model;
         }
 
@@ -74,10 +77,10 @@ namespace Iris.Core.Model
         {
             WebEoc original = this.GetSafe(webEocId);
             WebEoc model    = (WebEoc)original.Copy(false, true);
-            this.AssertPermission<WebEoc>(OperationType.Update.ToInt32(), original, model);
-            this.OnUpdating(original, model, skipSave: false);
+            this.AssertPermission<WebEoc>((int)OperationType.Update, original, model);
+            this.OnUpdating(original, model, false);
                 IEnumerable<WebEocOrg> rawOrgs = this.ReplaceOrgsInternal(model, orgIds);
-            this.OnUpdated(original, model, skipSave: false);
+            this.OnUpdated(original, model, false);
             
             return rawOrgs;
         }
@@ -85,16 +88,16 @@ namespace Iris.Core.Model
         public Boolean Check(Int32 id, Boolean throwException = false)
         {
             WebEoc webEoc = this.GetSafe(id);
-            this.AssertPermission<WebEoc>(OperationType.Execute.ToInt32(), webEoc);
+            this.AssertPermission<WebEoc>((int)OperationType.Read, webEoc);
             return this._client.Check(webEoc, throwException);
         }
         
         public WebEocSendResults Send(Int32 id)
         {
             WebEoc webEoc = this.GetSafe(id);
-            this.AssertPermission<WebEoc>(OperationType.Execute.ToInt32(), webEoc);
+            this.AssertPermission<WebEoc>((int)OperationType.Read, webEoc);
             WebEocSendResults results = this._client.Send(webEoc);
-            this.Log(iLogEvent.WebEocExecute, webEoc, String.Join(",", results.OrgCountMap.Select(kvp => kvp.Key.Id)));
+            this.Log((int)CustomLogEvent.WebEocSentData, webEoc, String.Join(",", results.OrgCountMap.Select(kvp => kvp.Key.Id)));
             return results;
         }
 
@@ -106,12 +109,12 @@ namespace Iris.Core.Model
                                           .OrderBy(w => w.Name)
                                           .ToList();
 
-            this.AssertPermission(OperationType.Execute.ToInt32());
+            this.AssertPermission((int)OperationType.Read);
 
             foreach (WebEoc webEoc in webEocList)
             {
                 WebEocSendResults results = this._client.Send(webEoc);
-                this.Log(iLogEvent.WebEocExecute, webEoc, String.Join(",", results.OrgCountMap.Select(kvp => kvp.Key.Id)));
+                this.Log((int)CustomLogEvent.WebEocSentData, webEoc, String.Join(",", results.OrgCountMap.Select(kvp => kvp.Key.Id)));
                 resultsList.Add(results);
             }
 
@@ -121,9 +124,9 @@ namespace Iris.Core.Model
         public void Purge(Int32 id)
         {
             WebEoc webEoc = this.GetSafe(id);
-            this._authorizer.AssertPermission(this._authorizer.CurrentUser.Id, this._resourceTargetId, OperationType.Delete.ToInt32()); // extra check
+            this._authorizer.AssertPermission(this._authorizer.CurrentUser.Id, this._resourceTargetId, (int)OperationType.Delete); // extra check
             this._client.Purge(webEoc);
-            this.Log(iLogEvent.WebEocDelete, webEoc);
+            this.Log((int)CustomLogEvent.WebEocPurgedData, webEoc);
         }
 
         public void Purge(IEnumerable<Int32> ids)
@@ -133,14 +136,14 @@ namespace Iris.Core.Model
                                           .Where(w => ids.Contains(w.Id))
                                           .ToList();
 
-            this._authorizer.AssertPermission(this._authorizer.CurrentUser.Id, this._resourceTargetId, OperationType.Delete.ToInt32()); // extra check
+            this._authorizer.AssertPermission(this._authorizer.CurrentUser.Id, this._resourceTargetId, (int)OperationType.Delete); // extra check
 
             foreach (WebEoc webEoc in webEocList)
             {
                 try
                 {
                     this._client.Purge(webEoc);
-                    this.Log(iLogEvent.WebEocDelete, webEoc);
+                    this.Log((int)CustomLogEvent.WebEocPurgedData, webEoc);
                 }
                 catch (AggregateException ex)
                 {
@@ -162,7 +165,7 @@ namespace Iris.Core.Model
         {
             if (this._orgs == null)
             {
-                this._orgs = this._authorizer.GetOrgs(this._resourceTargetId, OperationType.Update.ToInt32());
+                this._orgs = this._orgAuthorizer.GetOrgs(this._resourceTargetId, (int)OperationType.Update);
             }
             return this._orgs;
         }
@@ -175,7 +178,7 @@ namespace Iris.Core.Model
 
         protected override IQueryable<WebEoc> GetContextEntities()
         {
-            if (this._authorizer.IsAuthorized(this._authorizer.CurrentUser.Id, this._resourceTargetId, OperationType.Update.ToInt32(), UserElevation.Max))
+            if (this._orgAuthorizer.IsAuthorized(this._authorizer.CurrentUser.Id, this._resourceTargetId, (int)OperationType.Update, Org.AllOrgsId))
             {
                 return base.GetContextEntities();
             }
@@ -217,7 +220,7 @@ namespace Iris.Core.Model
             }
             else
             {
-                isAuthorized = this._authorizer.IsAuthorized(this._authorizer.CurrentUser.Id, this._resourceTargetId, OperationType.Update.ToInt32(), UserElevation.Max);
+                isAuthorized = this._orgAuthorizer.IsAuthorized(this._authorizer.CurrentUser.Id, this._resourceTargetId, (int)OperationType.Update, Org.AllOrgsId);
             }
 
             if (isAuthorized == false)
@@ -278,12 +281,12 @@ namespace Iris.Core.Model
 
             if (decreased.Any())
             {
-                this.Log(iLogEvent.RelationshipRemove, model, typeof(WebEocOrg).GetDescription());
+                this.Log((int)LogEvent.RemoveChild, model, typeof(WebEocOrg).GetDescription());
             }
 
             if (increased.Any())
             {
-                this.Log(iLogEvent.RelationshipAdd, model, typeof(WebEocOrg).GetDescription());
+                this.Log((int)LogEvent.AddChild, model, typeof(WebEocOrg).GetDescription());
             }
 
             return results;

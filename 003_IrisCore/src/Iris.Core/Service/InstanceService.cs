@@ -22,7 +22,7 @@ namespace Iris.Core.Model
     public Instance Get()
     {
       Instance instance = _repository.Get<Instance>(1);
-      _authorizer.AssertPermission(_targetId, Iris.Hub.Core.Model.Permission.Read);
+      _authorizer.AssertPermission(_targetId, (int)OperationType.Read);
       if (instance == null)
         throw new Exception("Instance data not found in repository");
 
@@ -35,7 +35,7 @@ namespace Iris.Core.Model
 
       bool isEditListableOrSendTurnedOn = model.IsSending || model.IsDirectoryListable || (model.IsDirectoryListable != instance.IsDirectoryListable);
 
-      _authorizer.AssertPermission(_targetId, Iris.Hub.Core.Model.Permission.Full);
+      _authorizer.AssertPermission(_targetId, (int)OperationType.All);
 
       if (model.IsDirectoryListable)
       {

@@ -4,7 +4,7 @@ using Miroro.Common.Core.Model;
 namespace Iris.Core.Model
 {
   [DataContract]
-  public class UserSetting : Common.Core.Model.UserSetting<User>
+  public class UserSetting : Miroro.Common.Core.Model.UserSetting<User>
   {
     public override ModelChildEntity<User> Copy(bool deep = true, bool keepIds = true)
     {

@@ -48,9 +48,9 @@ namespace Iris.Core.Infrastructure
 				targetMap,
 				new Dictionary<Type, OperationType[]>()
 				{
-					{ typeof( Instance ),		new[] { ReservedOperation.FullControl } },
-					{ typeof( Org ),			new[] { ReservedOperation.FullControl } },
-					{ typeof( Iris.Core.Model.Resource ),		new[] { ReservedOperation.FullControl } }
+					{ typeof( Instance ),		new[] { OperationType.All } },
+					{ typeof( Org ),			new[] { OperationType.All } },
+					{ typeof( Iris.Core.Model.Resource ),		new[] { OperationType.All } }
 				}
 			);
 
@@ -62,7 +62,7 @@ namespace Iris.Core.Infrastructure
 					{
 						RoleId = roleId,
 						TargetId = targetMap[typeof( Instance ).Name],
-						OperationId = (int)ReservedOperation.FullControl,
+						OperationId = (int)OperationType.All,
 					}
 				);
 			}
@@ -75,7 +75,7 @@ namespace Iris.Core.Infrastructure
 					{
 						RoleId = roleId,
 						TargetId = targetMap[typeof( Iris.Core.Model.WebEoc ).Name],
-						OperationId = (int)ReservedOperation.FullControl,
+						OperationId = (int)OperationType.All,
 					}
 				);
 			}
@@ -149,7 +149,7 @@ namespace Iris.Core.Infrastructure
 
 		 {
             var metricDbSet = context.Set<MetricType>();
-            var metricType = MetricTypeValue.Notifications.ToString();
+            var metricType = MetricTypeValue.TotalApiUsers.ToString();
             metricDbSet.AddOrUpdate(q => q.Name,
                 new MetricType
                 {

@@ -10,7 +10,6 @@ using Miroro.Common.Core.Model;
 using Miroro.Common.Core.Utility;
 using Belrelin.Core.Model;
 using Belrelin.Core.Model.Position;
-using Belrelin.Core.Model.Queries;
 
 namespace Iris.Core.Model
 {
@@ -545,8 +544,8 @@ namespace Iris.Core.Model
             if (!string.IsNullOrWhiteSpace(DefinitionFemaId))
                 expression = expression.And(m => m.Positions.Any(pp => pp.Join.FemaId.Contains(DefinitionFemaId)));
 
-            if (DefinitionTier.HasValue && DefinitionTier != Tier.TierZero)
-                expression = expression.And(m => m.Positions.Any(pp => pp.Join.Tier == (int?)DefinitionTier));
+            if (DefinitionTier.HasValue && DefinitionTier != default(Tier))
+                expression = expression.And(m => m.Positions.Any(pp => (int?)pp.Join.Tier == (int?)DefinitionTier));
 
             if (!string.IsNullOrWhiteSpace(DefinitionCategoryNameExact))
                 expression = expression.And(m => m.Positions.Any(pp => pp.Join.Category.Name.Equals(DefinitionCategoryNameExact, StringComparison.OrdinalIgnoreCase)));

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Iris.Core.Utility;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
 using Belrelin.Core.Model;
@@ -11,7 +10,7 @@ namespace Iris.Core.Model
 {
     #region IDefinitionCombinedService
 
-    public interface IDefinitionCombinedService : IDefinitionCombinedBaseService
+    public partial interface IDefinitionCombinedService : IDefinitionCombinedBaseService
     {
     }
     #endregion IDefinitionCombinedService
@@ -58,7 +57,7 @@ namespace Iris.Core.Model
         /// <returns></returns>
         protected override IQueryable<TDef> GetContextEntities<TDef>()
         {
-            var isAuthorized = _authorizer.IsAuthorized<TDef>(ActionType.Administrator);
+            var isAuthorized = _authorizer.IsAuthorized<TDef>((int)OperationType.All);
             return base.GetContextEntities<TDef>()
                 .Where(d => isAuthorized || d.StatusId != ObsoleteStatusId);
         }

@@ -27,7 +27,7 @@ namespace Iris.Mvc.Controllers
         [Authorize]
         public ActionResult Index()
         {
-            if (!_settings.GetValue<bool>(CustomSettings.IsInstanceInitialized))
+            if (!_settings.GetValue<bool>(CustomSettings.IsDirectoryInfoUpdated))
             {
                 return RedirectToAction("Edit", "Instance", new { showInitActions = true, returnUrl = Url.Content("~") });
             }

@@ -99,7 +99,7 @@ namespace Iris.Mvc.Controllers
 			}
 
 			InitAdvancedSearchTemplateData(query, instanceOrgIds, pageOffsets, currentQueryHash, isOnlyLocalInstance, isOnlyCurrentOrg, results);
-			SetViewData( DataKey.SortOrder, results.OrderedPage );
+			SetViewData( DataKey.OrderedPage, results.OrderedPage );
 
 			return View("Asset/SearchAdvanced", results.Results);
 		}

@@ -34,5 +34,8 @@ namespace Miroro.Common.Core.Model
 		[Event(EventType = LogEventType.Information, OperationId = (int)OperationType.None, Name = "Scheduled task succeeded", Message = "Scheduled task '{EventData[0]}' succeeded with parameters: {EventData[1]}")] ScheduledTaskSucceeded,
 		[Event(EventType = LogEventType.Error, OperationId = (int)OperationType.None, Name = "Scheduled task failed", Message = "Scheduled task '{EventData[0]}' with parameters '{EventData[1]}' failed: {EventData[2]}\r\n{EventData[3]}")] ScheduledTaskFailed,
 
+		[Event(EventType = LogEventType.Information, OperationId = (int)OperationType.Read, Name = "Viewed logs", Message = "User '{UserFullName}' viewed logs")] ViewLogs,
+		[Event(EventType = LogEventType.Information, OperationId = (int)OperationType.Read, Name = "Viewed log", Message = "User '{UserFullName}' viewed log of '{TargetName}'")] ViewLog,
+
 	}
 }

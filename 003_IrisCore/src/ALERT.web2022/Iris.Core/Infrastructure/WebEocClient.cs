@@ -14,6 +14,8 @@ using ModelChildJoin = Miroro.Common.Core.Model.ModelChildJoin<Iris.Core.Model.W
 
 namespace Iris.Core.Infrastructure
 {
+	using WebEoc = Iris.Core.Model.WebEoc;
+
 	public partial class WebEocClient : InfrastructureService, IWebEocClient, IScheduledTask
     {
         private readonly IRepository _repository;
@@ -86,8 +88,7 @@ namespace Iris.Core.Infrastructure
 
                 Task.WhenAll(GetExternalIds(client, instance.InstanceId).SelectMany(p => p.Value.Select(e => Task.Factory.StartNew(() =>
                 {
-                    var purgeData = dtoUtility.EnsureMetaData(new webEoc_postDataRequest { Name = webEoc.BoardName, KeyValueList = new List<KeyValuePair> { dtoUtility.GetPostKeyValue(p.Key, e, _orgs), dtoUtility.GetPostKeyValue(WebEocType.FacilityType, e, _orgs), new KeyValuePair { Key = "DisplayTrackingNumber", Value = "0" }, new KeyValuePair { Key = "GISProcessed", Value = "0" }, new KeyValuePair { Key = "Status", Value = "D" } } });
-                    client.Client.PostData(client.Credentials, purgeData);
+                    ExecuteDelete(client, dtoUtility, p.Key, e);
                 }
                 ).ContinueWith(t => exceptions.Add(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted))).ToArray()).Wait();
             }

@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 namespace Iris.Core.Api.V1
 {
     /// <summary>Organization entity details data transfer object.</summary>
-    [DataContract(Name = "Contact", Namespace = Constants.Namespace)]
+    [DataContract(Name = "Contact", Namespace = Namespaces.Api)]
     public class ContactDto : ModelOrgEntityDto
     {
         /// <summary>Gets or sets the title.</summary>

@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace Iris.Core.Api.V1
 {
     /// <summary>Organization entity details data transfer object.</summary>
-    [DataContract(Name = "ContactGroup", Namespace = Constants.Namespace)]
+    [DataContract(Name = "ContactGroup", Namespace = Namespaces.Api)]
     public class ContactGroupDto : ModelOrgEntityDto
     {
         /// <summary>Gets or sets the description.</summary>

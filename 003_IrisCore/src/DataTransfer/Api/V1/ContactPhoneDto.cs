@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 namespace Iris.Core.Api.V1
 {
     /// <summary>Model base entity details data transfer object.</summary>
-    [DataContract(Name = "ContactPhone", Namespace = Constants.Namespace)]
+    [DataContract(Name = "ContactPhone", Namespace = Namespaces.Api)]
     public class ContactPhoneDto : ModelBaseDto
     {
         /// <summary>Gets or sets the type.</summary>

@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace Iris.Core.Api.V1
 {
     /// <summary>Organization entity details data transfer object.</summary>
-    [DataContract(Name = "Contract", Namespace = Constants.Namespace)]
+    [DataContract(Name = "Contract", Namespace = Namespaces.Api)]
     public class ContractDto : ModelOrgEntityDto
     {
         /// <summary>Gets or sets the description.</summary>

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 namespace Iris.Core.Api.V1
 {
     /// <summary>Model entity details data transfer object.</summary>
-    [DataContract(Name = "CustomAttributeValue", Namespace = Constants.Namespace)]
+    [DataContract(Name = "CustomAttributeValue", Namespace = Namespaces.Api)]
     public class CustomAttributeValueDto : ModelEntityDto
     {
         /// <summary>Gets or sets the value.</summary>

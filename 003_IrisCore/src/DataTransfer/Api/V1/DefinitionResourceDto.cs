@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 namespace Iris.Core.Api.V1
 {
     /// <summary>Model entity details data transfer object.</summary>
-    [DataContract(Name = "DefinitionResource", Namespace = Constants.Namespace)]
+    [DataContract(Name = "DefinitionResource", Namespace = Namespaces.Api)]
     public class DefinitionResourceDto : ModelEntityDto
     {
         /// <summary>Gets or sets the Definition FEMA Id.</summary>

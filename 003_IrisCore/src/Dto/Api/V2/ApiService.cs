@@ -1,6 +1,5 @@
 using Iris.Core.Infrastructure;
 using Iris.Core.Model;
-using Iris.Core.Utility;
 using Iris.Hub.Core.Model;
 using Miroro.Common.Core.Api;
 using Miroro.Common.Core.Infrastructure;
@@ -15,7 +14,7 @@ namespace Iris.Core.Api.V2
 {
     public class ApiService : Api.ApiService, IApiService
     {
-        public ApiService(IRepository repository, IApiCurrentUser currentUser, IApiAuthorizer authorizer, ILogger<IApiService> logger, ApplicationSettings settings) : base(repository, currentUser, authorizer, logger, settings) { }
+        public ApiService(IRepository repository, IApiCurrentUser currentUser, IApiAuthorizer authorizer, ILogger<Api.IApiService> logger, ApplicationSettings settings) : base(repository, currentUser, authorizer, logger, settings) { }
 
         // GetInstance
         // Get the instance information
@@ -197,6 +196,35 @@ namespace Iris.Core.Api.V2
                     return new ResourceDto(record as Iris.Core.Model.Resource) as TAssetDto;
                 else if (typeof(TAsset) == typeof(Iris.Core.Model.Person))
                     return new PersonDto(record as Iris.Core.Model.Person) as TAssetDto;
+                else
+                    return null;
+            }
+
+            return null;
+        }
+
+
+
+        // GetAssetDefinition
+        // Get the detail of an asset's definition
+        public TDefDto GetAssetDefinition<TAsset, TDef, TDefDto>(string ip, int assetId, int definitionId) where TAsset : Asset where TDef : Definition where TDefDto : DefinitionDto
+        {
+            var asset = GetContextEntities<TAsset>().SingleOrDefault(r => r.Id == assetId);
+            TDef record = null;
+
+            if (asset is Iris.Core.Model.Resource resource && resource.DefinitionId == definitionId)
+                record = resource.Definition as TDef;
+            else if (asset is Iris.Core.Model.Person person)
+                record = person.Positions.Where(p => p.DefinitionId == definitionId).Select(p => p.Definition).FirstOrDefault() as TDef;
+
+            Log<TDef>(133, record, ip, typeof(TAsset).Name);
+
+            if (record != null)
+            {
+                if (typeof(TDef) == typeof(Belrelin.Core.Model.Resource.DefinitionResource))
+                    return new ResourceDefinitionDto(assetId, record as Belrelin.Core.Model.Resource.DefinitionResource) as TDefDto;
+                else if (typeof(TDef) == typeof(Belrelin.Core.Model.Position.DefinitionPosition))
+                    return new PersonDefinitionDto(assetId, record as Belrelin.Core.Model.Position.DefinitionPosition) as TDefDto;
                 else
                     return null;
             }

@@ -6,7 +6,7 @@ using Iris.Core.Model;
 
 namespace Iris.Core.Api.V2
 { 
-    [DataContract(Name = "Contact", Namespace = "http://www.api-contracts.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Contact", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
     public class ContactDto : ModelOrgEntityDto
     {
         #region Properties

@@ -5,7 +5,7 @@ using Iris.Core.Model;
 
 namespace Iris.Core.Api.V2
 { 
-    [DataContract(Name = "ContactGroup", Namespace = "http://www.api-contracts.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "ContactGroup", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
     public class ContactGroupDto : ModelOrgEntityDto
     {
         #region Properties

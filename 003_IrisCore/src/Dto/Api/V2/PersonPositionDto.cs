@@ -4,7 +4,7 @@ using Iris.Core.Model;
 
 namespace Iris.Core.Api.V2
 { 
-    [DataContract(Name = "PersonPosition", Namespace = "http://www.api-contracts.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "PersonPosition", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
     public class PersonPositionDto : ModelBaseDto
     {
         #region Properties

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Iris.Core.Api.V2
 { 
-    [DataContract(Name = "Text", Namespace = "http://www.api-contracts.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Text", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
     public class PersonTextDto : ModelBaseDto
     {
         #region Properties

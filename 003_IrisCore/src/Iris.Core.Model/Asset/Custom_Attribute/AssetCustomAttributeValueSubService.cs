@@ -40,7 +40,7 @@ namespace Iris.Core.Model
         public TAssetCustomAttribute Add(int assetId, int customAttributeId, string newCustomAttributeValueName)
         {
             var asset = GetParentSafe(assetId);
-            AssertPermission(Permissions.Modify, asset);
+            AssertPermission((int)OperationType.Update, asset);
 
             var customAttributeValue = new CustomAttributeValue { CustomAttributeId = customAttributeId, Name = newCustomAttributeValueName };
             customAttributeValue = _valueService.Add(customAttributeValue);
@@ -59,7 +59,7 @@ namespace Iris.Core.Model
         {
             var assetAttribute = GetSafe(keyValues);
             var customAttributeValueKey = assetAttribute.Join.GetKeyValues();
-            AssertPermission(Permissions.Modify, assetAttribute.Parent);
+            AssertPermission((int)OperationType.Update, assetAttribute.Parent);
 
             assetAttribute = _repository.Remove(assetAttribute);
             _valueService.RemoveUnsharedUnused(assetAttribute.ParentId, customAttributeValueKey);

@@ -16,7 +16,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing Contract model properties.
     /// </summary>
-    [DataContract(Name = "Contract", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Contract", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class ContractDto : ModelOrgEntityDto
 	{
         #region properties
@@ -77,7 +77,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing CustomAttributeValue model properties.
     /// </summary>
-    [DataContract(Name = "CustomAttributeValue", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "CustomAttributeValue", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class CustomAttributeValueDto : ModelEntityDto
 	{
         #region properties
@@ -125,7 +125,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing Instance model properties.
     /// </summary>
-    [DataContract(Name = "Instance", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Instance", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class InstanceDto : ModelBaseDto
 	{
         #region properties
@@ -228,7 +228,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing Link model properties.
     /// </summary>
-    [DataContract(Name = "Link", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Link", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class LinkDto : ModelEntityDto
 	{
         #region properties
@@ -272,7 +272,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing Location model properties.
     /// </summary>
-    [DataContract(Name = "Location", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Location", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class LocationDto : ModelOrgEntityDto
 	{
         #region properties
@@ -355,7 +355,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing Manufacturer model properties.
     /// </summary>
-    [DataContract(Name = "Manufacturer", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Manufacturer", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class ManufacturerDto : ModelOrgEntityDto
 	{
         #region properties
@@ -399,7 +399,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing ManufacturerModel model properties.
     /// </summary>
-    [DataContract(Name = "ManufacturerModel", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "ManufacturerModel", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class ManufacturerModelDto : ModelEntityDto
 	{
         #region properties
@@ -464,7 +464,7 @@ namespace Iris.Core.Api.V2
 	/// <summary>
 	/// A data transfer object (DTO) used as the base class for all other data transfer object entities used throughout the api.
 	/// </summary>
-	[DataContract(Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+	[DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public abstract class ModelBaseDto : IExtensibleDataObject
     {
         #region IExtensibleDataObject Members 
@@ -494,7 +494,7 @@ namespace Iris.Core.Api.V2
 	/// A data transfer object (DTO) used as the base class for all other data transfer object entities
 	/// that have an <see cref="int"/> id and a <see cref="string"/> name.
 	/// </summary>
-	[DataContract(Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+	[DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public abstract class ModelEntityDto : ModelBaseDto
     {
         #region properties
@@ -540,7 +540,7 @@ namespace Iris.Core.Api.V2
 	/// A data transfer object (DTO) used as the base class for all other data transfer object entities
 	/// that have an organization relationship.
 	/// </summary>
-	[DataContract(Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+	[DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public abstract class ModelOrgEntityDto : ModelEntityDto
 	{
         #region properties
@@ -595,7 +595,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing Org model properties.
     /// </summary>
-    [DataContract(Name = "Org", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Org", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class OrgDto : ModelEntityDto
 	{
 		#region creators
@@ -626,7 +626,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing Owner model properties.
     /// </summary>
-    [DataContract(Name = "Owner", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "Owner", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class OwnerDto : ModelOrgEntityDto
 	{
         #region properties
@@ -670,7 +670,7 @@ namespace Iris.Core.Api.V2
 	/// <summary>
 	/// A data transfer object (DTO) used in the returning a paged list of results.
 	/// </summary>
-	[DataContract(Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+	[DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public abstract class PagedResultDto : IExtensibleDataObject
 	{
 		#region properties
@@ -785,7 +785,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing PersonTraining model properties.
     /// </summary>
-    [DataContract(Name = "PersonTraining", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "PersonTraining", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class PersonTrainingDto : ModelBaseDto
 	{
         #region properties
@@ -838,7 +838,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing ResourceCertification model properties.
     /// </summary>
-    [DataContract(Name = "ResourceCertification", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "ResourceCertification", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class ResourceCertificationDto : ModelBaseDto
 	{
         #region properties
@@ -891,7 +891,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing ResourceContact model properties.
     /// </summary>
-    [DataContract(Name = "ResourceContact", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "ResourceContact", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class ResourceContactDto : ModelBaseDto
 	{
         #region properties
@@ -945,7 +945,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing ResourceContactGroup model properties.
     /// </summary>
-    [DataContract(Name = "ResourceContactGroup", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "ResourceContactGroup", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class ResourceContactGroupDto : ModelBaseDto
 	{
         #region properties
@@ -1016,7 +1016,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing PersonContract model properties.
     /// </summary>
-    [DataContract(Name = "PersonContract", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "PersonContract", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class PersonContractDto : ModelBaseDto
 	{
         #region properties
@@ -1066,7 +1066,7 @@ namespace Iris.Core.Api.V2
     /// <summary>
     /// A data transfer object (DTO) containing ResourceContract model properties.
     /// </summary>
-    [DataContract(Name = "ResourceContract", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+    [DataContract(Name = "ResourceContract", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
 	public class ResourceContractDto : ModelBaseDto
 	{
         #region properties
@@ -1116,7 +1116,7 @@ namespace Iris.Core.Api.V2
 	/// <summary>
 	/// A data transfer object (DTO) containing Person model properties.
 	/// </summary>
-	[DataContract(Name = "Person", Namespace = "http://www.resourcecatalog.example/Iris.Core.Api.V2")]
+	[DataContract(Name = "Person", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2")]
     [Description("External Person")]
 	public class PersonDto : AssetDto
 	{

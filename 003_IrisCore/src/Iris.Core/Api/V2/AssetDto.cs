@@ -5,7 +5,7 @@ using Iris.Core.Model;
 
 namespace Iris.Core.Api.V2
 {
-    [DataContract(Namespace = "http://www.contracts.example/Iris.Core.Api.V2", Name = "Asset")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "Asset")]
     public abstract class AssetDto : ModelOrgEntityDto
     {
         [DataMember(Order = 4)]

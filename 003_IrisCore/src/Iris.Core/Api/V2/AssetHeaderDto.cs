@@ -4,7 +4,7 @@ using Iris.Core.Model;
 
 namespace Iris.Core.Api.V2
 {
-    [DataContract(Namespace = "http://www.contracts.example/Iris.Core.Api.V2", Name = "AssetHeader")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "AssetHeader")]
     public abstract class AssetHeaderDto : ModelOrgEntityDto
     {
         [DataMember(Order = 4)]

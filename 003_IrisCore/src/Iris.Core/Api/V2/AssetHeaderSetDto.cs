@@ -6,7 +6,7 @@ using Iris.Core.Model;
 
 namespace Iris.Core.Api.V2
 {
-    [DataContract(Namespace = "http://www.contracts.example/Iris.Core.Api.V2", Name = "{0}Set")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "{0}Set")]
     public abstract class AssetHeaderSetDto<THeader> : PagedResultDto where THeader : AssetHeaderDto
     {
         [DataMember(Order = 6)]

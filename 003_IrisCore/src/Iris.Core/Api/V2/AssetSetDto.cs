@@ -6,7 +6,7 @@ using Miroro.Common.Core.Utility;
 
 namespace Iris.Core.Api.V2
 {
-    [DataContract(Namespace = "http://www.contracts.example/Iris.Core.Api.V2", Name = "{0}Set")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "{0}Set")]
     public abstract class AssetSetDto<TAssetDto> : PagedResultDto where TAssetDto : AssetDto
     {
         [DataMember(Order = 6)]

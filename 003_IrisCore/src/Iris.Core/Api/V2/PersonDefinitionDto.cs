@@ -4,7 +4,7 @@ using Belrelin.Core.Model.Position;
 
 namespace Iris.Core.Api.V2
 {
-    [DataContract(Namespace = "http://www.contracts.example/Iris.Core.Api.V2", Name = "PersonDefinition")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "PersonDefinition")]
     public class PersonDefinitionDto : Belrelin.Core.Api.V2.DefinitionPositionDto, IAssetDefinitionDto
     {
         [DataMember(Order = 22)]

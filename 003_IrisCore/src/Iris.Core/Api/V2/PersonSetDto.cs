@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using Iris.Core.Model;
 using Miroro.Common.Core.Utility;
 
 namespace Iris.Core.Api.V2
 {
+    [DataContract(Namespace = Namespaces.Api)]
     public class PersonSetDto : AssetSetDto<PersonDto>
     {
         public PersonSetDto()

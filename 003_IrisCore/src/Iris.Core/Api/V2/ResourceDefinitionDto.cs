@@ -4,7 +4,7 @@ using Belrelin.Core.Model.Resource;
 
 namespace Iris.Core.Api.V2
 {
-    [DataContract(Namespace = "http://www.contracts.example/Iris.Core.Api.V2", Name = "ResourceDefinition")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "ResourceDefinition")]
     public class ResourceDefinitionDto : Belrelin.Core.Api.V2.DefinitionResourceDto, IAssetDefinitionDto
     {
         [DataMember(Order = 20)]

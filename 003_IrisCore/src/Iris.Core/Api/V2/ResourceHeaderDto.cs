@@ -4,7 +4,7 @@ using Iris.Core.Model;
 
 namespace Iris.Core.Api.V2
 {
-    [DataContract(Namespace = "http://www.contracts.example/Iris.Core.Api.V2", Name = "ResourceHeader")]
+    [DataContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "ResourceHeader")]
     public class ResourceHeaderDto : AssetHeaderDto
     {
         [DataMember(Order = 5)]

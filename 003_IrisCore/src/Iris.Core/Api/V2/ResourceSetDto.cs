@@ -1,9 +1,11 @@
 using Miroro.Common.Core.Utility;
+using System.Runtime.Serialization;
 using System.Collections.Generic;
 using Iris.Core.Model;
 
 namespace Iris.Core.Api.V2
 {
+    [DataContract(Namespace = Namespaces.Api)]
     public class ResourceSetDto : AssetSetDto<ResourceDto>
     {
         public ResourceSetDto()

@@ -84,7 +84,7 @@ namespace Iris.Core.Model
 		public IEnumerable<UserOrgRole> GetUserRoles(int id)
 		{
 			var org = GetSafe(id);
-			AssertPermission<Org>(Authority.View, org);
+			AssertPermission<Org>((int)OperationType.Read, org);
 
 			return
 				from uor in _repository.GetAll<UserOrgRole>()

@@ -1,5 +1,4 @@
 using Iris.Core.Infrastructure;
-using Iris.Core.Model.Iris;
 using Iris.Hub.Core.Model;
 using LinqKit;
 using Miroro.Common.Core.Infrastructure;

@@ -1,8 +1,6 @@
-using Miroro.Common.Core.Database ;
 using Miroro.Common.Core.Infrastructure ;
 using Miroro.Common.Core.Model ;
 using Iris.Core.Infrastructure ;
-using Iris.Core.Security ;
 using System ;
 using System.Collections.Generic ;
 using System.Linq ;
@@ -48,12 +46,12 @@ namespace Iris.Core.Model
         {
             if (_userSession.CurrentOrg != null)
             {
-                _authorizer.AssertPermission(_targetId, new ModelPermission(ModelPermissionType.List), _userSession.CurrentOrg);
+                _authorizer.AssertPermission(_targetId, (int)OperationType.Read, _userSession.CurrentOrg);
                 return _repository.GetAll<CustomAttribute>(m => m.OrgId == ModelOrg.SharedOrgId || m.OrgId == _userSession.CurrentOrg.Id);
             }
             else
             {
-                var orgs = _authorizer.GetOrgs(_targetId, new ModelPermission(ModelPermissionType.List)).Select(o => o.Id);
+                var orgs = ((IOrgAuthorizer)_authorizer).GetOrgs(_targetId, (int)OperationType.Read).Select(o => o.Id);
                 return _repository.GetAll<CustomAttribute>(m => m.OrgId == ModelOrg.SharedOrgId || orgs.Contains(m.OrgId));
             }
         }

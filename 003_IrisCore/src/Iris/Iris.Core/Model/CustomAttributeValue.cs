@@ -1,12 +1,9 @@
-using Miroro.Common.Core.Constants;
 using Miroro.Common.Core.Model;
-using Miroro.Common.Core.Util;
 using Newtonsoft.Json ;
 using System.ComponentModel ;
 using System.ComponentModel.DataAnnotations ;
 using System.ComponentModel.DataAnnotations.Schema ;
 using System.Runtime.Serialization ;
-using Miroro.Common.Core.Database ;
 
 namespace Iris.Core.Model
 {

@@ -1,7 +1,4 @@
-using Miroro.Common.Core.Constants;
-using Miroro.Common.Core.Util;
 using Miroro.Common.Core.Model ;
-using Miroro.Common.Core.Validation ;
 using Newtonsoft.Json ;
 using System ;
 using System.ComponentModel ;

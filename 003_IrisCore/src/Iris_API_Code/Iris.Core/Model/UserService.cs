@@ -89,8 +89,8 @@ namespace Iris.Core.Model
                 _repository.Add(new UserSetting()
                 {
                     UserId = model.Id,
-                    Name = Settings.IDefaultInstanceId.ToString(),
-                    Value = _settings.GetSystemValue<int>(Settings.IDefaultInstanceId, 25).ToString()
+                    Name = Settings.PageSize.ToString(),
+                    Value = _settings.GetSystemValue<int>(Settings.PageSize, 25).ToString()
                 });
 
                 // Save the default org ID setting.
@@ -155,7 +155,7 @@ namespace Iris.Core.Model
         {
             User origUser = GetSafe(userId);
 
-            User model = (User)origUser.Copy(idOnly: false, shallowCopy: true);
+            User model = (User)origUser.Copy(deep: false, keepIds: true);
 
             var existingUserRoles = _repository.GetAll<UserInstanceOrgRole>().Where(uior => uior.ParentId == userId).ToList();
 
@@ -166,7 +166,7 @@ namespace Iris.Core.Model
 
             var added = new List<UserInstanceOrgRole>();
 
-            AssertPermission((int)Operations.Update, origUser, model);
+            AssertPermission((int)OperationType.Update, origUser, model);
 
             base.OnUpdating(origUser, model, false);
 
@@ -193,12 +193,12 @@ namespace Iris.Core.Model
 
             if (toRemove.Any())
             {
-                Log(SystemEvents.Removed, origUser, typeof(UserInstanceOrgRole).GetDescription());
+                Log((int)LogEvent.RemoveChild, origUser, typeof(UserInstanceOrgRole).GetDescription());
             }
 
             if (toAdd.Any())
             {
-                Log(SystemEvents.Added, origUser, typeof(UserInstanceOrgRole).GetDescription());
+                Log((int)LogEvent.AddChild, origUser, typeof(UserInstanceOrgRole).GetDescription());
             }
 
             return added;
@@ -216,9 +216,9 @@ namespace Iris.Core.Model
         public void ResetPassword(int id, string newPassword)
         {
             User origUser = GetSafe(id);
-            User model = (User)origUser.Copy(idOnly: false, shallowCopy: true);
+            User model = (User)origUser.Copy(deep: false, keepIds: true);
 
-            AssertPermission((int)Operations.Update, origUser, model);
+            AssertPermission((int)OperationType.Update, origUser, model);
 
             base.OnUpdating(origUser, model, false);
 
@@ -233,7 +233,7 @@ namespace Iris.Core.Model
         public override User Remove(int id)
         {
             // Prepare a list of the target users org ids.
-            var targetOrgIds = _orgAuthorizer.GetOrgs(_targetId, (int)Operations.Remove).Select(o => o.Id);
+            var targetOrgIds = _orgAuthorizer.GetOrgs(_targetId, (int)OperationType.Delete).Select(o => o.Id);
             // Get orgs that this user account has been added to and would be deleted from if this user were to be deleted.
             var toBeRemovedAccountOrgIds = _repository.GetAll<UserOrgRole>()
                 .Where(uor => uor.ParentId == id).Select(uor => uor.OrgId);
@@ -313,8 +313,8 @@ namespace Iris.Core.Model
         /// <returns>A list of orgs this user has assigned a role to.</returns>
         public IEnumerable<Org> GetOrgs(bool includeAllOrgs = false)
         {
-            IEnumerable<Org> orgs = _orgAuthorizer.GetOrgs(_targetId, (int)Operations.Update);
-            if (includeAllOrgs && _orgAuthorizer.IsAuthorized(_orgAuthorizer.CurrentUser.Id, _targetId, (int)Operations.Update, 1))
+            IEnumerable<Org> orgs = _orgAuthorizer.GetOrgs(_targetId, (int)OperationType.Update);
+            if (includeAllOrgs && _orgAuthorizer.IsAuthorized(_orgAuthorizer.CurrentUser.Id, _targetId, (int)OperationType.Update, 1))
             {
                 orgs = new Org[] { _repository.Get<Org>(1) }.Concat(orgs);
             }
@@ -324,7 +324,7 @@ namespace Iris.Core.Model
 
         public IEnumerable<Role> GetRoles()
         {
-            _orgAuthorizer.AssertPermission<Role>((int)Operations.View);
+            _orgAuthorizer.AssertPermission<Role>((int)OperationType.Read);
             return _repository.GetAll<Role>().Where(r => !r.IsReserved).OrderBy(r => r.Name);
         }
 
@@ -338,7 +338,7 @@ namespace Iris.Core.Model
 
             Role role = _repository.GetByName<Role>(roleName);
 
-            this.AssertPermission((int)Operations.View, role);
+            this.AssertPermission((int)OperationType.Read, role);
 
             return role;
         }
@@ -348,7 +348,7 @@ namespace Iris.Core.Model
         /// </summary>
         public IEnumerable<Hub.Core.Model.Instance> GetInstances()
         {
-            _authorizer.AssertPermission<Hub.Core.Model.Instance>((int)Operations.View);
+            _authorizer.AssertPermission<Hub.Core.Model.Instance>((int)OperationType.Read);
             return _repository.GetAll<Hub.Core.Model.Instance>().Where(i => i.Id != 1).OrderBy(i => i.Name);
         }
 
@@ -357,7 +357,7 @@ namespace Iris.Core.Model
         /// </summary>
         public IEnumerable<InstanceOrg> GetInstanceOrgs()
         {
-            _authorizer.AssertPermission<Hub.Core.Model.Instance>((int)Operations.View);
+            _authorizer.AssertPermission<Hub.Core.Model.Instance>((int)OperationType.Read);
             return _repository.GetAll<InstanceOrg>().OrderBy(m => m.Name);
         }
 
@@ -367,7 +367,7 @@ namespace Iris.Core.Model
 
             Role role = _repository.GetByName<Role>(roleName);
 
-            this.AssertPermission((int)Operations.View, role);
+            this.AssertPermission((int)OperationType.Read, role);
 
             return role;
         }
@@ -523,7 +523,7 @@ namespace Iris.Core.Model
 
         private void AssertUserOrgUpdatePermission(int orgId)
         {
-            _orgAuthorizer.AssertPermission(_authorizer.CurrentUser.Id, _targetId, (int)Operations.Update, orgId);
+            _orgAuthorizer.AssertPermission(_authorizer.CurrentUser.Id, _targetId, (int)OperationType.Update, orgId);
         }
     }
 }

@@ -1,4 +1,3 @@
-using Iris.Core.Map;
 using Iris.Core.Model;
 using System;
 using System.Collections.Generic;
@@ -10,7 +9,6 @@ using Miroro.Common.Core.Model;
 using Belrelin.Core.Model;
 using Belrelin.Core.Model.Resource;
 using System.Resources;
-using Iris.Core.Contract;
 
 namespace Iris.Core.Infrastructure
 {
@@ -29,7 +27,7 @@ namespace Iris.Core.Infrastructure
             // Permissions (resource): PolicyAll
             CreateRole(context, "System Administrator", true, targetMap, new Dictionary<Type, OperationType[]>
             {
-                {typeof(Object), new OperationType[]{OperationType.ALL}},
+                {typeof(Object), new OperationType[]{OperationType.All}},
             });
 
             context.SaveChanges();
@@ -38,101 +36,101 @@ namespace Iris.Core.Infrastructure
             // Permissions (resource): PolicyRestricted
             CreateRole(context, "Resource Typing Definition Manager", false, targetMap, new Dictionary<Type, OperationType[]>
             {
-                {typeof(DefinitionResource), new OperationType[]{OperationType.ALL}},
-                {typeof(Kind), new OperationType[]{OperationType.ALL}},
-                {typeof(Component), new OperationType[]{OperationType.ALL}},
-                {typeof(Metric), new OperationType[]{OperationType.ALL}},
-                {typeof(Capability), new OperationType[]{OperationType.ALL}},
-                {typeof(Category), new OperationType[]{OperationType.ALL}},
-                {typeof(MissionArea), new OperationType[]{OperationType.ALL}},
-                {typeof(CoreCapability), new OperationType[]{OperationType.ALL}},
-                {typeof(DefinitionType), new OperationType[]{OperationType.ALL}},
-					 {typeof(Iris.Core.Model.DefinitionConfig), new OperationType[]{OperationType.ALL}}
+                {typeof(DefinitionResource), new OperationType[]{OperationType.All}},
+                {typeof(Kind), new OperationType[]{OperationType.All}},
+                {typeof(Component), new OperationType[]{OperationType.All}},
+                {typeof(Metric), new OperationType[]{OperationType.All}},
+                {typeof(Capability), new OperationType[]{OperationType.All}},
+                {typeof(Category), new OperationType[]{OperationType.All}},
+                {typeof(MissionArea), new OperationType[]{OperationType.All}},
+                {typeof(CoreCapability), new OperationType[]{OperationType.All}},
+                {typeof(DefinitionType), new OperationType[]{OperationType.All}},
+					 {typeof(Iris.Core.Model.DefinitionConfig), new OperationType[]{OperationType.All}}
 				 });
 
             // Permissions (org): Custom role (all or mixed)
             // Permissions (resource): PolicyRestricted
             CreateRole(context, "Organization Administrator", false, targetMap, new Dictionary<Type, OperationType[]>
             {
-                {typeof(Certification), new OperationType[]{OperationType.ALL}},
-                {typeof(Contact), new OperationType[]{OperationType.ALL}},
-                {typeof(ContactGroup), new OperationType[]{OperationType.ALL}},
-                {typeof(Iris.Core.Model.Contract), new OperationType[]{OperationType.ALL}},
-                {typeof(CustomAttribute), new OperationType[]{OperationType.ALL}},
-                {typeof(Location), new OperationType[]{OperationType.ALL}},
-                {typeof(Manufacturer), new OperationType[]{OperationType.ALL}},
-                {typeof(Owner), new OperationType[]{OperationType.ALL}},
-                {typeof(DefinitionResource), new OperationType[]{OperationType.QUERY}},
-                {typeof(Category), new OperationType[]{OperationType.QUERY}},
-                {typeof(MissionArea), new OperationType[]{OperationType.QUERY}},
-                {typeof(CoreCapability), new OperationType[]{OperationType.QUERY}},
-                {typeof(Kind), new OperationType[]{OperationType.QUERY}},
-                {typeof(DefinitionType), new OperationType[]{OperationType.QUERY}},
-                { typeof(Resource), new OperationType[] { OperationType.ALL } },
-                { typeof(Role), new OperationType[] { OperationType.QUERY } },
-                { typeof(User), new OperationType[] { OperationType.ALL } },
+                {typeof(Certification), new OperationType[]{OperationType.All}},
+                {typeof(Contact), new OperationType[]{OperationType.All}},
+                {typeof(ContactGroup), new OperationType[]{OperationType.All}},
+                {typeof(Iris.Core.Model.Contract), new OperationType[]{OperationType.All}},
+                {typeof(CustomAttribute), new OperationType[]{OperationType.All}},
+                {typeof(Location), new OperationType[]{OperationType.All}},
+                {typeof(Manufacturer), new OperationType[]{OperationType.All}},
+                {typeof(Owner), new OperationType[]{OperationType.All}},
+                {typeof(DefinitionResource), new OperationType[]{OperationType.Read}},
+                {typeof(Category), new OperationType[]{OperationType.Read}},
+                {typeof(MissionArea), new OperationType[]{OperationType.Read}},
+                {typeof(CoreCapability), new OperationType[]{OperationType.Read}},
+                {typeof(Kind), new OperationType[]{OperationType.Read}},
+                {typeof(DefinitionType), new OperationType[]{OperationType.Read}},
+                { typeof(Resource), new OperationType[] { OperationType.All } },
+                { typeof(Role), new OperationType[] { OperationType.Read } },
+                { typeof(User), new OperationType[] { OperationType.All } },
             });
 
             // Permissions (org): PolicyRestricted
             // Permissions (resource): PolicyRestricted
             CreateRole(context, "Resource Manager", false, targetMap, new Dictionary<Type, OperationType[]>
             {
-                {typeof(Certification), new OperationType[]{OperationType.ALL}},
-                {typeof(Contact), new OperationType[]{OperationType.ALL}},
-                {typeof(ContactGroup), new OperationType[]{OperationType.ALL}},
-                {typeof(Iris.Core.Model.Contract), new OperationType[]{OperationType.ALL}},
-                {typeof(CustomAttribute), new OperationType[]{OperationType.ALL}},
-                {typeof(Location), new OperationType[]{OperationType.ALL}},
-                {typeof(Manufacturer), new OperationType[]{OperationType.ALL}},
-                {typeof(Owner), new OperationType[]{OperationType.ALL}},
-                {typeof(DefinitionResource), new OperationType[]{OperationType.QUERY}},
-                {typeof(Category), new OperationType[]{OperationType.QUERY}},
-                {typeof(MissionArea), new OperationType[]{OperationType.QUERY}},
-                {typeof(CoreCapability), new OperationType[]{OperationType.QUERY}},
-                {typeof(Kind), new OperationType[]{OperationType.QUERY}},
-                {typeof(DefinitionType), new OperationType[]{OperationType.QUERY}},
-					 {typeof(Resource), new OperationType[]{OperationType.ALL}}
+                {typeof(Certification), new OperationType[]{OperationType.All}},
+                {typeof(Contact), new OperationType[]{OperationType.All}},
+                {typeof(ContactGroup), new OperationType[]{OperationType.All}},
+                {typeof(Iris.Core.Model.Contract), new OperationType[]{OperationType.All}},
+                {typeof(CustomAttribute), new OperationType[]{OperationType.All}},
+                {typeof(Location), new OperationType[]{OperationType.All}},
+                {typeof(Manufacturer), new OperationType[]{OperationType.All}},
+                {typeof(Owner), new OperationType[]{OperationType.All}},
+                {typeof(DefinitionResource), new OperationType[]{OperationType.Read}},
+                {typeof(Category), new OperationType[]{OperationType.Read}},
+                {typeof(MissionArea), new OperationType[]{OperationType.Read}},
+                {typeof(CoreCapability), new OperationType[]{OperationType.Read}},
+                {typeof(Kind), new OperationType[]{OperationType.Read}},
+                {typeof(DefinitionType), new OperationType[]{OperationType.Read}},
+					 {typeof(Resource), new OperationType[]{OperationType.All}}
 				 });
 
             // Permissions (org): Custom role (customized from chosen role)
             // Permissions (resource): Custom role (derived from selected frameworks - above)
             CreateRole(context, "Resource Entry", false, targetMap, new Dictionary<Type, OperationType[]>
 			{
-                {typeof(Certification), new OperationType[]{OperationType.CREATE, OperationType.QUERY, OperationType.UPDATE}},
-                {typeof(Contact), new OperationType[]{OperationType.CREATE, OperationType.QUERY, OperationType.UPDATE}},
-                {typeof(ContactGroup), new OperationType[]{OperationType.CREATE, OperationType.QUERY, OperationType.UPDATE}},
-                {typeof(Iris.Core.Model.Contract), new OperationType[]{OperationType.CREATE, OperationType.QUERY, OperationType.UPDATE}},
-                {typeof(CustomAttribute), new OperationType[]{OperationType.QUERY}},
-                {typeof(Location), new OperationType[]{OperationType.CREATE, OperationType.QUERY, OperationType.UPDATE}},
-                {typeof(Manufacturer), new OperationType[]{OperationType.CREATE, OperationType.QUERY, OperationType.UPDATE}},
-                {typeof(Owner), new OperationType[]{OperationType.CREATE, OperationType.QUERY, OperationType.UPDATE}},
-                {typeof(DefinitionResource), new OperationType[]{OperationType.QUERY}},
-                {typeof(Category), new OperationType[]{OperationType.QUERY}},
-                {typeof(MissionArea), new OperationType[]{OperationType.QUERY}},
-                {typeof(CoreCapability), new OperationType[]{OperationType.QUERY}},
-                {typeof(Kind), new OperationType[]{OperationType.QUERY}},
-                {typeof(DefinitionType), new OperationType[]{OperationType.QUERY}},
-                { typeof(Resource), new OperationType[] { OperationType.CREATE, OperationType.QUERY, OperationType.UPDATE } },
+                {typeof(Certification), new OperationType[]{OperationType.Create, OperationType.Read, OperationType.Update}},
+                {typeof(Contact), new OperationType[]{OperationType.Create, OperationType.Read, OperationType.Update}},
+                {typeof(ContactGroup), new OperationType[]{OperationType.Create, OperationType.Read, OperationType.Update}},
+                {typeof(Iris.Core.Model.Contract), new OperationType[]{OperationType.Create, OperationType.Read, OperationType.Update}},
+                {typeof(CustomAttribute), new OperationType[]{OperationType.Read}},
+                {typeof(Location), new OperationType[]{OperationType.Create, OperationType.Read, OperationType.Update}},
+                {typeof(Manufacturer), new OperationType[]{OperationType.Create, OperationType.Read, OperationType.Update}},
+                {typeof(Owner), new OperationType[]{OperationType.Create, OperationType.Read, OperationType.Update}},
+                {typeof(DefinitionResource), new OperationType[]{OperationType.Read}},
+                {typeof(Category), new OperationType[]{OperationType.Read}},
+                {typeof(MissionArea), new OperationType[]{OperationType.Read}},
+                {typeof(CoreCapability), new OperationType[]{OperationType.Read}},
+                {typeof(Kind), new OperationType[]{OperationType.Read}},
+                {typeof(DefinitionType), new OperationType[]{OperationType.Read}},
+                { typeof(Resource), new OperationType[] { OperationType.Create, OperationType.Read, OperationType.Update } },
             });
 
             // Permissions (org): Custom role (restricted, no modifications)
             // Permissions (resource): PolicyRestricted
             CreateRole(context, "Resource Viewer", false, targetMap, new Dictionary<Type, OperationType[]>
             {
-                {typeof(Certification), new OperationType[]{OperationType.QUERY}},
-                {typeof(Contact), new OperationType[]{OperationType.QUERY}},
-                {typeof(ContactGroup), new OperationType[]{OperationType.QUERY}},
-                {typeof(Iris.Core.Model.Contract), new OperationType[]{OperationType.QUERY}},
-                {typeof(Location), new OperationType[]{OperationType.QUERY}},
-                {typeof(Manufacturer), new OperationType[]{OperationType.QUERY}},
-                {typeof(Owner), new OperationType[]{OperationType.QUERY}},
-                {typeof(DefinitionResource), new OperationType[]{OperationType.QUERY}},
-                {typeof(Category), new OperationType[]{OperationType.QUERY}},
-                {typeof(MissionArea), new OperationType[]{OperationType.QUERY}},
-                {typeof(CoreCapability), new OperationType[]{OperationType.QUERY}},
-                {typeof(Kind), new OperationType[]{OperationType.QUERY}},
-                {typeof(DefinitionType), new OperationType[]{OperationType.QUERY}},
-                { typeof(Resource), new OperationType[] { OperationType.QUERY } },
+                {typeof(Certification), new OperationType[]{OperationType.Read}},
+                {typeof(Contact), new OperationType[]{OperationType.Read}},
+                {typeof(ContactGroup), new OperationType[]{OperationType.Read}},
+                {typeof(Iris.Core.Model.Contract), new OperationType[]{OperationType.Read}},
+                {typeof(Location), new OperationType[]{OperationType.Read}},
+                {typeof(Manufacturer), new OperationType[]{OperationType.Read}},
+                {typeof(Owner), new OperationType[]{OperationType.Read}},
+                {typeof(DefinitionResource), new OperationType[]{OperationType.Read}},
+                {typeof(Category), new OperationType[]{OperationType.Read}},
+                {typeof(MissionArea), new OperationType[]{OperationType.Read}},
+                {typeof(CoreCapability), new OperationType[]{OperationType.Read}},
+                {typeof(Kind), new OperationType[]{OperationType.Read}},
+                {typeof(DefinitionType), new OperationType[]{OperationType.Read}},
+                { typeof(Resource), new OperationType[] { OperationType.Read } },
             });
 
             context.SaveChanges();
@@ -170,7 +168,7 @@ namespace Iris.Core.Infrastructure
             var roleSet = context.Set<Role>();
             var userOrgRoleSet = context.Set<UserOrgRole>();
 
-            string adminUsername = _appSettings.GetValue<string>(Settings.STD_ADMIN_USER, "admin");
+            string adminUsername = _appSettings.GetValue<string>(Settings.AdminUsername, "admin");
 
             userSet.AddOrUpdate(q => q.Id,
                 new User
@@ -185,7 +183,7 @@ namespace Iris.Core.Infrastructure
             userSet.AddOrUpdate(q => q.Id,
                new User
                {
-                   Username = _appSettings.GetValue<string>(Settings.STD_ADMIN_USER, "admin"),
+                   Username = _appSettings.GetValue<string>(Settings.AdminUsername, "admin"),
                    Name = "Administrator User",
                    IsReserved = true,
                    Type = UserType.Standard
@@ -218,8 +216,8 @@ namespace Iris.Core.Infrastructure
                 new UserSetting()
                 {
                     UserId = publicUserId,
-                    Name = Settings.BROWSE_RESULTS_PER_PAGE.ToString(),
-                    Value = _appSettings.GetValue<int>(Settings.BROWSE_RESULTS_PER_PAGE, 25).ToString()
+                    Name = Settings.PageSize.ToString(),
+                    Value = _appSettings.GetValue<int>(Settings.PageSize, 25).ToString()
                 },
                 new UserSetting()
                 {
@@ -234,7 +232,7 @@ namespace Iris.Core.Infrastructure
                 new UserPassword()
                 {
                     UserId = adminUserId,
-                    Password = _passwordUtility.Hash(_appSettings.GetValue<string>(Settings.STD_ADMIN_PASSWORD, "admin123")),
+                    Password = _passwordUtility.Hash(_appSettings.GetValue<string>(Settings.AdminPassword, "admin123")),
                     Created = DateTime.Now,
                     IsSingleUse = true
                 }
@@ -245,8 +243,8 @@ namespace Iris.Core.Infrastructure
                 new UserSetting()
                 {
                     UserId = adminUserId,
-                    Name = Settings.BROWSE_RESULTS_PER_PAGE.ToString(),
-                    Value = _appSettings.GetValue<int>(Settings.BROWSE_RESULTS_PER_PAGE, 25).ToString()
+                    Name = Settings.PageSize.ToString(),
+                    Value = _appSettings.GetValue<int>(Settings.PageSize, 25).ToString()
                 },
                 new UserSetting()
                 {

@@ -1,12 +1,10 @@
 #region Namespace
 
-using Iris.Core.Data;
 using Iris.Core.Model;
 using Iris.Hub.Core.Model;
 using LinqKit;
 using Microsoft.SqlServer.Management.Common;
 using Microsoft.SqlServer.Management.Smo;
-using Microsoft.SqlServer.Management.Smo.Agent;
 using Newtonsoft.Json;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Core.Model;
@@ -171,7 +169,7 @@ namespace Iris.Core.Infrastructure
                     { typeof(Metric), new [] { OperationType.Delete } },
                     { typeof(Capability), new [] { OperationType.Delete } },
                     { typeof(DefinitionResource), new [] { OperationType.Delete } },
-                    { typeof(WebEoc), new [] { OperationType.Delete } },
+                    { typeof(Iris.Core.Model.WebEoc), new [] { OperationType.Delete } },
                     { typeof(File), new [] { OperationType.Create } },
                     { typeof(Link), new [] { OperationType.Create } },
                     { typeof(Contact), new [] { OperationType.Read } },
@@ -201,7 +199,7 @@ namespace Iris.Core.Infrastructure
                     { typeof(Metric), new [] { OperationType.Delete } },
                     { typeof(Capability), new [] { OperationType.Delete } },
                     { typeof(DefinitionResource), new [] { OperationType.Delete } },
-                    { typeof(WebEoc), new [] { OperationType.Delete } },
+                    { typeof(Iris.Core.Model.WebEoc), new [] { OperationType.Delete } },
                     { typeof(File), new [] { OperationType.Create } },
                     { typeof(Link), new [] { OperationType.Create } },
                     { typeof(Contact), new [] { OperationType.Create, OperationType.Delete, OperationType.Update } },
@@ -231,7 +229,7 @@ namespace Iris.Core.Infrastructure
                     { typeof(Metric), new [] { OperationType.Delete } },
                     { typeof(Capability), new [] { OperationType.Delete } },
                     { typeof(DefinitionResource), new [] { OperationType.Delete } },
-                    { typeof(WebEoc), new [] { OperationType.Delete } },
+                    { typeof(Iris.Core.Model.WebEoc), new [] { OperationType.Delete } },
                     { typeof(Contact), new [] { OperationType.Delete } },
                     { typeof(ContactGroup), new [] { OperationType.Delete } },
                     { typeof(Contract), new [] { OperationType.Delete } },
@@ -430,8 +428,8 @@ namespace Iris.Core.Infrastructure
             MetricType mt = context.Set<MetricType>().Where(mt2 => mt2.Name.Equals("TotalTier2Definitions", StringComparison.OrdinalIgnoreCase)).SingleOrDefault();
             if (mt != null)
             {
-                mt.Name = MetricTypeValue.TotalTypedDefinitions.ToString();
-                mt.Description = typeof(MetricTypeValue).GetDescription(MetricTypeValue.TotalTypedDefinitions.ToString());
+                mt.Name = MetricTypeValue.TotalLocalTierDefinitions.ToString();
+                mt.Description = typeof(MetricTypeValue).GetDescription(MetricTypeValue.TotalLocalTierDefinitions.ToString());
             }
 
             DbSet<DefinitionConfig> defConfigSet = context.Set<DefinitionConfig>();

@@ -1,4 +1,3 @@
-using Miroro.Common.Core.Infrastructure.Helpers;
 using System;
 using System.Collections;
 using System.Collections.Generic;

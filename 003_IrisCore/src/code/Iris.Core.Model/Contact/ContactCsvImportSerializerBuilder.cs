@@ -16,17 +16,17 @@ namespace Iris.Core.Model
         {
             var importSerializer = new List<CsvImportSerializer>();
 
-            importSerializer.Add(new CsvImportSerializer<Contact>(r => r.Get("Name", string.Empty), r => !string.IsNullOrEmpty(r["Name"]),
+            importSerializer.Add(new CsvImportSerializer<Contact>(r => r.Get("Name", string.Empty), r => !string.IsNullOrEmpty(r["Name"]), new[] {
                 new CsvImportColumnMapping<Contact, string>(r => r["Name"], (m, v) => m.Name = v),
-                new CsvImportColumnMapping<Contact, string>(r => r.Get("Title", null), (m, v) => m.Title = v),
-                new CsvImportColumnMapping<Contact, string>(r => r.Get("Affiliation", null), (m, v) => m.Affiliation = v),
-                new CsvImportColumnMapping<Contact, string>(r => r.Get("Email", null), (m, v) => m.Email = v),
-                new CsvImportColumnMapping<Contact, string>(r => r.Get("Notes", null), (m, v) => m.Notes = v)
-            ).AddReference(new CsvImportReferenceMapping<Contact, Org>(r => r["Organization"], (m, v) => m.OrgId = v)));
+                new CsvImportColumnMapping<Contact, string>(r => r.Get("Title", (string)null), (m, v) => m.Title = v),
+                new CsvImportColumnMapping<Contact, string>(r => r.Get("Affiliation", (string)null), (m, v) => m.Affiliation = v),
+                new CsvImportColumnMapping<Contact, string>(r => r.Get("Email", (string)null), (m, v) => m.Email = v),
+                new CsvImportColumnMapping<Contact, string>(r => r.Get("Notes", (string)null), (m, v) => m.Notes = v)
+            }, new[] { new CsvImportReferenceMapping<Contact, Org>(r => r["Organization"], (m, v) => m.OrgId = v) }));
 
-            importSerializer.Add(new CsvImportSerializer<Org>(r => r.Get("Organization", string.Empty),
+            importSerializer.Add(new CsvImportSerializer<Org>(r => r.Get("Organization", string.Empty), new[] {
                 new CsvImportColumnMapping<Org, string>(r => r["Organization"], (m, v) => m.Name = v)
-            ));
+            }));
 
             for (var phone = 1; phone <= 5; phone++)
             {
@@ -42,7 +42,7 @@ namespace Iris.Core.Model
             var columnName = "Phone " + phone;
             var phoneType = new CsvImportSerializer<PhoneType>(r => r.GetParentheticalSecond(columnName, string.Empty),
                 r => !string.IsNullOrEmpty(r.GetParentheticalSecond(columnName)),
-                new CsvImportColumnMapping<PhoneType, string>(r => r.GetParentheticalSecond(columnName), (m, v) => m.Name = v));
+                new[] { new CsvImportColumnMapping<PhoneType, string>(r => r.GetParentheticalSecond(columnName), (m, v) => m.Name = v) });
             return phoneType;
         }
 
@@ -52,11 +52,12 @@ namespace Iris.Core.Model
             return new CsvImportSerializer<ContactPhone>(
                     r => r.Get("Name", string.Empty) + " " + r.GetParentheticalSecond(columnName, string.Empty),
                     r => !string.IsNullOrEmpty(r.GetParentheticalFirst(columnName)),
-                    new CsvImportColumnMapping<ContactPhone, string>(r => r.GetParentheticalFirst(columnName), (m, v) => m.Phone = v)
-                )
-                .AddReference(new CsvImportReferenceMapping<ContactPhone, Contact>(r => r["Name"], (m, v) => m.ContactId = v))
-                .AddReference(new CsvImportReferenceMapping<ContactPhone, PhoneType>(r => r.GetParentheticalSecond(columnName), (m, v) => m.TypeId = v))
-            ;
+                    new[] { new CsvImportColumnMapping<ContactPhone, string>(r => r.GetParentheticalFirst(columnName), (m, v) => m.Phone = v) },
+                    new CsvImportReferenceMapping[] {
+                        new CsvImportReferenceMapping<ContactPhone, Contact>(r => r["Name"], (m, v) => m.ContactId = v),
+                        new CsvImportReferenceMapping<ContactPhone, PhoneType>(r => r.GetParentheticalSecond(columnName), (m, v) => m.TypeId = v)
+                    }
+                );
         }
     }
 }

@@ -57,12 +57,12 @@ namespace Iris.Core.Infrastructure
                 this.SeedDefinitionData(context);
                 this.SeedSettingsData(context);
                 this.SeedSecurityData(context);
-                this.SeedLoggingData(context);
+                SeedLoggingData(context);
                 this.SeedResourceData(context);
                 this.SeedFileData(context);
             }
 
-            this.ExecuteDataMigrations(context, new Dictionary<int, Action<DatabaseContext>>()
+            ExecuteDataMigrations(context, new Dictionary<int, Action<DatabaseContext>>()
             {
                 { 1, this.DataMigration1 },
                 { 2, this.DataMigration2 },
@@ -121,7 +121,7 @@ namespace Iris.Core.Infrastructure
         private string GetDatabase()
         {
             var connectionString = this._appSettings.GetValue<string>(CustomSettings.ConnectionString);
-            var server = new Server(new SqlConnection(connectionString).DataSource);
+            var server = new Server(new Microsoft.SqlServer.Management.Common.ServerConnection { ConnectionString = connectionString });
             return string.Join(" ", server.Product, server.Edition, server.Version);
         }
 
@@ -162,13 +162,13 @@ namespace Iris.Core.Infrastructure
             set.AddOrUpdate(
                 new SystemSetting
                 {
-                    Name = Settings.TotalRuns.ToString(),
+                    Name = Settings.DataMigrationVersion.ToString(),
                     Value = 0.ToString()
                 },
                 new SystemSetting
                 {
-                    Name = Settings.UpdateInterval.ToString(),
-                    Value = this._appSettings.GetValue<int>(Settings.UpdateInterval, 25).ToString()
+                    Name = Settings.PageSize.ToString(),
+                    Value = this._appSettings.GetValue<int>(Settings.PageSize, 25).ToString()
                 },
                 new SystemSetting
                 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Miroro.Common.Core.Infrastructure;
 using Belrelin.Core.Model;
 using Belrelin.Core.Model.Resource;
-using Belrelin.Core.Model.Manager.Data;
 using belrelinCategory = Belrelin.Core.Model.Category;
 using belrelinCoreCapability = Belrelin.Core.Model.CoreCapability;
 using belrelinDefinitionType = Belrelin.Core.Model.DefinitionType;
@@ -31,77 +30,77 @@ namespace Iris.Core.Model
 
             serializers.Add(new CsvImportSerializer<Resource>
             (
-                indexPrimary: r => r.Get<string>(ColumnResourceName, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r[ColumnResourceName]),
-                columns: new CsvImportColumnMapping[]
+                getIndexValue: r => r.Get(ColumnResourceName, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r[ColumnResourceName]),
+                columnMappings: new CsvImportColumnMapping[]
                 {
                     new CsvImportColumnMapping<Resource, string>
                     (
-                        source: r => r[ColumnResourceName],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r[ColumnResourceName],
+                        setPropertyValue: (m, v) => m.Name = v
                     ),
                     new CsvImportColumnMapping<Resource, string>
                     (
-                        source: r => r.Get<string>("Resource Alias"),
-                        destination: (m, v) => m.Alias = v
+                        getRowValue: r => r.Get("Resource Alias"),
+                        setPropertyValue: (m, v) => m.Alias = v
                     ),
                     new CsvImportColumnMapping<Resource, int?>
                     (
-                        source: r => r.Get<int?>("Minimum Lead Time (hours)"),
-                        destination: (m, v) => m.MinimumLeadTime = v
+                        getRowValue: r => r.Get("Minimum Lead Time (hours)", default(int?)),
+                        setPropertyValue: (m, v) => m.MinimumLeadTime = v
                     ),
                     new CsvImportColumnMapping<Resource, int?>
                     (
-                        source: r => r.Get<int?>("Maximum Deployment Time (days)"),
-                        destination: (m, v) => m.MaximumDeploymentTime = v
+                        getRowValue: r => r.Get("Maximum Deployment Time (days)", default(int?)),
+                        setPropertyValue: (m, v) => m.MaximumDeploymentTime = v
                     )
                 },
-                references: new CsvImportReferenceMapping[]
+                referenceMappings: new CsvImportReferenceMapping[]
                 {
                     new CsvImportReferenceMapping<Resource, Org>
                     (
-                        source: r => r[ColumnOrg],
-                        destination: (m, v) => m.OrgId = v
+                        getIndexValue: r => r[ColumnOrg],
+                        setReferenceId: (m, v) => m.OrgId = v
                     ),
                     new CsvImportReferenceMapping<Resource, AssetStatus>
                     (
-                        source: r => r[ColumnStatus],
-                        destination: (m, v) => m.StatusId = v
+                        getIndexValue: r => r[ColumnStatus],
+                        setReferenceId: (m, v) => m.StatusId = v
                     ),
                     new CsvImportReferenceMapping<Resource, DefinitionResource>
                     (
-                        source: r => $"{r["Resource Typing Definition ID"]} {r["Resource Typing Definition Name"]}",
-                        destination: (m, v) => m.DefinitionId = v
+                        getIndexValue: r => $"{r["Resource Typing Definition ID"]} {r["Resource Typing Definition Name"]}",
+                        setReferenceId: (m, v) => m.DefinitionId = v
                     ),
                     new CsvImportReferenceMapping<Resource, belrelinDefinitionType>
                     (
-                        source: r => r["Resource Typing Definition Type"],
-                        destination: (m, v) => m.TypeId = v
+                        getIndexValue: r => r["Resource Typing Definition Type"],
+                        setReferenceId: (m, v) => m.TypeId = v
                     ),
                     new CsvImportReferenceMapping<Resource, Location>
                     (
-                        source: r => r["Home Location Name"],
-                        destination: (m, v) => m.HomeLocationId = v
+                        getIndexValue: r => r["Home Location Name"],
+                        setReferenceId: (m, v) => m.HomeLocationId = v
                     ),
                     new CsvImportReferenceMapping<Resource, Location>
                     (
-                        source: r => r["Present Location Name"],
-                        destination: (m, v) => m.PresentLocationId = v
+                        getIndexValue: r => r["Present Location Name"],
+                        setReferenceId: (m, v) => m.PresentLocationId = v
                     ),
                     new CsvImportReferenceMapping<Resource, Owner>
                     (
-                        source: r => r["Owner"],
-                        destination: (m, v) => m.OwnerId = v
+                        getIndexValue: r => r["Owner"],
+                        setReferenceId: (m, v) => m.OwnerId = v
                     ),
                     new CsvImportReferenceMapping<Resource, Manufacturer>
                     (
-                        source: r => r["Manufacturer"],
-                        destination: (m, v) => m.ManufacturerId = v
+                        getIndexValue: r => r["Manufacturer"],
+                        setReferenceId: (m, v) => m.ManufacturerId = v
                     ),
                     new CsvImportReferenceMapping<Resource, ManufacturerModel>
                     (
-                        source: r => r["Model"],
-                        destination: (m, v) => m.ModelId = v
+                        getIndexValue: r => r["Model"],
+                        setReferenceId: (m, v) => m.ModelId = v
                     )
                 }
             ));
@@ -113,124 +112,124 @@ namespace Iris.Core.Model
 
             serializers.Add(new CsvImportSerializer<Org>
             (
-                indexPrimary: r => r.Get<string>(ColumnOrg, string.Empty),
-                columns: new[]
+                getIndexValue: r => r.Get(ColumnOrg, string.Empty),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<Org, string>
                     (
-                        source: r => r[ColumnOrg],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r[ColumnOrg],
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 }
             ));
 
             serializers.Add(new CsvImportSerializer<AssetStatus>
             (
-                indexPrimary: r => r.Get<string>(ColumnStatus, string.Empty),
-                columns: new[]
+                getIndexValue: r => r.Get(ColumnStatus, string.Empty),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<AssetStatus, string>
                     (
-                        source: r => r.Get<string>(ColumnStatus, DefaultStatus),
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r.Get(ColumnStatus, DefaultStatus),
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 }
             ));
 
             serializers.Add(new CsvImportSerializer<belrelinCategory>
             (
-                indexPrimary: r => r.Get<string>("Resource Typing Definition Category", string.Empty),
-                indexPredicate: r => ShouldSerializeDefinitionResource(r) && !string.IsNullOrEmpty(r["Resource Typing Definition Category"]),
-                columns: new[]
+                getIndexValue: r => r.Get("Resource Typing Definition Category", string.Empty),
+                shouldSerialize: r => ShouldSerializeDefinitionResource(r) && !string.IsNullOrEmpty(r["Resource Typing Definition Category"]),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<belrelinCategory, string>
                     (
-                        source: r => r["Resource Typing Definition Category"],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r["Resource Typing Definition Category"],
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 }
             ));
 
             serializers.Add(new CsvImportSerializer<belrelinCoreCapability>
             (
-                indexPrimary: r => r.Get<string>("Resource Typing Definition Primary Core Capability", string.Empty),
-                indexPredicate: r => ShouldSerializeDefinitionResource(r) && !string.IsNullOrEmpty(r["Resource Typing Definition Primary Core Capability"]),
-                columns: new[]
+                getIndexValue: r => r.Get("Resource Typing Definition Primary Core Capability", string.Empty),
+                shouldSerialize: r => ShouldSerializeDefinitionResource(r) && !string.IsNullOrEmpty(r["Resource Typing Definition Primary Core Capability"]),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<belrelinCoreCapability, string>
                     (
-                        source: r => r["Resource Typing Definition Primary Core Capability"],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r["Resource Typing Definition Primary Core Capability"],
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 }
             ));
 
             serializers.Add(new CsvImportSerializer<Kind>
             (
-                indexPrimary: r => r.Get<string>("Resource Typing Definition Kind", string.Empty),
-                indexPredicate: r => ShouldSerializeDefinitionResource(r) && !string.IsNullOrEmpty(r["Resource Typing Definition Kind"]),
-                columns: new[]
+                getIndexValue: r => r.Get("Resource Typing Definition Kind", string.Empty),
+                shouldSerialize: r => ShouldSerializeDefinitionResource(r) && !string.IsNullOrEmpty(r["Resource Typing Definition Kind"]),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<Kind, string>
                     (
-                        source: r => r["Resource Typing Definition Kind"],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r["Resource Typing Definition Kind"],
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 }
             ));
 
             serializers.Add(new CsvImportSerializer<DefinitionResource>
             (
-                indexPrimary: r => r.Get<string>("Resource Typing Definition ID", string.Empty) + " " + r.Get<string>("Resource Typing Definition Name", string.Empty),
-                indexPredicate: r => ShouldSerializeDefinitionResource(r),
-                columns: new CsvImportColumnMapping[]
+                getIndexValue: r => r.Get("Resource Typing Definition ID", string.Empty) + " " + r.Get("Resource Typing Definition Name", string.Empty),
+                shouldSerialize: r => ShouldSerializeDefinitionResource(r),
+                columnMappings: new CsvImportColumnMapping[]
                 {
                     new CsvImportColumnMapping<DefinitionResource, string>
                     (
-                        source: r => r["Resource Typing Definition ID"],
-                        destination: (m, v) => m.FemaId = v
+                        getRowValue: r => r["Resource Typing Definition ID"],
+                        setPropertyValue: (m, v) => m.FemaId = v
                     ),
                     new CsvImportColumnMapping<DefinitionResource, string>
                     (
-                        source: r => r["Resource Typing Definition Name"],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r["Resource Typing Definition Name"],
+                        setPropertyValue: (m, v) => m.Name = v
                     ),
                     new CsvImportColumnMapping<DefinitionResource, Tier>
                     (
-                        source: r => (Tier)r.Get<int>("Resource Typing Definition Tier", 2),
-                        destination: (m, v) => m.Tier = v
+                        getRowValue: r => (Tier)r.Get("Resource Typing Definition Tier", 2),
+                        setPropertyValue: (m, v) => m.Tier = v
                     )
                 },
-                references: new CsvImportReferenceMapping[]
+                referenceMappings: new CsvImportReferenceMapping[]
                 {
                     new CsvImportReferenceMapping<DefinitionResource, belrelinCategory>
                     (
-                        source: r => r["Resource Typing Definition Category"],
-                        destination: (m, v) => m.CategoryId = v
+                        getIndexValue: r => r["Resource Typing Definition Category"],
+                        setReferenceId: (m, v) => m.CategoryId = v
                     ),
                     new CsvImportReferenceMapping<DefinitionResource, belrelinCoreCapability>
                     (
-                        source: r => r["Resource Typing Definition Primary Core Capability"],
-                        destination: (m, v) => m.CoreCapabilityPrimaryId = v
+                        getIndexValue: r => r["Resource Typing Definition Primary Core Capability"],
+                        setReferenceId: (m, v) => m.CoreCapabilityPrimaryId = v
                     ),
                     new CsvImportReferenceMapping<DefinitionResource, Kind>
                     (
-                        source: r => r["Resource Typing Definition Kind"],
-                        destination: (m, v) => m.KindId = v
+                        getIndexValue: r => r["Resource Typing Definition Kind"],
+                        setReferenceId: (m, v) => m.KindId = v
                     )
                 }
             ));
 
             serializers.Add(new CsvImportSerializer<belrelinDefinitionType>
             (
-                indexPrimary: r => r.Get<string>("Resource Typing Definition Type", string.Empty),
-                indexPredicate: r => ShouldSerializeDefinitionResource(r) && !string.IsNullOrEmpty(r["Resource Typing Definition Type"]),
-                columns: new[]
+                getIndexValue: r => r.Get("Resource Typing Definition Type", string.Empty),
+                shouldSerialize: r => ShouldSerializeDefinitionResource(r) && !string.IsNullOrEmpty(r["Resource Typing Definition Type"]),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<belrelinDefinitionType, string>
                     (
-                        source: r => r["Resource Typing Definition Type"],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r["Resource Typing Definition Type"],
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 }
             ));
@@ -240,66 +239,66 @@ namespace Iris.Core.Model
 
             serializers.Add(new CsvImportSerializer<Owner>
             (
-                indexPrimary: r => r.Get<string>("Owner", string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r["Owner"]),
-                columns: new[]
+                getIndexValue: r => r.Get("Owner", string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r["Owner"]),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<Owner, string>
                     (
-                        source: r => r["Owner"],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r["Owner"],
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 },
-                references: new[]
+                referenceMappings: new[]
                 {
                     new CsvImportReferenceMapping<Owner, Org>
                     (
-                        source: r => r[ColumnOrg],
-                        destination: (m, v) => m.OrgId = v
+                        getIndexValue: r => r[ColumnOrg],
+                        setReferenceId: (m, v) => m.OrgId = v
                     )
                 }
             ));
 
             serializers.Add(new CsvImportSerializer<Manufacturer>
             (
-                indexPrimary: r => r.Get<string>("Manufacturer", string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r["Manufacturer"]),
-                columns: new[]
+                getIndexValue: r => r.Get("Manufacturer", string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r["Manufacturer"]),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<Manufacturer, string>
                     (
-                        source: r => r["Manufacturer"],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r["Manufacturer"],
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 },
-                references: new[]
+                referenceMappings: new[]
                 {
                     new CsvImportReferenceMapping<Manufacturer, Org>
                     (
-                        source: r => r[ColumnOrg],
-                        destination: (m, v) => m.OrgId = v
+                        getIndexValue: r => r[ColumnOrg],
+                        setReferenceId: (m, v) => m.OrgId = v
                     )
                 }
             ));
 
             serializers.Add(new CsvImportSerializer<ManufacturerModel>
             (
-                indexPrimary: r => r.Get<string>("Model", string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r["Manufacturer"]) && !string.IsNullOrEmpty(r["Model"]),
-                columns: new[]
+                getIndexValue: r => r.Get("Model", string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r["Manufacturer"]) && !string.IsNullOrEmpty(r["Model"]),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<ManufacturerModel, string>
                     (
-                        source: r => r["Model"],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r["Model"],
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 },
-                references: new[]
+                referenceMappings: new[]
                 {
                     new CsvImportReferenceMapping<ManufacturerModel, Manufacturer>
                     (
-                        source: r => r["Manufacturer"],
-                        destination: (m, v) => m.ManufacturerId = v
+                        getIndexValue: r => r["Manufacturer"],
+                        setReferenceId: (m, v) => m.ManufacturerId = v
                     )
                 }
             ));
@@ -328,72 +327,72 @@ namespace Iris.Core.Model
 
             return new CsvImportSerializer<Location>
             (
-                indexPrimary: r => r.Get<string>(indexColumnName, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r[indexColumnName]),
-                columns: new CsvImportColumnMapping[]
+                getIndexValue: r => r.Get(indexColumnName, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r[indexColumnName]),
+                columnMappings: new CsvImportColumnMapping[]
                 {
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r[indexColumnName],
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r[indexColumnName],
+                        setPropertyValue: (m, v) => m.Name = v
                     ),
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r.Get<string>(type + " Location Description"),
-                        destination: (m, v) => m.Description = v
+                        getRowValue: r => r.Get(type + " Location Description"),
+                        setPropertyValue: (m, v) => m.Description = v
                     ),
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r.Get<string>(type + " Location Address"),
-                        destination: (m, v) => m.Address = v
+                        getRowValue: r => r.Get(type + " Location Address"),
+                        setPropertyValue: (m, v) => m.Address = v
                     ),
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r.Get<string>(type + " Location City"),
-                        destination: (m, v) => m.City = v
+                        getRowValue: r => r.Get(type + " Location City"),
+                        setPropertyValue: (m, v) => m.City = v
                     ),
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r.Get<string>(type + " Location County"),
-                        destination: (m, v) => m.County = v
+                        getRowValue: r => r.Get(type + " Location County"),
+                        setPropertyValue: (m, v) => m.County = v
                     ),
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r.Get<string>(type + " Location State/Province"),
-                        destination: (m, v) => m.StateOrProvince = v
+                        getRowValue: r => r.Get(type + " Location State/Province"),
+                        setPropertyValue: (m, v) => m.StateOrProvince = v
                     ),
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r.Get<string>(type + " Location Postal Code"),
-                        destination: (m, v) => m.PostalCode = v
+                        getRowValue: r => r.Get(type + " Location Postal Code"),
+                        setPropertyValue: (m, v) => m.PostalCode = v
                     ),
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r.Get<string>(type + " Location Response Region"),
-                        destination: (m, v) => m.ResponseRegion = v
+                        getRowValue: r => r.Get(type + " Location Response Region"),
+                        setPropertyValue: (m, v) => m.ResponseRegion = v
                     ),
                     new CsvImportColumnMapping<Location, double?>
                     (
-                        source: r => r.Get<double?>(type + " Location Latitude"),
-                        destination: (m, v) => m.Latitude = v
+                        getRowValue: r => r.Get(type + " Location Latitude", default(double?)),
+                        setPropertyValue: (m, v) => m.Latitude = v
                     ),
                     new CsvImportColumnMapping<Location, double?>
                     (
-                        source: r => r.Get<double?>(type + " Location Longitude"),
-                        destination: (m, v) => m.Longitude = v
+                        getRowValue: r => r.Get(type + " Location Longitude", default(double?)),
+                        setPropertyValue: (m, v) => m.Longitude = v
                     ),
                     new CsvImportColumnMapping<Location, string>
                     (
-                        source: r => r.Get<string>(type + " Location U.S. National Grid (USNG)"),
-                        destination: (m, v) => m.NationalGrid = v
+                        getRowValue: r => r.Get(type + " Location U.S. National Grid (USNG)"),
+                        setPropertyValue: (m, v) => m.NationalGrid = v
                     )
                 },
-                references: new[]
+                referenceMappings: new[]
                 {
                     new CsvImportReferenceMapping<Location, Org>
                     (
-                        source: r => r[ColumnOrg],
-                        destination: (m, v) => m.OrgId = v
+                        getIndexValue: r => r[ColumnOrg],
+                        setReferenceId: (m, v) => m.OrgId = v
                     )
                 }
             );
@@ -428,14 +427,14 @@ namespace Iris.Core.Model
         {
             return new CsvImportSerializer<ContactType>
             (
-                indexPrimary: r => r.GetParentheticalSecond(column, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r.GetParentheticalSecond(column)),
-                columns: new[]
+                getIndexValue: r => r.GetParentheticalSecond(column, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r.GetParentheticalSecond(column)),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<ContactType, string>
                     (
-                        source: r => r.GetParentheticalSecond(column),
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r.GetParentheticalSecond(column),
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 }
             );
@@ -445,42 +444,42 @@ namespace Iris.Core.Model
         {
             return new CsvImportSerializer<Contact>
             (
-                indexPrimary: r => r.GetParentheticalFirst(column, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r.GetParentheticalFirst(column)),
-                columns: new[]
+                getIndexValue: r => r.GetParentheticalFirst(column, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r.GetParentheticalFirst(column)),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<Contact, string>
                     (
-                        source: r => r.GetParentheticalFirst(column),
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r.GetParentheticalFirst(column),
+                        setPropertyValue: (m, v) => m.Name = v
                     ),
                     new CsvImportColumnMapping<Contact, string>
                     (
-                        source: r => r.Get<string>(column + " Title"),
-                        destination: (m, v) => m.Title = v
+                        getRowValue: r => r.Get(column + " Title"),
+                        setPropertyValue: (m, v) => m.Title = v
                     ),
                     new CsvImportColumnMapping<Contact, string>
                     (
-                        source: r => r.Get<string>(column + " Affiliation"),
-                        destination: (m, v) => m.Affiliation = v
+                        getRowValue: r => r.Get(column + " Affiliation"),
+                        setPropertyValue: (m, v) => m.Affiliation = v
                     ),
                     new CsvImportColumnMapping<Contact, string>
                     (
-                        source: r => r.Get<string>(column + " E-mail"),
-                        destination: (m, v) => m.Email = v
+                        getRowValue: r => r.Get(column + " E-mail"),
+                        setPropertyValue: (m, v) => m.Email = v
                     ),
                     new CsvImportColumnMapping<Contact, string>
                     (
-                        source: r => r.Get<string>(column + " Notes"),
-                        destination: (m, v) => m.Notes = v
+                        getRowValue: r => r.Get(column + " Notes"),
+                        setPropertyValue: (m, v) => m.Notes = v
                     )
                 },
-                references: new[]
+                referenceMappings: new[]
                 {
                     new CsvImportReferenceMapping<Contact, Org>
                     (
-                        source: r => r[ColumnOrg],
-                        destination: (m, v) => m.OrgId = v
+                        getIndexValue: r => r[ColumnOrg],
+                        setReferenceId: (m, v) => m.OrgId = v
                     )
                 }
             );
@@ -490,14 +489,14 @@ namespace Iris.Core.Model
         {
             return new CsvImportSerializer<PhoneType>
             (
-                indexPrimary: r => r.GetParentheticalSecond(column, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r.GetParentheticalSecond(column)),
-                columns: new[]
+                getIndexValue: r => r.GetParentheticalSecond(column, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r.GetParentheticalSecond(column)),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<PhoneType, string>
                     (
-                        source: r => r.GetParentheticalSecond(column),
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r.GetParentheticalSecond(column),
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 }
             );
@@ -507,27 +506,27 @@ namespace Iris.Core.Model
         {
             return new CsvImportSerializer<ContactPhone>
             (
-                indexPrimary: r => r.GetParentheticalFirst(contactColumn, string.Empty) + " " + r.GetParentheticalSecond(phoneColumn, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r.GetParentheticalFirst(phoneColumn)),
-                columns: new[]
+                getIndexValue: r => r.GetParentheticalFirst(contactColumn, string.Empty) + " " + r.GetParentheticalSecond(phoneColumn, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r.GetParentheticalFirst(phoneColumn)),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<ContactPhone, string>
                     (
-                        source: r => r.GetParentheticalFirst(phoneColumn),
-                        destination: (m, v) => m.Phone = v
+                        getRowValue: r => r.GetParentheticalFirst(phoneColumn),
+                        setPropertyValue: (m, v) => m.Phone = v
                     )
                 },
-                references: new CsvImportReferenceMapping[]
+                referenceMappings: new CsvImportReferenceMapping[]
                 {
                     new CsvImportReferenceMapping<ContactPhone, Contact>
                     (
-                        source: r => r.GetParentheticalFirst(contactColumn),
-                        destination: (m, v) => m.ContactId = v
+                        getIndexValue: r => r.GetParentheticalFirst(contactColumn),
+                        setReferenceId: (m, v) => m.ContactId = v
                     ),
                     new CsvImportReferenceMapping<ContactPhone, PhoneType>
                     (
-                        source: r => r.GetParentheticalSecond(phoneColumn),
-                        destination: (m, v) => m.TypeId = v
+                        getIndexValue: r => r.GetParentheticalSecond(phoneColumn),
+                        setReferenceId: (m, v) => m.TypeId = v
                     )
                 }
             );
@@ -537,24 +536,24 @@ namespace Iris.Core.Model
         {
             return new CsvImportSerializer<ResourceContact>
             (
-                indexPrimary: r => r.Get<string>(ColumnResourceName, string.Empty) + " " + r.Get<string>(column, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r[column]),
-                references: new CsvImportReferenceMapping[]
+                getIndexValue: r => r.Get(ColumnResourceName, string.Empty) + " " + r.Get(column, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r[column]),
+                referenceMappings: new CsvImportReferenceMapping[]
                 {
                     new CsvImportReferenceMapping<ResourceContact, Resource>
                     (
-                        source: r => r[ColumnResourceName],
-                        destination: (m, v) => m.ResourceId = v
+                        getIndexValue: r => r[ColumnResourceName],
+                        setReferenceId: (m, v) => m.ResourceId = v
                     ),
                     new CsvImportReferenceMapping<ResourceContact, ContactType>
                     (
-                        source: r => r.GetParentheticalSecond(column),
-                        destination: (m, v) => m.TypeId = v
+                        getIndexValue: r => r.GetParentheticalSecond(column),
+                        setReferenceId: (m, v) => m.TypeId = v
                     ),
                     new CsvImportReferenceMapping<ResourceContact, Contact>
                     (
-                        source: r => r.GetParentheticalFirst(column),
-                        destination: (m, v) => m.ContactId = v
+                        getIndexValue: r => r.GetParentheticalFirst(column),
+                        setReferenceId: (m, v) => m.ContactId = v
                     )
                 }
             );
@@ -596,22 +595,22 @@ namespace Iris.Core.Model
         {
             return new CsvImportSerializer<ContactGroup>
             (
-                indexPrimary: r => r.GetParentheticalFirst(column, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r.GetParentheticalFirst(column)),
-                columns: new[]
+                getIndexValue: r => r.GetParentheticalFirst(column, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r.GetParentheticalFirst(column)),
+                columnMappings: new[]
                 {
                     new CsvImportColumnMapping<ContactGroup, string>
                     (
-                        source: r => r.GetParentheticalFirst(column),
-                        destination: (m, v) => m.Name = v
+                        getRowValue: r => r.GetParentheticalFirst(column),
+                        setPropertyValue: (m, v) => m.Name = v
                     )
                 },
-                references: new[]
+                referenceMappings: new[]
                 {
                     new CsvImportReferenceMapping<ContactGroup, Org>
                     (
-                        source: r => r[ColumnOrg],
-                        destination: (m, v) => m.OrgId = v
+                        getIndexValue: r => r[ColumnOrg],
+                        setReferenceId: (m, v) => m.OrgId = v
                     )
                 }
             );
@@ -621,24 +620,24 @@ namespace Iris.Core.Model
         {
             return new CsvImportSerializer<ResourceContactGroup>
             (
-                indexPrimary: r => r.Get<string>(ColumnResourceName, string.Empty) + " " + r.Get<string>(column, string.Empty),
-                indexPredicate: r => !string.IsNullOrEmpty(r[column]),
-                references: new CsvImportReferenceMapping[]
+                getIndexValue: r => r.Get(ColumnResourceName, string.Empty) + " " + r.Get(column, string.Empty),
+                shouldSerialize: r => !string.IsNullOrEmpty(r[column]),
+                referenceMappings: new CsvImportReferenceMapping[]
                 {
                     new CsvImportReferenceMapping<ResourceContactGroup, Resource>
                     (
-                        source: r => r[ColumnResourceName],
-                        destination: (m, v) => m.ResourceId = v
+                        getIndexValue: r => r[ColumnResourceName],
+                        setReferenceId: (m, v) => m.ResourceId = v
                     ),
                     new CsvImportReferenceMapping<ResourceContactGroup, ContactType>
                     (
-                        source: r => r.GetParentheticalSecond(column),
-                        destination: (m, v) => m.TypeId = v
+                        getIndexValue: r => r.GetParentheticalSecond(column),
+                        setReferenceId: (m, v) => m.TypeId = v
                     ),
                     new CsvImportReferenceMapping<ResourceContactGroup, ContactGroup>
                     (
-                        source: r => r.GetParentheticalFirst(column),
-                        destination: (m, v) => m.GroupId = v
+                        getIndexValue: r => r.GetParentheticalFirst(column),
+                        setReferenceId: (m, v) => m.GroupId = v
                     )
                 }
             );

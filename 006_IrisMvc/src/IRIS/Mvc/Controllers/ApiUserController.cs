@@ -19,7 +19,7 @@ namespace Iris.Mvc.Controllers
         public ApiUserController(IUserService userService)
             : base(userService)
         {
-            userService.UserType = UserType.ApiUser;
+            userService.UserType = UserType.Api;
 
             this._userService = userService;
         }

@@ -33,7 +33,7 @@ namespace Iris.Mvc.Api
             if (base.Authenticate())
             {
                 User user = _repository.GetAll<User>().
-                    Where(u => u.Type == UserType.Desktop && u.Username == CurrentUsername).
+                    Where(u => u.Type == UserType.Api && u.Username == CurrentUsername).
                     SingleOrDefault();
 
                 if (user != null) {
@@ -48,7 +48,7 @@ namespace Iris.Mvc.Api
             } 
             else if (HasCredentials)
             {
-                _logger.Log((int)EventType.InvalidLoginAttempt, ipAddress, CurrentUsername);
+                _logger.Log((int)CustomLogEvent.ApiAuthenticationFailure, ipAddress, CurrentUsername);
             }
             return false;
         }

@@ -18,7 +18,7 @@ namespace Iris.Mvc.Api
         {
             _currentUsername    = username;
             _currentUser        = _repository.GetAll<User>().
-                Where(u => u.Type == UserType.Desktop && u.Username == _currentUsername).
+                Where(u => u.Type == UserType.Api && u.Username == _currentUsername).
                 SingleOrDefault();
         }
     }

@@ -25,7 +25,7 @@ namespace Iris.Mvc.Infrastructure
             bool isSuccessLogin = base.LogIn(username, password, remember);
             if (isSuccessLogin)
             {
-                User user = _repository.GetAll<User>().Where(u => u.Type == UserType.Portal && u.Username.Equals(username, StringComparison.OrdinalIgnoreCase)).SingleOrDefault();
+                User user = _repository.GetAll<User>().Where(u => u.Type == UserType.Standard && u.Username.Equals(username, StringComparison.OrdinalIgnoreCase)).SingleOrDefault();
                 if(user != null) {
                     user.IpAddress = HttpContext.Current.Request.UserHostAddress;
 
@@ -53,7 +53,7 @@ namespace Iris.Mvc.Infrastructure
 
         public bool HasAccess(string actionPath)
         {
-            var key = DataKey.Permissions.ToString();
+            var key = DataKey.AuthorizedActions.ToString();
             HashSet<string> permissions = GetValue<HashSet<string>>(key);
             return permissions == null ? false : permissions.Contains(actionPath);
         }
@@ -94,7 +94,7 @@ namespace Iris.Mvc.Infrastructure
 
             UserSetting currentOrgSetting = _repository.GetAll<UserSetting>().
                 Where(us => us.ParentId == _currentUser.CurrentUser.Id &&
-                            us.Name.Equals(CustomSettings.CurrentOrgId.ToString(), StringComparison.OrdinalIgnoreCase)
+                            us.Name.Equals(CustomSettings.OrgId.ToString(), StringComparison.OrdinalIgnoreCase)
                 ).SingleOrDefault();
 
             int currentOrgSettingId = currentOrgSetting != null  ? int.Parse(currentOrgSetting.Value) : 0 ;
@@ -118,7 +118,7 @@ namespace Iris.Mvc.Infrastructure
                     _repository.Add(new UserSetting()
                     {
                         UserId      = _currentUser.CurrentUser.Id,
-                        Name        = CustomSettings.CurrentOrgId.ToString(),
+                        Name        = CustomSettings.OrgId.ToString(),
                         Value       = CurrentOrg.Id.ToString()
                     });
                     _repository.Save();
@@ -165,7 +165,7 @@ namespace Iris.Mvc.Infrastructure
 
         private void InitAuthorizedActions(bool force = false)
         {
-            var key = DataKey.Permissions.ToString();
+            var key = DataKey.AuthorizedActions.ToString();
             HashSet<string> permissions = GetValue<HashSet<string>>(key);
             if (force || permissions == null)
             {
@@ -179,9 +179,9 @@ namespace Iris.Mvc.Infrastructure
                     Select(uor => uor.rp);
 
                     IQueryable<ActionPermission> actionPermissions = _repository.GetAll<ActionPermission>().
-                        Where(ap => (ap.TargetId == (int)PermissionTarget.Global && ap.OperationId == 0) ||
-                            userPermissions.Any(rp => (rp.TargetId == (int)PermissionTarget.Global || rp.TargetId == ap.TargetId) &&
-                                (rp.OperationId == (int)ActionType.All || rp.OperationId == ap.OperationId))
+                        Where(ap => (ap.TargetId == Target.NoTargetId && ap.OperationId == 0) ||
+                            userPermissions.Any(rp => (rp.TargetId == Target.AllTargetsId || rp.TargetId == ap.TargetId) &&
+                                (rp.OperationId == (int)OperationType.All || rp.OperationId == ap.OperationId))
                         );
 
                     permissions = new HashSet<string>(StringComparer.OrdinalIgnoreCase);

@@ -107,7 +107,7 @@ namespace Iris.Core.Model
             {
                 var note = Note.GetDefault(0, isTemplate);
                 def.Capabilities.Add(Capability.GetDefault(isTemplate));
-                note.Note = _settings.GetSystemValue(DefinitionSettings.TemplateResourceNote, "Nationally typed resources represent the minimum criteria for the associated component and capability.");
+                note.Note = _settings.GetSystemValue(DefinitionSettings.ResourceNote, "Nationally typed resources represent the minimum criteria for the associated component and capability.");
                 def.Notes.Add(note);
             }
 
@@ -158,9 +158,9 @@ namespace Iris.Core.Model
             var typeColumns = new TypeColumns()
             {
                 Types = (def is IInstanceAssetDefinition) ? ((IInstanceAssetDefinition)def).GetTypes() : GetTypes().ToList(),
-                MaxColumnsPerRow = _settings.GetSystemValue(DefinitionSettings.TypeColumnSize, 4),
-                DefaultCellText = _settings.GetSystemValue(DefinitionSettings.TypeCellDefaultText, "Not Specified"),
-                DefaultEmptyCellText = _settings.GetSystemValue(DefinitionSettings.TypeCellDefaultEmptyText, "Not Applicable")
+                MaxColumnsPerRow = _settings.GetSystemValue(DefinitionSettings.MaxResourceTypeColumnCount, 4),
+                DefaultCellText = _settings.GetSystemValue(DefinitionSettings.CellText, "Not Specified"),
+                DefaultEmptyCellText = _settings.GetSystemValue(DefinitionSettings.EmptyCellText, "Not Applicable")
             };
 
             var serviceTypeMap = new Dictionary<Type, Func<int, ModelBase>>()
@@ -179,28 +179,28 @@ namespace Iris.Core.Model
 
         public IEnumerable<Kind> GetKinds()
         {
-            _authorizer.AssertPermission<Kind>(ModelPermission.Select);
+            _authorizer.AssertPermission<Kind>((int)OperationType.Read);
 
             return _repository.GetAll<Kind>().OrderBy(m => m.Name);
         }
 
         public IEnumerable<Component> GetComponents()
         {
-            _authorizer.AssertPermission<Component>(ModelPermission.Select);
+            _authorizer.AssertPermission<Component>((int)OperationType.Read);
 
             return _repository.GetAll<Component>().OrderBy(m => m.Name);
         }
 
         public IEnumerable<Metric> GetMetrics()
         {
-            _authorizer.AssertPermission<Metric>(ModelPermission.Select);
+            _authorizer.AssertPermission<Metric>((int)OperationType.Read);
 
             return _repository.GetAll<Metric>().OrderBy(m => m.Name);
         }
 
         public IEnumerable<Capability> GetCapabilities()
         {
-            _authorizer.AssertPermission<Capability>(ModelPermission.Select);
+            _authorizer.AssertPermission<Capability>((int)OperationType.Read);
 
             return _repository.GetAll<Capability>().OrderBy(m => m.Component.Name).ThenBy(m => m.Metric.Name).ThenBy(m => m.Ability);
         }
@@ -216,7 +216,7 @@ namespace Iris.Core.Model
 
         public override IEnumerable<DefinitionType> GetTypes(int id)
         {
-            _authorizer.AssertPermission<DefinitionType>(ModelPermission.Select);
+            _authorizer.AssertPermission<DefinitionType>((int)OperationType.Read);
 
             return _repository.GetAll<DefinitionResourceCapabilityType>().Where(d => d.Parent.ParentId == id).Select(d => d.Type).Distinct().OrderBy(t => t.Order);
         }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using Miroro.Common.Core.Model;
-using Miroro.Common.Core.Util;
 using System.Runtime.Serialization;
 
 namespace Iris.Core.Model

@@ -140,7 +140,7 @@ namespace Iris.Core.Model
             {
                 var note = this.Note.GetDefault();
                 defaultDef.Categories.Add(this.Category.GetDefault(isTemplate));
-                note.Note = this._settings.GetSystemValue(DefinitionSettings.TypedResourceNotation, "Nationally typed resources represent the minimum criteria for the associated category.");
+                note.Note = this._settings.GetSystemValue(DefinitionSettings.PositionNote, "Nationally typed resources represent the minimum criteria for the associated category.");
                 defaultDef.Notes.Add(note);
             }
 
@@ -201,9 +201,9 @@ namespace Iris.Core.Model
             TypeColumns typeColumns = new TypeColumns
             {
                 Types = def is IInstanceAssetDefinition ? ((IInstanceAssetDefinition)def).GetTypes() : this.GetTypes().ToList(),
-                MaxColumnsPerRow = this._settings.GetSystemValue(DefinitionSettings.TypeColumnMax, 2),
-                DefaultCellText = this._settings.GetSystemValue(DefinitionSettings.TypeDefaultText, "Not Specified"),
-                DefaultEmptyCellText = this._settings.GetSystemValue(DefinitionSettings.TypeEmptyCellText, "Not Applicable")
+                MaxColumnsPerRow = this._settings.GetSystemValue(DefinitionSettings.MaxPositionTypeColumnCount, 2),
+                DefaultCellText = this._settings.GetSystemValue(DefinitionSettings.CellText, "Not Specified"),
+                DefaultEmptyCellText = this._settings.GetSystemValue(DefinitionSettings.EmptyCellText, "Not Applicable")
             };
 
             def.PrepareTypeColumns(
@@ -219,7 +219,7 @@ namespace Iris.Core.Model
 
         public IEnumerable<CriteriaCategory> GetCriteriaCategories()
         {
-            this._authorizer.AssertPermission<CriteriaCategory>(Permissions.Read);
+            this._authorizer.AssertPermission<CriteriaCategory>((int)OperationType.Read);
             return this._repository.GetAll<CriteriaCategory>().OrderBy(m => m.Name);
         }
 
@@ -230,7 +230,7 @@ namespace Iris.Core.Model
 
         public override IEnumerable<DefinitionType> GetTypes(int id)
         {
-            this._authorizer.AssertPermission<DefinitionType>(Permissions.Read);
+            this._authorizer.AssertPermission<DefinitionType>((int)OperationType.Read);
             return this._repository.GetAll<DefinitionPositionCategoryType>()
                 .Where(d => d.Parent.ParentId == id)
                 .Select(d => d.Type)

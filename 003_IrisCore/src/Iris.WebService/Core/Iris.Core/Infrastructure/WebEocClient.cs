@@ -20,7 +20,7 @@ namespace Iris.Core.Infrastructure
         private void InitializeUpdateOperations(WebEocType type, WebEoc webEoc, IQueryable<WebEocData> dataOperations, IQueryable<ModelOrgLogJoin> joinModels)
         {
             IQueryable<Log> log = _repository.GetAll<Log>();
-            IQueryable<WebEocData> updateDataOperations = dataOperations.Where(wd => wd.Type == type && wd.OperationId == null && joinModels.Any(jm => jm.InternalIds == wd.InternalIds && log.Any(l => l.Target.Type == jm.TargetType && l.TargetKeys == jm.TargetKeys && (l.Event.OperationId == (int)OperationType.Add || l.Event.OperationId == (int)OperationType.Update || l.Event.OperationId == (int)OperationType.Delete) && l.Timestamp >= wd.LastSent)));
+            IQueryable<WebEocData> updateDataOperations = dataOperations.Where(wd => wd.Type == type && wd.OperationId == null && joinModels.Any(jm => jm.InternalIds == wd.InternalIds && log.Any(l => l.Target.Type == jm.TargetType && l.TargetKeys == jm.TargetKeys && (l.Event.OperationId == (int)OperationType.Create || l.Event.OperationId == (int)OperationType.Update || l.Event.OperationId == (int)OperationType.Delete) && l.Timestamp >= wd.LastSent)));
             if (updateDataOperations.Any())
             {
                 foreach (WebEocData updateDataOperation in updateDataOperations)
@@ -155,7 +155,7 @@ namespace Iris.Core.Infrastructure
                             IRepository repository = sr.GetService<IRepository>();
                             switch ((OperationType)dataOperation.OperationId.Value)
                             {
-                                case OperationType.Add:
+                                case OperationType.Create:
                                     ExecuteAddOperation(repository, client, dtoUtility, dataOperation, results);
                                     break;
                                 case OperationType.Update:

@@ -30,7 +30,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ? _definitionService.GetAll(offset)
                 : _definitionService.Search(query, offset);
 
-            SetViewData(DataKey.Offset, offset);
+            SetViewData(DataKey.OrderedPage, offset);
 
             ViewBag.ObsoleteStatusId = _definitionService.ObsoleteStatusId;
 

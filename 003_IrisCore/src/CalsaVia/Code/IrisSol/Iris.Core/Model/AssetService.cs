@@ -123,7 +123,7 @@ namespace Iris.Core.Model
             // Require create permission on the asset to clone it.  Also, we have pre-set ownening org
             // on this function since we want the resulting assets to be in the same org as the original.
             // see GetCloneDistincter()..
-            AssertPermission(ActionType.Create, exampleAsset);
+            AssertPermission((int)OperationType.Create, exampleAsset);
 
             if (count > maxClones)
             {
@@ -187,16 +187,16 @@ namespace Iris.Core.Model
         {
             TAsset asset = GetSafe(assetId);
 
-            AssertPermission(ActionType.Read, asset);
+            AssertPermission((int)OperationType.Read, asset);
 
             return _imageManager.GetImage(asset.ImageId.Value);
         }
 
         public Image AddImage(Int32 assetId, File file)
         {
-            TAsset asset = GetSafe(assetId).Copy(deep: false, relations: true);
+            TAsset asset = (TAsset)GetSafe(assetId).Copy(deep: false, keepIds: true);
 
-            AssertPermission(ActionType.ChangeConfiguration, asset);
+            AssertPermission((int)OperationType.Update, asset);
 
             Image image = _imageManager.AddImage(file);
 
@@ -217,9 +217,9 @@ namespace Iris.Core.Model
 
         public Image RemoveImage(Int32 assetId)
         {
-            TAsset asset = GetSafe(assetId).Copy(deep: false, relations: true);
+            TAsset asset = (TAsset)GetSafe(assetId).Copy(deep: false, keepIds: true);
 
-            AssertPermission(ActionType.ChangeConfiguration, asset);
+            AssertPermission((int)OperationType.Update, asset);
 
             if (asset.ImageId != null)
             {
@@ -282,7 +282,7 @@ namespace Iris.Core.Model
 
             //Because the expected behavior is signle page results (as the class is named InstanceAssetQueryResults),
             //set set the page size to no less then the page size.
-            int pageSize = _settings.GetValue<int>(Settings.Grid_Page_Size, 25);
+            int pageSize = _settings.GetValue<int>(Settings.PageSize, 25);
 
             GetLocalExternalQueries(queries, out InstanceAssetQueryOffset localQuery, out IEnumerable<InstanceAssetQueryOffset> externalQueries);
             //Start async request to external instances
@@ -307,7 +307,8 @@ namespace Iris.Core.Model
 
         public virtual ModelBase Import(ImportModelManager manager, ImportModelTypeMetaData modelTypeMeta, ModelBase model)
         {
-            var referenceHandler = new ImportModelOrgEntityReuseOrAddHandler<TAsset>(_repository, _authorizer);
+            var referenceHandler = new ImportModelOrgEntityReuseOrAddHandler<TAsset>(_repository, _authorizer,
+                new ModelOrgEntityMatcher<TAsset>(_repository), new ModelNameGenerator<TAsset>(new ModelOrgEntityMatcher<TAsset>(_repository), m => m.Name));
             return ImportInternal(manager, modelTypeMeta, model, referenceHandler);
         }
         #endregion Methods - IImportHandler Implementation
@@ -326,8 +327,8 @@ namespace Iris.Core.Model
 
         public IEnumerable<InstanceOrg> GetInstanceOrgs()
         {
-            IEnumerable<Org> orgs = _authorizer.GetOrgs<TAsset>(ActionType.Read);
-            IEnumerable<InstanceOrg> externalOrgs = _externalInstanceService.GetOrgs<TAsset>(ActionType.Read);
+            IEnumerable<Org> orgs = ((IOrgAuthorizer)_authorizer).GetOrgs<TAsset>((int)OperationType.Read);
+            IEnumerable<InstanceOrg> externalOrgs = _externalInstanceService.GetOrgs<TAsset>((int)OperationType.Read);
 
             var localInstance = _repository.GetAll<Instance>().Where(i => i.Id == LocalInstanceId).Single();
 
@@ -483,7 +484,7 @@ namespace Iris.Core.Model
 
         protected virtual TAsset Clone(IModelDistinctor<TAsset> distinctor, TAsset modelOrig)
         {
-            TAsset asset = modelOrig.Copy(deep: true, relations: false);
+            TAsset asset = (TAsset)modelOrig.Copy(deep: true, keepIds: false);
             distinctor.MakeDistinct(asset);
             
             //  Reset the status of the cloned asset to "Ready"
@@ -501,7 +502,7 @@ namespace Iris.Core.Model
             IQueryable<TAsset> searchResult = null;
             if (query.OrgIds != null && query.OrgIds.Any())
             {
-                var orgIds = _authorizer.GetOrgs(_targetId, ActionType.Read).Select(o => o.Id);
+                var orgIds = ((IOrgAuthorizer)_authorizer).GetOrgs(_targetId, (int)OperationType.Read).Select(o => o.Id);
                 searchResult = _repository.GetAll<TAsset>(_ => orgIds.Contains(_.OrgId));
 
             }

@@ -1,4 +1,3 @@
-using Iris.Core.Security;
 using Iris.Hub.Core.Model;
 using Newtonsoft.Json;
 using System;

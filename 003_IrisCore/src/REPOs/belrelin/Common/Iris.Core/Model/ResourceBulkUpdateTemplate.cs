@@ -1,4 +1,3 @@
-using Iris.Core.Security;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

@@ -1,6 +1,5 @@
 using Iris.Core.Model;
 using Newtonsoft.Json;
-using Miroro.Common.Core.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;

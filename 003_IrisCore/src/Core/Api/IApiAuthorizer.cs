@@ -1,0 +1,8 @@
+using Iris.Core.Infrastructure;
+
+namespace Iris.Core.Api
+{
+    public interface IApiAuthorizer : IOrgAuthorizer
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Miroro.Common.Core.Infrastructure;
+
+namespace Miroro.Common.Core.Api
+{
+    public interface IApiCurrentUser : ICurrentUser
+    {
+    }
+}

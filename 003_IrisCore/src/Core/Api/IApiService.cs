@@ -1,0 +1,8 @@
+using System;
+
+namespace Iris.Core.Api
+{
+    public interface IApiService : IDisposable
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Iris.Core.Infrastructure
+{
+    public interface IInstanceHubClient : Miroro.Common.Core.Infrastructure.IScheduledTask
+    {
+    }
+}

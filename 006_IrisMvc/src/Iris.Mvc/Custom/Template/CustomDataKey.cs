@@ -1,0 +1,8 @@
+namespace Iris.Mvc.Custom.Template
+{
+    public enum CustomDataKey
+    {
+        AvailableOrgs,
+        CurrentOrgId
+    }
+}
