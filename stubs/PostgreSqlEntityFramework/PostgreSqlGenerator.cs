@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Entity.Core.Common.CommandTrees;
 using System.Data.Entity.Core.Metadata.Edm;
-using System.Globalization;
 using System.Linq;
 using System.Text;
 using Npgsql;

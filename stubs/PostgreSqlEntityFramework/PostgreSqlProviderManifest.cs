@@ -14,6 +14,8 @@ namespace PostgreSqlEntityFramework
     {
         public const string Token = "PostgreSQL";
 
+        // The Precision facets of the date and time types are those of SQL Server's datetime, datetimeoffset and time,
+        // so that models that migrations recorded for SQL Server compare equal to this provider's models.
         private const string ManifestXml =
             "<ProviderManifest Namespace=\"PostgreSql\" xmlns=\"http://schemas.microsoft.com/ado/2006/04/edm/providermanifest\">" +
             "<Types>" +
@@ -38,9 +40,9 @@ namespace PostgreSqlEntityFramework
             "<Unicode DefaultValue=\"true\" Constant=\"true\"/>" +
             "<FixedLength DefaultValue=\"false\" Constant=\"true\"/>" +
             "</FacetDescriptions></Type>" +
-            "<Type Name=\"timestamp\" PrimitiveTypeKind=\"DateTime\"><FacetDescriptions><Precision Minimum=\"0\" Maximum=\"6\" DefaultValue=\"6\" Constant=\"false\"/></FacetDescriptions></Type>" +
-            "<Type Name=\"timestamptz\" PrimitiveTypeKind=\"DateTimeOffset\"><FacetDescriptions><Precision Minimum=\"0\" Maximum=\"6\" DefaultValue=\"6\" Constant=\"false\"/></FacetDescriptions></Type>" +
-            "<Type Name=\"interval\" PrimitiveTypeKind=\"Time\"><FacetDescriptions><Precision Minimum=\"0\" Maximum=\"6\" DefaultValue=\"6\" Constant=\"false\"/></FacetDescriptions></Type>" +
+            "<Type Name=\"timestamp\" PrimitiveTypeKind=\"DateTime\"><FacetDescriptions><Precision DefaultValue=\"3\" Constant=\"true\"/></FacetDescriptions></Type>" +
+            "<Type Name=\"timestamptz\" PrimitiveTypeKind=\"DateTimeOffset\"><FacetDescriptions><Precision Minimum=\"0\" Maximum=\"7\" DefaultValue=\"7\" Constant=\"false\"/></FacetDescriptions></Type>" +
+            "<Type Name=\"interval\" PrimitiveTypeKind=\"Time\"><FacetDescriptions><Precision Minimum=\"0\" Maximum=\"7\" DefaultValue=\"7\" Constant=\"false\"/></FacetDescriptions></Type>" +
             "<Type Name=\"uuid\" PrimitiveTypeKind=\"Guid\"/>" +
             "<Type Name=\"bytea\" PrimitiveTypeKind=\"Binary\"><FacetDescriptions>" +
             "<MaxLength Minimum=\"1\" Maximum=\"1073741823\" DefaultValue=\"1073741823\" Constant=\"false\"/>" +

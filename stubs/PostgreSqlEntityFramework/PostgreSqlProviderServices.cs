@@ -8,6 +8,7 @@ using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Infrastructure.DependencyResolution;
+using System.Data.Entity.Infrastructure.Interception;
 using System.Data.Entity.Migrations.Sql;
 using System.Linq;
 using Npgsql;
@@ -34,10 +35,48 @@ namespace PostgreSqlEntityFramework
             "END IF;\n" +
             "END $setup$;";
 
+        static PostgreSqlProviderServices()
+        {
+            DbInterception.Add(new SetupInterceptor());
+        }
+
         private PostgreSqlProviderServices()
         {
             AddDependencyResolver(new SingletonDependencyResolver<Func<MigrationSqlGenerator>>(
                 () => new PostgreSqlMigrationSqlGenerator(), ProviderInvariantName));
+        }
+
+        // Npgsql learns a database's types once per connection string; when a migration has just created citext,
+        // it must learn them again to read citext columns.
+        private sealed class SetupInterceptor : IDbCommandInterceptor
+        {
+            public void NonQueryExecuted(DbCommand command, DbCommandInterceptionContext<int> interceptionContext)
+            {
+                if (command is NpgsqlCommand && command.CommandText == DatabaseSetupSql && interceptionContext.Exception == null)
+                {
+                    ((NpgsqlConnection)command.Connection).ReloadTypes();
+                }
+            }
+
+            public void NonQueryExecuting(DbCommand command, DbCommandInterceptionContext<int> interceptionContext)
+            {
+            }
+
+            public void ReaderExecuting(DbCommand command, DbCommandInterceptionContext<DbDataReader> interceptionContext)
+            {
+            }
+
+            public void ReaderExecuted(DbCommand command, DbCommandInterceptionContext<DbDataReader> interceptionContext)
+            {
+            }
+
+            public void ScalarExecuting(DbCommand command, DbCommandInterceptionContext<object> interceptionContext)
+            {
+            }
+
+            public void ScalarExecuted(DbCommand command, DbCommandInterceptionContext<object> interceptionContext)
+            {
+            }
         }
 
         protected override string GetDbProviderManifestToken(DbConnection connection)

@@ -423,7 +423,8 @@ namespace PostgreSqlEntityFramework
                         text = token.Text;
                         break;
                 }
-                if (sql.Length > 0 && !token.Is(".") && !token.Is(",") && !token.Is(")") && !(previous != null && (previous.Is(".") || previous.Is("("))))
+                bool call = token.Is("(") && previous != null && (previous.Kind == Kind.Raw || (previous.Kind == Kind.Word && sql.Length > 0 && sql[sql.Length - 1] != '"'));
+                if (sql.Length > 0 && !call && !token.Is(".") && !token.Is(",") && !token.Is(")") && !(previous != null && (previous.Is(".") || previous.Is("("))))
                 {
                     sql.Append(' ');
                 }

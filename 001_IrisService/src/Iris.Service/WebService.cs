@@ -7,7 +7,6 @@ using System.ServiceModel.Channels;
 using Iris.Core.Api;
 using Iris.Core.Model;
 
-using Miroro.Common.Core.ReferenceData;
 using Miroro.Common.Core.Utility;
 using Belrelin.Core.Model;
 

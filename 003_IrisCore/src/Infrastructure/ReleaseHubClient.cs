@@ -35,7 +35,7 @@ namespace Iris.Core.Infrastructure
                     throw new Exception(string.Format("Release checking service ({0}) failed: {1}, {2}", url, response.StatusDescription, response.ErrorMessage));
                 }
 
-                Version currentVersion = _settings.GetValue<Version>(Miroro.Common.Core.Model.Settings.AssemblyVersion);
+                Version currentVersion = _settings.GetValue<Version>(Miroro.Common.Core.Model.Settings.Version);
                 Iris.Hub.Core.Api.V1.ReleaseDto release = response.Data;
                 bool isUpdateAvailable = currentVersion != null && release != null && currentVersion < release.Version;
 

@@ -7,10 +7,10 @@ using System.ServiceModel.Web;
 using Iris.Core.Api.V1;
 using Iris.Core.Model;
 
-using Miroro.Common.Core.ReferenceData;
 using Miroro.Common.Core.Utility;
 using Belrelin.Core.Model;
 using Belrelin.Core.Api.V2;
+using DefinitionResourceDto = Belrelin.Core.Api.V2.DefinitionResourceDto;
 
 namespace Iris.Service.V1
 {

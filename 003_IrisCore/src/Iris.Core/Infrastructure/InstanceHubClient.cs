@@ -113,18 +113,18 @@ namespace Iris.Core.Infrastructure
         {
             switch ((MetricTypeValue)Enum.Parse(typeof(MetricTypeValue), metricName))
             {
-                case MetricTypeValue.OrganizationCount:
+                case MetricTypeValue.TotalOrganizations:
                     return _repository.GetAll<Org>().Count() - 1;
-                case MetricTypeValue.UserDistinctIpCount:
+                case MetricTypeValue.TotalUniqueIps:
                     return _repository.GetAll<User>().Where(u => u.Type == UserType.Standard && !string.IsNullOrEmpty(u.IpAddress)).Select(u => u.IpAddress).Distinct().Count();
-                case MetricTypeValue.UserStandardCount:
+                case MetricTypeValue.TotalUsers:
                     return _repository.GetAll<User>().Where(u => u.Type == UserType.Standard).Select(u => 1).Count() - 1;
-                case MetricTypeValue.UserApiCount:
+                case MetricTypeValue.TotalApiUsers:
                     return _repository.GetAll<User>().Where(u => u.Type == UserType.Api).Select(u => 1).Count();
-                case MetricTypeValue.ResourceCount:
+                case MetricTypeValue.TotalResources:
                     return _repository.GetAll<Resource>().Count();
-                case MetricTypeValue.ResourceShapeCount:
-                    return _repository.GetAll<Belrelin.Core.Model.Resource.DefinitionResource>().Where(dr=>dr.Tier == (short)Belrelin.Core.Model.Tier.Shape).Select(dr=>dr.FemaId).Distinct().Count();
+                case MetricTypeValue.TotalLocalTierDefinitions:
+                    return _repository.GetAll<Belrelin.Core.Model.Resource.DefinitionResource>().Where(dr=>dr.Tier == Belrelin.Core.Model.Tier.Local).Select(dr=>dr.FemaId).Distinct().Count();
                 default:
                     return -1;
             }

@@ -61,7 +61,7 @@ namespace Iris.Core.Model
 
         public Instance Add(string applicationApiUrl, string username, string password)
         {
-            AssertPermission((int)PermissionOperation.Create);
+            AssertPermission((int)OperationType.Create);
             Instance instance = GetDefault(applicationApiUrl);
             OnAdding(instance);
             instance = _repository.Add(instance);
@@ -70,7 +70,7 @@ namespace Iris.Core.Model
             _repository.Add(new InstanceApiUser { InstanceId = instance.Id, Username = username, Password = password });
             _repository.Save();
             _scheduler.Add(new ScheduledTask(typeof(IExternalInstanceIrisClient), DateTime.Now, new string[] { instance.Id.ToString() }));
-            Log((int)LogEvent.External_Instance_Added, instance);
+            Log((int)LogEvent.Create, instance);
             return instance;
         }
 
@@ -80,7 +80,7 @@ namespace Iris.Core.Model
             Instance instance = (Instance)instanceOrig.Copy(false, true);
             InstanceApiUser instanceApiUser = _repository.Get<InstanceApiUser>(instanceId);
             ExternalInstanceIrisClient client = new ExternalInstanceIrisClient(_repository, _settings, instanceId);
-            AssertPermission((int)PermissionOperation.Update, instanceOrig, instance);
+            AssertPermission((int)OperationType.Update, instanceOrig, instance);
             instance.ApplicationApiUrl = applicationApiUrl;
             OnUpdating(instanceOrig, instance);
             instance = _repository.UpdatePartial(instance)
@@ -105,7 +105,7 @@ namespace Iris.Core.Model
             OnUpdated(instanceOrig, instance);
             _repository.Save();
             client.Update();
-            Log((int)LogEvent.External_Instance_Updated, instance);
+            Log((int)LogEvent.Update, instance);
             return instance;
         }
 
@@ -118,7 +118,7 @@ namespace Iris.Core.Model
             IEnumerable<UserInstanceOrgRole> userRolesAdd = userRoles.Except(instanceUserRoleOrig);
             IEnumerable<UserInstanceOrgRole> userRolesRemove = instanceUserRoleOrig.Except(userRoles);
             List<UserInstanceOrgRole> userRolesNew = new List<UserInstanceOrgRole>();
-            AssertPermission((int)PermissionOperation.Update, instanceOrig, instance);
+            AssertPermission((int)OperationType.Update, instanceOrig, instance);
             OnUpdating(instanceOrig, instance);
             foreach (UserInstanceOrgRole uior in userRolesAdd)
             {
@@ -131,8 +131,8 @@ namespace Iris.Core.Model
             }
             OnUpdated(instanceOrig, instance);
             _repository.Save();
-            if (userRolesRemove.Any()) Log((int)LogEvent.Instance_Associations_Deleted, instanceOrig, typeof(UserInstanceOrgRole).GetDescription());
-            if (userRolesAdd.Any()) Log((int)LogEvent.Instance_Associations_Added, instanceOrig, typeof(UserInstanceOrgRole).GetDescription());
+            if (userRolesRemove.Any()) Log((int)LogEvent.RemoveChild, instanceOrig, typeof(UserInstanceOrgRole).GetDescription());
+            if (userRolesAdd.Any()) Log((int)LogEvent.AddChild, instanceOrig, typeof(UserInstanceOrgRole).GetDescription());
             return userRolesNew;
         }
 
@@ -140,13 +140,13 @@ namespace Iris.Core.Model
         {
             Instance instance = GetSafe(id);
             ExternalInstanceIrisClient client = new ExternalInstanceIrisClient(_repository, _settings, id);
-            AssertPermission((int)PermissionOperation.Read, instance);
+            AssertPermission((int)OperationType.Read, instance);
             return client.Check(throwException);
         }
 
         public void SearchResources(InstanceAssetQuery query)
         {
-            AssertPermission<Resource>((int)PermissionOperation.Read, query.Query.OrgIds);
+            AssertPermission<Resource>((int)OperationType.Read, query.Query.OrgIds);
             SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -157,7 +157,7 @@ namespace Iris.Core.Model
         public Task SearchResources(IEnumerable<InstanceAssetQuery> queries)
         {
             IEnumerable<int> orgIds = queries.Where(q => q.Query.OrgIds != null).Select(q => q.Query.OrgIds).SelectMany(orgId => orgId);
-            AssertPermission<Resource>((int)PermissionOperation.Read, orgIds);
+            AssertPermission<Resource>((int)OperationType.Read, orgIds);
             return Task.WhenAll(queries.Select(query => Task.Run(() => SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -166,7 +166,7 @@ namespace Iris.Core.Model
 
         public void SearchResources(InstanceAssetQueryOffset query)
         {
-            AssertPermission<Resource>((int)PermissionOperation.Read, query.Query.OrgIds);
+            AssertPermission<Resource>((int)OperationType.Read, query.Query.OrgIds);
             SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -177,7 +177,7 @@ namespace Iris.Core.Model
         public Task SearchResources(IEnumerable<InstanceAssetQueryOffset> queries)
         {
             IEnumerable<int> orgIds = queries.Where(q => q.Query.OrgIds != null).Select(q => q.Query.OrgIds).SelectMany(orgId => orgId);
-            AssertPermission<Resource>((int)PermissionOperation.Read, orgIds);
+            AssertPermission<Resource>((int)OperationType.Read, orgIds);
             return Task.WhenAll(queries.Select(query => Task.Run(() => SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -188,7 +188,7 @@ namespace Iris.Core.Model
         {
             ExternalInstanceIrisClient client = new ExternalInstanceIrisClient(_repository, _settings, instanceId);
             InstanceResource instanceResource = client.GetResource(resourceId);
-            if (instanceResource != null) AssertPermission<Resource>((int)PermissionOperation.Read, instanceResource.OrgId);
+            if (instanceResource != null) AssertPermission<Resource>((int)OperationType.Read, instanceResource.OrgId);
             return instanceResource;
         }
 
@@ -200,7 +200,7 @@ namespace Iris.Core.Model
 
         public void SearchPersonnel(InstanceAssetQuery query)
         {
-            AssertPermission<Person>((int)PermissionOperation.Read, query.Query.OrgIds);
+            AssertPermission<Person>((int)OperationType.Read, query.Query.OrgIds);
             SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -211,7 +211,7 @@ namespace Iris.Core.Model
         public Task SearchPersonnel(IEnumerable<InstanceAssetQuery> queries)
         {
             IEnumerable<int> orgIds = queries.Where(q => q.Query.OrgIds != null).Select(q => q.Query.OrgIds).SelectMany(orgId => orgId);
-            AssertPermission<Person>((int)PermissionOperation.Read, orgIds);
+            AssertPermission<Person>((int)OperationType.Read, orgIds);
             return Task.WhenAll(queries.Select(query => Task.Run(() => SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -220,7 +220,7 @@ namespace Iris.Core.Model
 
         public void SearchPersonnel(InstanceAssetQueryOffset query)
         {
-            AssertPermission<Person>((int)PermissionOperation.Read, query.Query.OrgIds);
+            AssertPermission<Person>((int)OperationType.Read, query.Query.OrgIds);
             SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -231,7 +231,7 @@ namespace Iris.Core.Model
         public Task SearchPersonnel(IEnumerable<InstanceAssetQueryOffset> queries)
         {
             IEnumerable<int> orgIds = queries.Where(q => q.Query.OrgIds != null).Select(q => q.Query.OrgIds).SelectMany(orgId => orgId);
-            AssertPermission<Person>((int)PermissionOperation.Read, orgIds);
+            AssertPermission<Person>((int)OperationType.Read, orgIds);
             return Task.WhenAll(queries.Select(query => Task.Run(() => SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -242,7 +242,7 @@ namespace Iris.Core.Model
         {
             ExternalInstanceIrisClient client = new ExternalInstanceIrisClient(_repository, _settings, instanceId);
             InstancePerson instancePerson = client.GetPerson(personId);
-            if (instancePerson != null) AssertPermission<Person>((int)PermissionOperation.Read, instancePerson.OrgId);
+            if (instancePerson != null) AssertPermission<Person>((int)OperationType.Read, instancePerson.OrgId);
             return instancePerson;
         }
 
@@ -261,7 +261,7 @@ namespace Iris.Core.Model
         {
             if (instanceId == 0) return new InstanceApiUser();
             InstanceApiUser instanceApiUser = _repository.Get<InstanceApiUser>(instanceId);
-            AssertPermission((int)PermissionOperation.Read, instanceApiUser.Instance);
+            AssertPermission((int)OperationType.Read, instanceApiUser.Instance);
             return new InstanceApiUser()
             {
                 InstanceId = instanceApiUser.InstanceId,
@@ -272,19 +272,19 @@ namespace Iris.Core.Model
 
         public IEnumerable<User> GetUsers()
         {
-            _authorizer.AssertPermission<User>((int)PermissionOperation.Read);
+            _authorizer.AssertPermission<User>((int)OperationType.Read);
             return _repository.GetAll<User>().Where(u => u.Type == UserType.Standard && !u.IsReserved).OrderBy(u => u.Name);
         }
 
         public IEnumerable<UserInstanceOrgRole> GetUserOrgRoles(int instanceId)
         {
-            _authorizer.AssertPermission<User>((int)PermissionOperation.Read);
+            _authorizer.AssertPermission<User>((int)OperationType.Read);
             return _repository.GetAll<UserInstanceOrgRole>().Where(uior => uior.InstanceId == instanceId).OrderBy(uior => uior.Parent.Name).ThenBy(uior => uior.Org.Name).ThenBy(uior => uior.Role.Name);
         }
 
         public IEnumerable<InstanceOrg> GetOrgs(int instanceId)
         {
-            _authorizer.AssertPermission<Instance>((int)PermissionOperation.Read);
+            _authorizer.AssertPermission<Instance>((int)OperationType.Read);
             return _repository.GetAll<InstanceOrg>().Where(io => io.ParentId == instanceId).OrderBy(io => io.Name);
         }
 
@@ -299,11 +299,11 @@ namespace Iris.Core.Model
             IQueryable<RolePermission> rps = _repository.GetAll<RolePermission>();
             // If user is a super admin within the local instance then return all instance orgs
             if (!uors.Join(rps, uor => uor.RoleId, rp => rp.ParentId, (uor, rp) => new { uor, rp })
-                .Where(h => h.uor.ParentId == _currentUser.CurrentUser.Id && h.uor.OrgId == 1 && (h.rp.TargetId == (int)PermissionTarget.All || h.rp.TargetId == targetId) && (h.rp.OperationId == (int)PermissionOperation.All || h.rp.OperationId == operationId)).Any())
+                .Where(h => h.uor.ParentId == _currentUser.CurrentUser.Id && h.uor.OrgId == 1 && (h.rp.TargetId == Target.AllTargetsId || h.rp.TargetId == targetId) && (h.rp.OperationId == (int)OperationType.All || h.rp.OperationId == operationId)).Any())
             {
                 return _repository.GetAll<UserInstanceOrgRole>()
                     .Join(rps, uior => uior.RoleId, rp => rp.ParentId, (uior, rp) => new { uior, rp })
-                    .Where(h => h.uior.ParentId == _currentUser.CurrentUser.Id && (h.rp.TargetId == (int)PermissionTarget.All || h.rp.TargetId == targetId) && (h.rp.OperationId == (int)PermissionOperation.All || h.rp.OperationId == operationId))
+                    .Where(h => h.uior.ParentId == _currentUser.CurrentUser.Id && (h.rp.TargetId == Target.AllTargetsId || h.rp.TargetId == targetId) && (h.rp.OperationId == (int)OperationType.All || h.rp.OperationId == operationId))
                     .OrderBy(h => h.uior.Org.Name).Select(h => h.uior.Org);
             }
             IQueryable<InstanceOrg> ios = _repository.GetAll<InstanceOrg>().OrderBy(m => m.Name);
@@ -314,7 +314,7 @@ namespace Iris.Core.Model
         {
             string roleName = _settings.GetSystemValue(CustomSettings.ExternalApiRoleName, "External IRIS API");
             Role role = _repository.GetByName<Role>(roleName);
-            AssertPermission((int)PermissionOperation.Read, role);
+            AssertPermission((int)OperationType.Read, role);
             return role;
         }
 

@@ -918,7 +918,7 @@ namespace Iris.Mvc.Controllers
         /// <returns>Returns all of the specified resource manufacturer's models by manufacturer Id with the option to expand on foreign keys.</returns>
         public JsonResult GetJsonManufacturerModels(int id)
         {
-            return Json(GetModelCopies(_resourceService.Manufacturer.Model.GetAll(id)), JsonRequestBehavior.AllowGet);
+            return Json(GetModelCopies<ManufacturerModel, Manufacturer>(_resourceService.Manufacturer.Model.GetAll(id)), JsonRequestBehavior.AllowGet);
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using Iris.Core.Model;
 using Iris.Hub.Core.Model;
 using Miroro.Common.Core.Infrastructure;
 using Miroro.Common.Mvc.Controllers;
-using Miroro.Common.Mvc.Infrastructure;
 
 namespace Iris.Mvc.Controllers
 {

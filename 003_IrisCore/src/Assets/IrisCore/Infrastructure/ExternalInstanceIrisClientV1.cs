@@ -50,14 +50,15 @@ namespace Iris.Core.Infrastructure
             string externalOrgIds = string.Join(",", ConvertToExternalOrgIds(query.OrgIds));
             var orderBy = TranslateOrder(orderedOffset.OrderPropertyText);
             var resourceHeaderSet = _client.SearchResourceHeadersAdvanced(externalOrgIds, query.Name, query.StatusNameExact, query.StatusName,
-                query.SerialNumber, query.IsMutualAidReady.HasValue ? String.Format("{0}", query.IsMutualAidReady).ToLower() : string.Empty, query.OwnerName, query.OwnerDescription,
+                query.IsMutualAidReady.HasValue ? String.Format("{0}", query.IsMutualAidReady).ToLower() : string.Empty,
                 query.HomeLocationName, query.HomeLocationDescription, query.HomeLocationAddress, query.HomeLocationCity, query.HomeLocationCounty,
                 query.HomeLocationStateOrProvince, query.HomeLocationPostalCode, query.HomeLocationResponseRegion, query.PresentLocationName,
                 query.PresentLocationDescription, query.PresentLocationAddress, query.PresentLocationCity, query.PresentLocationCounty,
                 query.PresentLocationStateOrProvince, query.PresentLocationPostalCode, query.PresentLocationResponseRegion,
+                query.SerialNumber, query.OwnerName, query.OwnerDescription,
                 query.ManufacturerName, query.ManufacturerDescription, query.ModelName, query.ModelDescription, 
                 query.HasDefinition.HasValue ? String.Format("{0}", query.HasDefinition).ToLower() : string.Empty, query.DefinitionName,
-                query.DefinitionFemaId, query.DefinitionTier.HasValue ? String.Format("{0}", query.DefinitionTier).ToLower() : string.Empty,
+                query.DefinitionFemaId, query.DefinitionTier.HasValue ? String.Format("{0}", (int)query.DefinitionTier) : string.Empty,
                 query.DefinitionCategoryNameExact, query.DefinitionCategoryName, query.DefinitionMissionAreaNameExact, query.DefinitionMissionAreaName,
                 query.DefinitionCoreCapabilityNameExact, query.DefinitionCoreCapabilityName, query.DefinitionKindNameExact, query.DefinitionKindName,
                 query.DefinitionTypeNameExact, query.DefinitionTypeName, query.CertificationName, query.CertificationDescription, query.CertificationNumber,

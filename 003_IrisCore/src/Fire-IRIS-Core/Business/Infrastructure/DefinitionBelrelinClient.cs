@@ -98,7 +98,7 @@ namespace Iris.Core.Infrastructure
             };
 
             var nationalDefinitions = _repository.GetAll<TDef>()
-                .Where(d => d.Tier == (int) TierType.National && d.StatusId != _obsoleteStatus.Id);
+                .Where(d => d.Tier == Tier.National && d.StatusId != _obsoleteStatus.Id);
 
             counts.ExistingNationalTierCount = nationalDefinitions
                 .Select(d => d.FemaId)
@@ -106,7 +106,7 @@ namespace Iris.Core.Infrastructure
                 .Count();
 
             var localDefinitions = _repository.GetAll<TDef>()
-                .Where(d => d.Tier == (int) TierType.Local);
+                .Where(d => d.Tier == Tier.Local);
 
             counts.ExistingLocalTierCount = localDefinitions
                 .Select(d => d.FemaId)
@@ -137,7 +137,7 @@ namespace Iris.Core.Infrastructure
             }
 
             var localFemaIds = _repository.GetAll<TDef>()
-                                          .Where(d => d.Tier == (int)TierType.National)
+                                          .Where(d => d.Tier == Tier.National)
                                           .Select(d => d.FemaId);
 
             defConfig.PendingAdds = definitionHeaderResults.Headers
@@ -191,7 +191,7 @@ namespace Iris.Core.Infrastructure
         {
             var defConfig = GetDefinitionConfig<TDef>();
             var mostRecentUpdate = _repository.GetAll<TDef>()
-                .Where(d => d.Tier == (int)TierType.National)
+                .Where(d => d.Tier == Tier.National)
                 .Select(d => d.Updated)
                 .DefaultIfEmpty(new DateTime())
                 .Max();

@@ -4,6 +4,7 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using Iris.Core.Api.V1;
 using Belrelin.Core.Api.V2;
+using DefinitionResourceDto = Belrelin.Core.Api.V2.DefinitionResourceDto;
 
 namespace Iris.Service.V1
 {

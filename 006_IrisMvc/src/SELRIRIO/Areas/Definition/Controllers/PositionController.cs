@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.Mvc;
 using Iris.Core.Infrastructure;
 using Iris.Core.Model;
-using Iris.Mvc.Areas.Definition.Models;
 using Iris.Service;
 using Miroro.Common.Core.Model;
 using Miroro.Common.Mvc.Utility;

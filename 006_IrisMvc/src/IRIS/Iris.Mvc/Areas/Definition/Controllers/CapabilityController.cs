@@ -1,25 +1,15 @@
 using Iris.Core.Infrastructure;
 using Miroro.Common.Core;
 using Miroro.Common.Core.Model;
-using Miroro.Common.Mvc.ActionResults;
 using Miroro.Common.Mvc.Controllers;
-using Miroro.Common.Mvc.HtmlHelpers;
 using Belrelin.Core.Model;
 using Belrelin.Core.Model.Resource;
 using System;
 using System.Web;
 using System.Web.Mvc;
 using System.Xml.XPath;
-using Miroro.Common.Mvc.Configuration;
-using Miroro.Common.Core.ApplicationManagement;
 using Belrelin.Core;
-using Miroro.Common.Core.Messaging;
-using Iris.Service.Core.Messaging;
 using System.ServiceModel;
-using Iris.Service.ApplicationManagement.SentenceParser;
-using Iris.Service.ApplicationManagement.CaseNoteParser;
-using Iris.Service.ApplicationManagement.CaseNoteInputParser.BusinessReviewParser;
-using Iris.Service.Core.Contracts;
 
 namespace Iris.Mvc.Areas.Definition.Controllers
 {

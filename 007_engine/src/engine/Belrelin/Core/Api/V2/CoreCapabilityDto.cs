@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "CoreCapability", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "CoreCapability", Namespace = Namespaces.Api)]
     public class CoreCapabilityDto : IExtensibleDataObject
     {
         [DataMember(Order = 0)]

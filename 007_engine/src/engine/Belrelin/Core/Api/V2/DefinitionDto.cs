@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "Definition", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "Definition", Namespace = Namespaces.Api)]
     public class DefinitionDto : IExtensibleDataObject
     {
         [DataMember(Order = 0)]

@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 namespace Belrelin.Core.Api.V2
 {
 
-    [DataContract(Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Namespace = Namespaces.Api)]
     public class DefinitionHeader
     {
         [DataMember(Order = 0)]

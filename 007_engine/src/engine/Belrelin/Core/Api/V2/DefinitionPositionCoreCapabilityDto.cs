@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "PositionSupportingCoreCapability", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "PositionSupportingCoreCapability", Namespace = Namespaces.Api)]
     public class DefinitionPositionCoreCapabilityDto
     {
         [DataMember(Order = 0)]

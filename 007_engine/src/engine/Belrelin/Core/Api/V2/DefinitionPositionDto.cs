@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "PositionDefinition", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "PositionDefinition", Namespace = Namespaces.Api)]
     public class DefinitionPositionDto : DefinitionDto
     {
         [DataMember(Order = 11)]

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "PositionType", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "PositionType", Namespace = Namespaces.Api)]
     public class DefinitionPositionTypeDto
     {
         [DataMember(Order = 0)]

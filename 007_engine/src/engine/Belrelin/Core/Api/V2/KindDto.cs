@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "Kind", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "Kind", Namespace = Namespaces.Api)]
     public class KindDto : IExtensibleDataObject
     {
         [DataMember(Order = 0)]

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "MissionAreaCoreCapability", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "MissionAreaCoreCapability", Namespace = Namespaces.Api)]
     public class MissionAreaCoreCapabilityDto
     {
         [DataMember(Order = 0)]

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "MissionArea", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "MissionArea", Namespace = Namespaces.Api)]
     public class MissionAreaDto : IExtensibleDataObject
     {
         [DataMember(Order = 0)]

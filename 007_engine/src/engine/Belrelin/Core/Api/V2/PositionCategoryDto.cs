@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Belrelin.Core.Api.V2
 {
-    [DataContract(Name = "Category", Namespace = "http://www.solvilin.org/Belrelin.Core.Api.V2")]
+    [DataContract(Name = "Category", Namespace = Namespaces.Api)]
     public class CriteriaCategoryDto : IExtensibleDataObject
     {
         [DataMember(Order = 0)]
