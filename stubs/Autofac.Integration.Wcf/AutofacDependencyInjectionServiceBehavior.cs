@@ -36,6 +36,21 @@ namespace Autofac.Integration.Wcf
                 .ToList();
             var provider = new AutofacInstanceProvider(_container, _serviceType);
 
+            // The bindings used here have no sessions, so .NET releases the instance (and its scope) after
+            // each call; Mono keeps it for the channel's life unless the operations say so.
+            foreach (var operation in serviceDescription.Endpoints
+                .Where(ep => contracts.Contains(ep.Contract.Name + "|" + ep.Contract.Namespace))
+                .SelectMany(ep => ep.Contract.Operations))
+            {
+                var operationBehavior = operation.Behaviors.Find<OperationBehaviorAttribute>();
+                if (operationBehavior == null)
+                {
+                    operationBehavior = new OperationBehaviorAttribute();
+                    operation.Behaviors.Add(operationBehavior);
+                }
+                operationBehavior.ReleaseInstanceMode = ReleaseInstanceMode.AfterCall;
+            }
+
             foreach (ChannelDispatcher channelDispatcher in serviceHostBase.ChannelDispatchers.OfType<ChannelDispatcher>())
             {
                 foreach (var endpoint in channelDispatcher.Endpoints)

@@ -3,7 +3,11 @@ using System.Linq;
 using System.Data.Entity;
 using System.Data.Entity.Migrations;
 using System.Data.Entity.Migrations.Infrastructure;
-using System.Data.SqlClient;
+using System.Data.Common;
+using System.Data.Entity.Infrastructure;
+using System.IO;
+using System.IO.Compression;
+using System.Xml;
 using System.Configuration;
 using Miroro.Common.Core.Infrastructure;
 using System.Reflection;
@@ -52,35 +56,66 @@ namespace Iris.Core.Infrastructure
             ContextKey = typeof(DatabaseContext).ToString();
         }
 
+        private static string target;
+
+        /// <summary>
+        /// The current model (EDMX, gzip, base64) as the designer resources held it: the Target of every migration.
+        /// </summary>
+        internal static string Target
+        {
+            get
+            {
+                if (target == null)
+                {
+                    using (DatabaseContext context = new DatabaseContext())
+                    using (MemoryStream stream = new MemoryStream())
+                    {
+                        using (GZipStream gzip = new GZipStream(stream, CompressionMode.Compress))
+                        using (XmlWriter writer = XmlWriter.Create(gzip, new XmlWriterSettings { Indent = true }))
+                        {
+                            EdmxWriter.WriteEdmx(context, writer);
+                        }
+                        target = Convert.ToBase64String(stream.ToArray());
+                    }
+                }
+                return target;
+            }
+        }
+
         public static void InitializeMigrationHistory(string nameOrConnectionString)
         {
             try
             {
-                using (SqlConnection connection = new SqlConnection(ConfigurationManager.ConnectionStrings[nameOrConnectionString].ConnectionString))
+                ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[nameOrConnectionString];
+                DbProviderFactory factory = DbProviderFactories.GetFactory(settings.ProviderName);
+                using (DbConnection connection = factory.CreateConnection())
                 {
                     bool migrationHistoryExists = false;
 
+                    connection.ConnectionString = settings.ConnectionString;
                     connection.Open();
 
-                    using (SqlCommand command = new SqlCommand())
+                    using (DbCommand command = connection.CreateCommand())
                     {
-                        command.Connection = connection;
                         command.CommandType = System.Data.CommandType.Text;
-                        command.CommandText = "select count(*) from __MigrationHistory";
+                        command.CommandText = "select count(*) from \"__MigrationHistory\"";
 
-                        migrationHistoryExists = (int)command.ExecuteScalar() == 1;
+                        migrationHistoryExists = Convert.ToInt32(command.ExecuteScalar()) == 1;
                     }
 
                     if (migrationHistoryExists)
                     {
                         IMigrationMetadata metadata = new Migration.Initial();
 
-                        using (SqlCommand command = new SqlCommand())
+                        using (DbCommand command = connection.CreateCommand())
                         {
-                            command.Connection = connection;
                             command.CommandType = System.Data.CommandType.Text;
-                            command.CommandText = "update __MigrationHistory set MigrationId = @id";
-                            command.Parameters.Add("@id", System.Data.SqlDbType.VarChar).Value = metadata.Id;
+                            command.CommandText = "update \"__MigrationHistory\" set \"MigrationId\" = @id";
+                            DbParameter parameter = command.CreateParameter();
+                            parameter.ParameterName = "@id";
+                            parameter.DbType = System.Data.DbType.AnsiString;
+                            parameter.Value = metadata.Id;
+                            command.Parameters.Add(parameter);
                             command.ExecuteNonQuery();
                         }
                     }

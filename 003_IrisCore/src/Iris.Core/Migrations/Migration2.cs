@@ -22,7 +22,7 @@ namespace Iris.Core.Infrastructure.Migration
         
         string System.Data.Entity.Migrations.Infrastructure.IMigrationMetadata.Target
         {
-            get { return Resources.GetString("Target"); }
+            get { return DatabaseMigrationConfiguration.Target; }
         }
         
         public override void Up()

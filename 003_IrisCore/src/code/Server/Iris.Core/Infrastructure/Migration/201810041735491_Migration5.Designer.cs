@@ -22,7 +22,7 @@ namespace Iris.Core.Infrastructure.Migration
         
         string IMigrationMetadata.Target
         {
-            get { return Resources.GetString("Target"); }
+            get { return DatabaseMigrationConfiguration.Target; }
         }
     }
 }

@@ -5,6 +5,10 @@ namespace Iris.Core.Infrastructure.Migration
 {
 	public sealed partial class Initial : DbMigration, IMigrationMetadata
 	{
+		public override void Up()
+		{
+		}
+
 		public override void Down()
 		{
 			DropForeignKey("dbo.UserSettings", "UserId", "dbo.Users");
