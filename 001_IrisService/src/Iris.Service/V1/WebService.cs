@@ -14,7 +14,7 @@ using DefinitionResourceDto = Belrelin.Core.Api.V2.DefinitionResourceDto;
 
 namespace Iris.Service.V1
 {
-	[ServiceBehavior(Namespace = "http://www.schemas.example/Iris.Core.Api.V1")]
+	[ServiceBehavior(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
 	public class WebService : Service.WebService, Service.V1.IWebService
 	{
 		#region Private variables

@@ -6,7 +6,7 @@ using Iris.Core.Api.V2;
 
 namespace Iris.Service.V2 {
 
-  [ServiceContract(Namespace = "http://www.api-center.example/Iris.Core.Api.V2", Name = "WebService")]
+  [ServiceContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "WebService")]
   public interface IWebService : Iris.Service.IWebService, IDisposable {
     #region Org API
 
