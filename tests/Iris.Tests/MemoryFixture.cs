@@ -32,5 +32,11 @@ namespace Iris.Tests
         public ICurrentUser CurrentUser => new CurrentUser<User>(Repository, User.Username);
 
         public SystemSettingsProvider Settings => new SystemSettingsProvider(Repository, new ApplicationSettings(new NameValueCollection()));
+
+        public IUserSettingsProvider UserSettings => new UserSettingsProvider<User, UserSetting>(Repository, new ApplicationSettings(new NameValueCollection()), CurrentUser);
+
+        /// <summary>An event under its own id (Add would renumber it), as the loggers and the WebEOC log query read it.</summary>
+        public Event AddEvent(int id, OperationType operation = OperationType.None) =>
+            Repository.Update(new Event { Id = id, OperationId = (int)operation, Type = new EventType() });
     }
 }
