@@ -1,5 +1,7 @@
 # Shared by test.sh and start.sh: Debian packages IRIS needs, and the PostgreSQL that stands in for SQL Server.
 PACKAGES="mono-complete postgresql libgdiplus"
+# the web application (start.sh): Mono's FastCGI server, nginx in front, Microsoft.Web.Infrastructure for MVC 5
+PACKAGES="$PACKAGES mono-fastcgi-server4 nginx-light libmono-microsoft-web-infrastructure1.0-cil"
 PG_PORT=${PG_PORT:-5432}
 
 install_missing() {

@@ -52,9 +52,10 @@ namespace PostgreSqlEntityFramework
                     break;
                 case DropPrimaryKeyOperation o: Add("ALTER TABLE " + Table(o.Table) + " DROP CONSTRAINT " + Quote(o.Name)); break;
                 case AddForeignKeyOperation o: AddForeignKey(o); break;
-                case DropForeignKeyOperation o: Add("ALTER TABLE " + Table(o.DependentTable) + " DROP CONSTRAINT " + Quote(o.Name)); break;
+                // As SQL Server's generator does (IF object_id(...) IS NOT NULL / IF EXISTS), a missing foreign key or index is skipped.
+                case DropForeignKeyOperation o: Add("ALTER TABLE " + Table(o.DependentTable) + " DROP CONSTRAINT IF EXISTS " + Quote(o.Name)); break;
                 case CreateIndexOperation o: CreateIndex(o); break;
-                case DropIndexOperation o: Add("DROP INDEX " + Index(o.Table, o.Name)); break;
+                case DropIndexOperation o: Add("DROP INDEX IF EXISTS " + Index(o.Table, o.Name)); break;
                 case RenameIndexOperation o: RenameIndex(o); break;
                 case SqlOperation o: Add(TSqlTranslator.Translate(o.Sql), o.SuppressTransaction); break;
                 case HistoryOperation o: History(o); break;

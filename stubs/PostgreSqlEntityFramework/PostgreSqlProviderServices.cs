@@ -1,6 +1,7 @@
 // Stand-in for SQL Server's Entity Framework 6 provider (System.Data.SqlClient / EntityFramework.SqlServer),
 // on PostgreSQL through Npgsql: the provider services EF6 finds under the invariant name "Npgsql".
 // It makes commands from command trees, and creates, finds and drops databases through the "postgres" database.
+// Readers are buffered (BufferedDataReader), as SQL Server's MultipleActiveResultSets lets several stay open.
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
@@ -66,8 +67,14 @@ namespace PostgreSqlEntityFramework
             {
             }
 
+            // Several open readers on one connection, as SQL Server's MultipleActiveResultSets allows (BufferedDataReader).
             public void ReaderExecuted(DbCommand command, DbCommandInterceptionContext<DbDataReader> interceptionContext)
             {
+                if (command is NpgsqlCommand && interceptionContext.Exception == null && interceptionContext.Result != null &&
+                    !(interceptionContext.Result is BufferedDataReader))
+                {
+                    interceptionContext.Result = new BufferedDataReader(interceptionContext.Result);
+                }
             }
 
             public void ScalarExecuting(DbCommand command, DbCommandInterceptionContext<object> interceptionContext)

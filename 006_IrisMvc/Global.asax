@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Iris.Mvc.MvcApplication" Language="C#" %>
