@@ -6,6 +6,8 @@
 # IRIS_PORT (default 8080): the port nginx listens on (127.0.0.1); IRIS_FCGI_PORT (default 9000): the FastCGI port;
 # IRIS_RUN (default /tmp/iris-run): nginx's configuration, the process ids and the logs.
 # Web.config points the application at PostgreSQL on 127.0.0.1:5432, database iris (created on the first request).
+# IRIS_DB (default iris): another database runs another instance from a copy of the site in $IRIS_RUN/site, e.g.
+#   IRIS_DB=iris2 IRIS_PORT=8081 IRIS_FCGI_PORT=9001 IRIS_RUN=/tmp/iris-run2 ./start.sh
 set -e
 cd "$(dirname "$0")"
 . ./env.sh
@@ -27,10 +29,16 @@ if [ "$1" = "stop" ]; then
 fi
 
 install_missing
-dotnet build 006_IrisMvc/Iris.Mvc.csproj -nologo -v q -clp:ErrorsOnly
+flock /tmp/iris-build.lock dotnet build 006_IrisMvc/Iris.Mvc.csproj -nologo -v q -clp:ErrorsOnly
 start_postgres
 stop_iris
 mkdir -p "$RUN"
+if [ -n "$IRIS_DB" ] && [ "$IRIS_DB" != "iris" ]; then
+  SITE="$RUN/site"
+  mkdir -p "$SITE"
+  find 006_IrisMvc -mindepth 1 -maxdepth 1 ! -name src ! -name obj ! -name App_Data -exec cp -r {} "$SITE"/ \;
+  sed -i "s/Database=iris;/Database=$IRIS_DB;/g" "$SITE/Web.config"
+fi
 
 setsid fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:"$FCGI_PORT" \
   /logfile="$RUN/fastcgi.log" /loglevels=Standard </dev/null >"$RUN/fastcgi.out" 2>&1 &

@@ -4,7 +4,7 @@ set -e
 cd "$(dirname "$0")"
 . ./env.sh
 install_missing
-dotnet build tests/Iris.Tests/Iris.Tests.csproj -nologo -v q -clp:ErrorsOnly
+flock /tmp/iris-build.lock dotnet build tests/Iris.Tests/Iris.Tests.csproj -nologo -v q -clp:ErrorsOnly
 start_postgres
 mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/Iris.Tests/bin/Iris.Tests.dll -noshadow -parallel none | tee .test.log
 status=${PIPESTATUS[0]}

@@ -9,11 +9,11 @@ namespace Belrelin.Core.Model.Position
   [IgnoreService]
   public class DefinitionPositionCategorySubService : ModelChildService<DefinitionPosition, DefinitionPositionCategory, IDefinitionBaseService>
   {
-    public ModelChildService<DefinitionPositionCategory, DefinitionPositionCategoryType, IDefinitionBaseService> Type { get; protected set; }
+    public ModelChildService<DefinitionPosition, DefinitionPositionCategory, DefinitionPositionCategoryType, IDefinitionBaseService> Type { get; protected set; }
 
     public DefinitionPositionCategorySubService(IRepository repository, IAuthorizer authorizer, ILogger<IDefinitionBaseService> logger, IUserSettingsProvider settings) : base(repository, authorizer, logger, settings)
     {
-      Type = new ModelChildService<DefinitionPositionCategory, DefinitionPositionCategoryType, IDefinitionBaseService>(repository, authorizer, logger, settings);
+      Type = new ModelChildService<DefinitionPosition, DefinitionPositionCategory, DefinitionPositionCategoryType, IDefinitionBaseService>(repository, authorizer, logger, settings);
     }
 
     public override DefinitionPositionCategory GetDefault(int id, bool isTemplate = false)

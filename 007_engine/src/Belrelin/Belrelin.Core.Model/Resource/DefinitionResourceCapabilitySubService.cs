@@ -11,12 +11,12 @@ namespace Belrelin.Core.Model.Resource
   {
     private readonly ICapabilityService _capabilityService;
 
-    public ModelChildService<DefinitionResourceCapability, DefinitionResourceCapabilityType, IDefinitionBaseService> Type { get; protected set; }
+    public ModelChildService<DefinitionResource, DefinitionResourceCapability, DefinitionResourceCapabilityType, IDefinitionBaseService> Type { get; protected set; }
 
     public DefinitionResourceCapabilitySubService(IRepository repository, IAuthorizer authorizer, ILogger<IDefinitionBaseService> logger, IUserSettingsProvider settings, ICapabilityService capabilityService) : base(repository, authorizer, logger, settings)
     {
       _capabilityService = capabilityService;
-      Type = new ModelChildService<DefinitionResourceCapability, DefinitionResourceCapabilityType, IDefinitionBaseService>(repository, authorizer, logger, settings);
+      Type = new ModelChildService<DefinitionResource, DefinitionResourceCapability, DefinitionResourceCapabilityType, IDefinitionBaseService>(repository, authorizer, logger, settings);
     }
 
     public override DefinitionResourceCapability GetDefault(int id, bool isTemplate = false)
