@@ -1,0 +1,74 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Security.Principal;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.SessionState;
+using Autofac;
+using Autofac.Integration.Mvc;
+using Miroro.Common.Core.Infrastructure;
+using Miroro.Common.Core.Model;
+using Iris.Mvc;
+
+namespace Iris.Tests
+{
+    /// <summary>
+    /// The web application as its start joins it (MvcApplication's container over the test database), for one request at a time:
+    /// each Request() stands for a new HTTP request by the given user, and Controller&lt;T&gt;() resolves a controller in it.
+    /// </summary>
+    public class Site : IDisposable
+    {
+        private static IContainer _container;
+        private readonly SessionStateItemCollection _session = new SessionStateItemCollection();
+        public HttpContext Http { get; private set; }
+
+        public Site(string username = "admin")
+        {
+            if (_container == null)
+            {
+                DatabaseFixture.Start();
+                var appSettings = new ApplicationSettings(ConfigurationManager.AppSettings);
+                appSettings[Settings.BasePath.ToString()] = AppDomain.CurrentDomain.BaseDirectory;
+                AppDomain.CurrentDomain.SetData(".appVPath", "/");
+                _container = MvcApplication.BuildContainer(appSettings);
+                DependencyResolver.SetResolver(new AutofacDependencyResolver(_container));
+            }
+            Request(username);
+        }
+
+        /// <summary>Starts a new request (its own lifetime scope, session kept) as the given user.</summary>
+        public Site Request(string username = "admin", string url = "http://localhost/")
+        {
+            Dispose();
+            Http = new HttpContext(new HttpRequest("", url, ""), new HttpResponse(new StringWriter()));
+            Http.User = new GenericPrincipal(new GenericIdentity(username ?? ""), new string[0]);
+            var container = new HttpSessionStateContainer("test", _session, new HttpStaticObjectsCollection(), 20, true,
+                HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
+            SessionStateUtility.AddHttpSessionStateToContext(Http, container);
+            HttpContext.Current = Http;
+            return this;
+        }
+
+        public T Resolve<T>() => DependencyResolver.Current.GetService<T>();
+
+        public T Controller<T>(string area = null) where T : Controller
+        {
+            var controller = Resolve<T>();
+            var routeData = new RouteData();
+            routeData.Values["controller"] = typeof(T).Name.Replace("Controller", "");
+            routeData.Values["action"] = "Index";
+            if (area != null) routeData.DataTokens["area"] = area;
+            controller.ControllerContext = new ControllerContext(new HttpContextWrapper(Http), routeData, controller);
+            controller.Url = new UrlHelper(controller.ControllerContext.RequestContext, RouteTable.Routes);
+            return controller;
+        }
+
+        public void Dispose()
+        {
+            if (Http != null) (Http.Items[Autofac.Core.Lifetime.MatchingScopeLifetimeTags.RequestLifetimeScopeTag] as IDisposable)?.Dispose();
+            HttpContext.Current = null;
+        }
+    }
+}
