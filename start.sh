@@ -39,6 +39,7 @@ if [ -n "$IRIS_DB" ] && [ "$IRIS_DB" != "iris" ]; then
   find 006_IrisMvc -mindepth 1 -maxdepth 1 ! -name src ! -name obj ! -name App_Data -exec cp -r {} "$SITE"/ \;
   sed -i "s/Database=iris;/Database=$IRIS_DB;/g" "$SITE/Web.config"
 fi
+mkdir -p "$SITE/App_Data/Uploads"  # UploadPath: FileManager moves uploaded files (images, attachments) there
 
 setsid fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:"$FCGI_PORT" \
   /logfile="$RUN/fastcgi.log" /loglevels=Standard </dev/null >"$RUN/fastcgi.out" 2>&1 &

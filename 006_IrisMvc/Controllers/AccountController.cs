@@ -23,17 +23,24 @@ namespace Iris.Mvc.Controllers
         private readonly IUserOrgSession _userSession;
         private readonly IAccountManager _accountManager;
         private readonly IUserService _userService;
+        private readonly ISsoAuthenticator _ssoAuthenticator;
 
-        public AccountController(IUserOrgSession userSession, IAccountManager accountManager, IUserService userService)
+        public AccountController(IUserOrgSession userSession, IAccountManager accountManager, IUserService userService, ISsoAuthenticator ssoAuthenticator)
         {
             _userSession = userSession;
             _accountManager = accountManager;
             _userService = userService;
+            _ssoAuthenticator = ssoAuthenticator;
         }
 
+        // Single sign-on first, when it is enabled: a valid OpenAM token cookie signs its user in
         [AllowAnonymous]
         public ActionResult Login(string returnUrl)
         {
+            if (_ssoAuthenticator.Enabled && _ssoAuthenticator.SignIn().Result)
+            {
+                return Url.IsLocalUrl(returnUrl) ? (ActionResult)Redirect(returnUrl) : RedirectToAction("Index", "Home");
+            }
             ViewBag.ReturnUrl = returnUrl;
             return View();
         }
@@ -78,6 +85,10 @@ namespace Iris.Mvc.Controllers
         public ActionResult LogOff()
         {
             _userSession.LogOut();
+            if (_ssoAuthenticator.Enabled && !string.IsNullOrEmpty(_ssoAuthenticator.SignOutUrl))
+            {
+                return Redirect(_ssoAuthenticator.SignOutUrl + "?goto=" + Url.Encode(Url.Action("Login", "Account", null, Request.Url.Scheme)));
+            }
             return RedirectToAction("Login");
         }
 

@@ -34,6 +34,7 @@ namespace Autofac.Integration.Wcf
 
             var host = CreateServiceHost(serviceType, baseAddresses);
             host.Description.Behaviors.Add(new AutofacDependencyInjectionServiceBehavior(Container, serviceType));
+            host.Description.Behaviors.Add(new AspNetCompatibilityBehavior());
             return host;
         }
     }

@@ -8,6 +8,8 @@
 // <ResourceDefinition>, Belrelin.Core.Api.V2.DefinitionResourceDto) and <Positions> (a list of <PositionDefinition>,
 // DefinitionPositionDto). DataContractSerializer reads members in their DataMember order only (an element out of
 // order is skipped): keep each element where definitions.xml, the example shipped with this program, has it.
+// As in the library, a changed definition carries a later <Updated>: IRIS asks only for definitions updated since its
+// last download.
 using System;
 using System.Collections.Generic;
 using System.IO;

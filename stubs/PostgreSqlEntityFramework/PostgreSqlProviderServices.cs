@@ -122,6 +122,8 @@ namespace PostgreSqlEntityFramework
 
         protected override void SetDbParameterValue(DbParameter parameter, TypeUsage parameterType, object value)
         {
+            // an enum key value (DbSet.Find) goes as its number, as SQL Server's SqlParameter takes it
+            if (value is Enum) value = Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType()));
             parameter.Value = value ?? DBNull.Value;
         }
 

@@ -1,10 +1,11 @@
 // Stand-in for SQL Server Management Objects (SMO, Microsoft.SqlServer.SmoExtended's Backup and Restore),
 // on the PostgreSQL stand-in: a full database backup is a pg_dump of the database (custom format) to the
-// device file; a restore is pg_restore --clean of that file into the database. Only the members IRIS's
-// BackupService uses.
+// device file; a restore is pg_restore --clean of that file into the database (its extensions kept). Only the
+// members IRIS's BackupService uses.
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 
 namespace Microsoft.SqlServer.Management.Smo
 {
@@ -120,9 +121,47 @@ namespace Microsoft.SqlServer.Management.Smo
             return table;
         }
 
+        // SQL Server replaces a database only when no one else is using it (BackupService clears SqlClient's pools first):
+        // the application's pooled connections here are Npgsql's, so those pools are cleared. pg_restore then drops and
+        // recreates every object of the backup but the extensions (citext), which the database keeps: recreated, their
+        // types would get new ids while the running application's Npgsql still knows the old ones.
         public void SqlRestore(Server srv)
         {
-            srv.ConnectionContext.Run("pg_restore", Database, "--clean --if-exists " + Microsoft.SqlServer.Management.Common.ServerConnection.Quote(DeviceFile));
+            Type npgsqlConnection = Type.GetType("Npgsql.NpgsqlConnection, Npgsql");
+            string file = Microsoft.SqlServer.Management.Common.ServerConnection.Quote(DeviceFile);
+            string listFile = Path.GetTempFileName();
+            List<string> entries = new List<string>();
+
+            if (npgsqlConnection != null)
+            {
+                npgsqlConnection.GetMethod("ClearAllPools").Invoke(null, null);
+            }
+
+            // lines such as "2; 3079 84253 EXTENSION - citext" and "4691; 0 0 COMMENT - EXTENSION citext"
+            foreach (string line in srv.ConnectionContext.Run("pg_restore", Database, "--list " + file).Split('\n'))
+            {
+                string[] words = line.Trim().Split(' ');
+
+                if (words.Length > 5 && words[3] == "EXTENSION")
+                {
+                    srv.ConnectionContext.Run("psql", Database, "--no-psqlrc --quiet --command=\"create extension if not exists " + words[5] + "\"");
+                }
+                else if (!line.Contains(" COMMENT - EXTENSION "))
+                {
+                    entries.Add(line);
+                }
+            }
+
+            File.WriteAllLines(listFile, entries);
+
+            try
+            {
+                srv.ConnectionContext.Run("pg_restore", Database, "--clean --if-exists --use-list=" + Microsoft.SqlServer.Management.Common.ServerConnection.Quote(listFile) + " " + file);
+            }
+            finally
+            {
+                File.Delete(listFile);
+            }
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Iris.Tests
             // configuration is read before HttpContext.Current is set: Mono then reads it as a web application's
             WebSecurity.InitializeDatabaseConnection("DatabaseContext", "UserAccounts", "Id", "Username", true);
             var appSettings = new ApplicationSettings(ConfigurationManager.AppSettings);
-            AppDomain.CurrentDomain.SetData(".appVPath", "/"); // the application's virtual path, for FormsAuthentication
+            Site.WebPaths(); // the application's paths, for FormsAuthentication
             FormsAuthentication.Initialize();
             Assert.False(WebSecurity.UserExists("account.tester"));
             var http = new HttpContext(new HttpRequest("", "http://localhost/Account/Login", ""), new HttpResponse(new StringWriter()));
@@ -46,7 +46,7 @@ namespace Iris.Tests
                 var accounts = new AccountManager(new SimpleMembershipProvider(), passwords, currentUser, new Logger<IAccountManager>(repository));
                 var users = new UserService(repository, new Authorizer(repository, currentUser), new OrgAuthorizer(repository, currentUser, session),
                     new Logger<IUserService>(repository), new UserSettingsProvider<User, UserSetting>(repository, appSettings, currentUser), accounts, session);
-                var controller = new AccountController(session, accounts, users);
+                var controller = new AccountController(session, accounts, users, new SsoAuthenticator(new SystemSettingsProvider(repository, appSettings), session));
                 HttpContext.Current = http;
                 var routeData = new RouteData();
                 routeData.Values["controller"] = "Account";
@@ -81,7 +81,7 @@ namespace Iris.Tests
             finally
             {
                 HttpContext.Current = null;
-                AppDomain.CurrentDomain.SetData(".appVPath", null);
+                // the paths stay: Web.config beside the tests is a copy of App.config
             }
         }
     }

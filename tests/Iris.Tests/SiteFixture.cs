@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Reflection;
 using System.Security.Principal;
 using System.Web;
 using System.Web.Mvc;
@@ -21,6 +22,7 @@ namespace Iris.Tests
     public class Site : IDisposable
     {
         private static IContainer _container;
+        private IDependencyResolver _previousResolver;
         private readonly SessionStateItemCollection _session = new SessionStateItemCollection();
         public HttpContext Http { get; private set; }
 
@@ -28,14 +30,25 @@ namespace Iris.Tests
         {
             if (_container == null)
             {
+                WebPaths();
                 DatabaseFixture.Start();
                 var appSettings = new ApplicationSettings(ConfigurationManager.AppSettings);
                 appSettings[Settings.BasePath.ToString()] = AppDomain.CurrentDomain.BaseDirectory;
-                AppDomain.CurrentDomain.SetData(".appVPath", "/");
                 _container = MvcApplication.BuildContainer(appSettings);
-                DependencyResolver.SetResolver(new AutofacDependencyResolver(_container));
             }
             Request(username);
+        }
+
+        /// <summary>
+        /// The application's virtual path, for FormsAuthentication. Under Mono, System.Web then puts its web configuration system
+        /// (which, unhosted, reads machine.config only) in place of the test's own: App.config is put back.
+        /// </summary>
+        public static void WebPaths()
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            var unused = System.Web.Configuration.WebConfigurationManager.AppSettings;
+            typeof(ConfigurationManager).GetMethod("ChangeConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new[] {
+                Activator.CreateInstance(typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true) });
         }
 
         /// <summary>Starts a new request (its own lifetime scope, session kept) as the given user.</summary>
@@ -48,6 +61,8 @@ namespace Iris.Tests
                 HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
             SessionStateUtility.AddHttpSessionStateToContext(Http, container);
             HttpContext.Current = Http;
+            _previousResolver = _previousResolver ?? DependencyResolver.Current;
+            DependencyResolver.SetResolver(new AutofacDependencyResolver(_container));
             return this;
         }
 
@@ -69,6 +84,7 @@ namespace Iris.Tests
         {
             if (Http != null) (Http.Items[Autofac.Core.Lifetime.MatchingScopeLifetimeTags.RequestLifetimeScopeTag] as IDisposable)?.Dispose();
             HttpContext.Current = null;
+            if (_previousResolver != null) DependencyResolver.SetResolver(_previousResolver);
         }
     }
 }

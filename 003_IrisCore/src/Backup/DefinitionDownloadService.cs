@@ -186,6 +186,7 @@ namespace Iris.Core.Model
 			repository.UpdatePartial(model)
 					  .Set(d => d.Name)
 					  .Update();
+			repository.Save();
 		}
 		protected static void AddSupportingTypes(IServiceResolver serviceResolver, IEnumerable<DefinitionType> serverTypes)
 		{

@@ -40,6 +40,9 @@ namespace Iris.Core.Infrastructure
             {
                 _fileUploadsPath = Path.Combine(homePath, _fileUploadsPath.Substring(2));
             }
+
+            System.IO.Directory.CreateDirectory(_basePath);
+            System.IO.Directory.CreateDirectory(_fileUploadsPath);
         }
 
         public IEnumerable<Backup> GetAll()

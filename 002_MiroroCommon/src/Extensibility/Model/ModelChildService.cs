@@ -144,7 +144,7 @@ namespace Miroro.Common.Core.Model
 
             _repository.Save();
 
-            Log((int)LogEvent.AddChild, parent, typeof(TChild).GetDescription());
+            Log(_targetId, (int)LogEvent.AddChild, parent, typeof(TChild).GetDescription());
             return model;
         }
 
@@ -175,7 +175,7 @@ namespace Miroro.Common.Core.Model
 
             _repository.Save();
 
-            Log((int)LogEvent.UpdateChild, modelOrig.Parent, typeof(TChild).GetDescription());
+            Log(_targetId, (int)LogEvent.UpdateChild, modelOrig.Parent, typeof(TChild).GetDescription());
             return model;
         }
 
@@ -197,7 +197,7 @@ namespace Miroro.Common.Core.Model
 
             _repository.Save();
 
-            Log((int)LogEvent.RemoveChild, parent, typeof(TChild).GetDescription());
+            Log(_targetId, (int)LogEvent.RemoveChild, parent, typeof(TChild).GetDescription());
             return model;
         }
 

@@ -78,7 +78,7 @@ namespace Miroro.Common.Core.Model
             model.JoinId = file.Id;
             model = _repository.Add(model);
             _repository.Save();
-            Log((int)LogEvent.AddChild, parent, typeof(TFile).GetDescription());
+            Log(_targetId, (int)LogEvent.AddChild, parent, typeof(TFile).GetDescription());
 
             return model;
         }
@@ -92,7 +92,7 @@ namespace Miroro.Common.Core.Model
             file = _repository.Remove(file);
             _fileManager.RemoveFile(file.JoinId);
             _repository.Save();
-            Log((int)LogEvent.RemoveChild, parent, typeof(TFile).GetDescription());
+            Log(_targetId, (int)LogEvent.RemoveChild, parent, typeof(TFile).GetDescription());
 
             return file;
         }

@@ -479,6 +479,7 @@ namespace Iris.Core.Infrastructure
             {
                 WebEoc = webEoc;
                 Client = new WebEocWebService.APISoapClient(new BasicHttpBinding("IWebEocClient"), new EndpointAddress(webEoc.ApiUrl));
+                Client.Open(); // before the parallel calls: Mono's ClientBase creates its channel without a lock
                 Credentials = new WebEocWebService.WebEOCCredentials()
                               {
                                   Username = webEoc.Username,

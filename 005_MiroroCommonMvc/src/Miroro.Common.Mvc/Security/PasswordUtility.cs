@@ -12,7 +12,10 @@ namespace Miroro.Common.Mvc.Security
         {
             if (length < 6) throw new Exception("Password length must not be less than 6 characters.");
 
-            return Membership.GeneratePassword(length - 2, length / 3) + NextDigit() + NextDigit();
+            string password;
+            do password = Membership.GeneratePassword(length - 2, length / 3);
+            while (password.Contains("<") || password.Contains("&#")); // as .NET's does (Mono's may return what request validation refuses)
+            return password + NextDigit() + NextDigit();
         }
 
         public string Hash(string password)

@@ -45,7 +45,8 @@ namespace Miroro.Common.Mvc.Security
 
         public async Task<bool> SignIn()
         {
-            var cookie = HttpContext.Current.Request.Cookies[openAmTokenCookie];
+            var context = HttpContext.Current; // HttpContext.Current is not carried past an await (on Mono, or with ConfigureAwait(false))
+            var cookie = context.Request.Cookies[openAmTokenCookie];
             if (cookie == null || string.IsNullOrEmpty(cookie.Value) || cookie.Value == "." || cookie.Value == "..")
             {
                 return false;
@@ -56,7 +57,7 @@ namespace Miroro.Common.Mvc.Security
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
 
-                var response = await client.PostAsJsonAsync("sessions/" + System.Uri.EscapeDataString(cookie.Value) + "?_action=validate", new object());
+                var response = await client.PostAsJsonAsync("sessions/" + System.Uri.EscapeDataString(cookie.Value) + "?_action=validate", new object()).ConfigureAwait(false);
                 if (!response.IsSuccessStatusCode)
                 {
                     return false;
@@ -66,11 +67,11 @@ namespace Miroro.Common.Mvc.Security
                     new JsonMediaTypeFormatter()
                 };
 
-                TokenValidationResult validationResult = await response.Content.ReadAsAsync<TokenValidationResult>(formatters);
+                TokenValidationResult validationResult = await response.Content.ReadAsAsync<TokenValidationResult>(formatters).ConfigureAwait(false);
 
                 if (validationResult.Valid)
                 {
-                    SetCurrentUser(validationResult.Uid);
+                    SetCurrentUser(context, validationResult.Uid);
                     _userSession.Refresh();
                 }
 
@@ -83,10 +84,10 @@ namespace Miroro.Common.Mvc.Security
             FormsAuthentication.SignOut();
         }
 
-        private static void SetCurrentUser(string username)
+        private static void SetCurrentUser(HttpContext context, string username)
         {
             HttpCookie authCookie = FormsAuthentication.GetAuthCookie(username, false);
-            HttpCookieCollection cookies = HttpContext.Current.Response.Cookies;
+            HttpCookieCollection cookies = context.Response.Cookies;
             if (cookies.Get(authCookie.Name) != null)
             {
                 cookies.Set(authCookie);
@@ -98,7 +99,7 @@ namespace Miroro.Common.Mvc.Security
 
             var ticket = FormsAuthentication.Decrypt(authCookie.Value);
 
-            HttpContext.Current.User = new GenericPrincipal(
+            context.User = new GenericPrincipal(
                 new FormsIdentity(ticket),
                 new string[0]
             );

@@ -42,7 +42,7 @@ namespace Iris.Mvc.Controllers
 
                     return RedirectToAction("Edit", new
                     {
-                        manufacturerModel.ManufacturerId
+                        id = manufacturerModel.ManufacturerId
                     });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
@@ -75,7 +75,7 @@ namespace Iris.Mvc.Controllers
 
                     return RedirectToAction("Edit", new
                     {
-                        manufacturerModel.ManufacturerId
+                        id = manufacturerModel.ManufacturerId
                     });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
@@ -108,7 +108,7 @@ namespace Iris.Mvc.Controllers
 
                     return RedirectToAction("Edit", new
                     {
-                        manufacturerModel.ManufacturerId
+                        id = manufacturerModel.ManufacturerId
                     });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");

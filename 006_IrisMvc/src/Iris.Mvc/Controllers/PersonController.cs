@@ -49,7 +49,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     _personService.Contact.Contact.Phone.Add(contactPhone);
-                    return RedirectToAction("Edit", new { personId });
+                    return RedirectToAction("Edit", new { id = personId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -78,7 +78,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     _personService.Contact.Contact.Phone.Update(contactPhone, contactPhone.ContactId, origTypeId);
-                    return RedirectToAction("Edit", new { personId });
+                    return RedirectToAction("Edit", new { id = personId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -105,7 +105,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     _personService.Contact.Contact.Phone.Remove(contactId, typeId);
-                    return RedirectToAction("Edit", new { personId });
+                    return RedirectToAction("Edit", new { id = personId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -141,7 +141,7 @@ namespace Iris.Mvc.Controllers
                         model.File = _fileUpload.SaveTempFile(fileUpload);
                     }
                     model = _personService.PersonPosition.Add(model);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -177,7 +177,7 @@ namespace Iris.Mvc.Controllers
                     model.FileId = null;
                     model.File = null;
                     model = _personService.PersonPosition.Update(model, model.PersonId, model.DefinitionId);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -212,7 +212,7 @@ namespace Iris.Mvc.Controllers
                         model.File = _fileUpload.SaveTempFile(fileUpload);
                     }
                     model = _personService.PersonPosition.Update(model, model.PersonId, origDefinitionId);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -238,7 +238,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     model = _personService.PersonPosition.Remove(model);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -266,7 +266,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     model = _personService.PersonTraining.Add(model);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -295,7 +295,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     model = _personService.PersonTraining.Update(model);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -321,7 +321,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     var model = _personService.PersonTraining.Remove(id);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -412,7 +412,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     model = _personService.PersonContract.Add(model);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -442,7 +442,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     model = _personService.PersonContract.Update(model, model.PersonId, origContractId);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -468,7 +468,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     model = _personService.PersonContract.Remove(model);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -497,7 +497,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     model = _personService.PersonText.Add(model);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -526,7 +526,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     model = _personService.PersonText.Update(model, model.PersonId, origType);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -552,7 +552,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     var model = _personService.PersonText.Remove(personId, type);
-                    return RedirectToAction("Edit", new { model.PersonId });
+                    return RedirectToAction("Edit", new { id = model.PersonId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -625,7 +625,7 @@ namespace Iris.Mvc.Controllers
                             });
                     }
 
-                    return RedirectToAction("Edit", new { personId = assetId });
+                    return RedirectToAction("Edit", new { id = assetId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -680,7 +680,7 @@ namespace Iris.Mvc.Controllers
                             });
                     }
 
-                    return RedirectToAction("Edit", new { personId = assetId });
+                    return RedirectToAction("Edit", new { id = assetId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }
@@ -706,7 +706,7 @@ namespace Iris.Mvc.Controllers
                 if (ModelState.IsValid)
                 {
                     _personService.PersonCustomAttributeValue.Remove(assetId, customAttributeValueId);
-                    return RedirectToAction("Edit", new { personId = assetId });
+                    return RedirectToAction("Edit", new { id = assetId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
             }

@@ -529,7 +529,7 @@ namespace Iris.Mvc.Controllers
             ViewBag.CustomAttributes = attributes;
             if (!attributes.Any())
                 ModelState.AddModelError(string.Empty, "There are no custom attributes defined.");
-            return View(_resourceService.Get(resourceId));
+            return View("Asset/AddCustomAttribute", _resourceService.Get(resourceId));
         }
 
         /// <summary>

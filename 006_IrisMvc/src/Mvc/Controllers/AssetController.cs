@@ -114,12 +114,22 @@ namespace Iris.Mvc.Controllers
 			return View("View", model);
 		}
 
+		[NonAction]
+		public override ActionResult Create() {
+			return Create( (int?) null, (int?) null );
+		}
+
 		public ActionResult Create(int? definitionId = null, int? typeId = null) {
 			var model = _assetService.GetDefault( definitionId, typeId );
 
 			InitEditorTemplateData( model );
 
 			return View( model );
+		}
+
+		[NonAction]
+		public override ActionResult Create(TAsset model, string action) {
+			return Create( model, action, false );
 		}
 
 		[HttpPost]
@@ -156,6 +166,11 @@ namespace Iris.Mvc.Controllers
 			InitEditorTemplateData( model );
 
 			return View(model);
+		}
+
+		[NonAction]
+		public override ActionResult Edit(TAsset model, string action) {
+			return Edit( model, action, false );
 		}
 
 		[HttpPost]
@@ -196,6 +211,11 @@ namespace Iris.Mvc.Controllers
 			return View( model );
 		}
 
+		[NonAction]
+		public override FileResult ExportCsvSearch(string query = null) {
+			return ExportCsvSearch( query, default(TQuery) );
+		}
+
 		public FileResult ExportCsvSearch([Bind(Prefix="q")] string query = null, TQuery advancedQuery = default(TQuery)) {
 			IEnumerable<TAsset> models;
 			if (query != null) {
@@ -220,6 +240,11 @@ namespace Iris.Mvc.Controllers
 			}
 
 			return ExportKml( models );
+		}
+
+		[NonAction]
+		public override FileResult ExportXmlSearch(string query = null) {
+			return ExportXmlSearch( query, default(TQuery) );
 		}
 
 		public FileResult ExportXmlSearch([Bind(Prefix="q")] string query = null, TQuery advancedQuery = default(TQuery)) {

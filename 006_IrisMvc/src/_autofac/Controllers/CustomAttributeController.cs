@@ -98,7 +98,7 @@ namespace Iris.Mvc.Controllers
 				ModelState.AddModelError(String.Empty, ex.Message);
 			}
 
-			return AddValue(customAttrValue.CustomAttributeId);
+			return UpdateValue(customAttrValue.Id);
 		}
 
 		public ViewResult RemoveValue(int id)

@@ -23,6 +23,12 @@ namespace Iris.Mvc.Controllers
 
 		#endregion
 
+		[NonAction]
+		public override ActionResult View(int id)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		[ActionName("View")]
 		public ActionResult ViewInstance(string id)
 		{

@@ -20,8 +20,8 @@ namespace Belrelin.Core.Model.Position
     [DataMember]
     public int DefinitionId
     {
-      get { return base.ParentId; }
-      set { base.ParentId = value; }
+      get { return ParentId; }
+      set { ParentId = value; }
     }
 
     [NotMapped]

@@ -7,7 +7,8 @@ using Iris.Core.Api.V2;
 namespace Iris.Service.V2 {
 
   [ServiceContract(Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V2", Name = "WebService")]
-  public interface IWebService : Iris.Service.IWebService, IDisposable {
+  // no base interfaces: Mono's WCF recurses without end over a contract's non-contract bases (the class has them through Service.WebService)
+  public interface IWebService {
     #region Org API
 
     [OperationContract]

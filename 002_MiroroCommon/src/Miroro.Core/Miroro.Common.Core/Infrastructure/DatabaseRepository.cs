@@ -196,6 +196,9 @@ namespace Miroro.Common.Core.Infrastructure
                 while (inner != null)
                 {
                     sb.AppendLine(inner.Message);
+                    var sqlState = inner.GetType().GetProperty("SqlState")?.GetValue(inner) as string; // PostgreSQL (Npgsql): 23503 as 547, 23505 as 2601
+                    if (sqlState == "23503") { Discard(); throw new Exception("Remove all references to " + itemName + " before deleting it.", ex); }
+                    if (sqlState == "23505") throw new Exception(itemName + " needs to be unique.", ex);
                     if (inner is SqlException)
                     {
                         var sqlError = inner as SqlException;

@@ -90,7 +90,7 @@ namespace Iris.Core.Infrastructure
                 {
                     ExecuteDelete(client, dtoUtility, p.Key, e);
                 }
-                ).ContinueWith(t => exceptions.Add(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted))).ToArray()).Wait();
+                ).ContinueWith(t => { if (t.IsFaulted) exceptions.Add(t.Exception.InnerException); }))).ToArray()).Wait();
             }
 
             _repository.RemoveAll<WebEocData>(wd => wd.ParentId == webEoc.Id);

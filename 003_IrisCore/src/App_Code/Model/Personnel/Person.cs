@@ -191,7 +191,7 @@ namespace Iris.Core.Model
                     Training = new List<PersonTraining>(model.Training.Count);
                     foreach (var jModel in model.Training)
                     {
-                        Training.Add((PersonTraining)jModel.Copy());
+                        Training.Add((PersonTraining)jModel.Copy(deep, keepIds));
                     }
                 }
 

@@ -163,8 +163,8 @@ namespace Iris.Core.Infrastructure
                 .Update();
             _repository.Save();
 
-            IsServiceAvailable = true;
-            _settings.SetValue(CustomSettings.IsDefinitionServiceAvailable, true);
+            IsServiceAvailable = !definitionHeaderResults.ErrorExists;
+            _settings.SetValue(CustomSettings.IsDefinitionServiceAvailable, IsServiceAvailable);
             _settings.Save();
 
             definitionHeaderResults.Counts = GetCounts<TDef>();

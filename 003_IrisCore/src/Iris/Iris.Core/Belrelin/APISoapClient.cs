@@ -292,7 +292,7 @@ namespace Iris.Core.WebEocWebService
 
         public Task<int> AddDataAsync(WebEOCCredentials credentials, string BoardName, string InputViewName, string XmlData)
         {
-            return base.Channel.AddDataAsync(credentials, BoardName, InputViewName, XmlData);
+            return Task.Run(() => base.Channel.AddData(credentials, BoardName, InputViewName, XmlData));
         }
 
         public int UpdateData(WebEOCCredentials credentials, string BoardName, string InputViewName, string XmlData, int DataId)
@@ -302,7 +302,7 @@ namespace Iris.Core.WebEocWebService
 
         public Task<int> UpdateDataAsync(WebEOCCredentials credentials, string BoardName, string InputViewName, string XmlData, int DataId)
         {
-            return base.Channel.UpdateDataAsync(credentials, BoardName, InputViewName, XmlData, DataId);
+            return Task.Run(() => base.Channel.UpdateData(credentials, BoardName, InputViewName, XmlData, DataId));
         }
 
         public int[] UpdateDataBatch(WebEOCCredentials credentials, string BoardName, string InputViewName, string XmlData)
@@ -322,7 +322,7 @@ namespace Iris.Core.WebEocWebService
 
         public Task<int> AddRelatedDataAsync(WebEOCCredentials credentials, string BoardName, string InputViewName, string XmlData, string RelatedTable, int RelatedDataId)
         {
-            return base.Channel.AddRelatedDataAsync(credentials, BoardName, InputViewName, XmlData, RelatedTable, RelatedDataId);
+            return Task.Run(() => base.Channel.AddRelatedData(credentials, BoardName, InputViewName, XmlData, RelatedTable, RelatedDataId));
         }
 
         public int UpdateRelatedData(WebEOCCredentials credentials, string BoardName, string InputViewName, string XmlData, string RelatedTable, int RelatedDataId, int DataId)
@@ -332,7 +332,7 @@ namespace Iris.Core.WebEocWebService
 
         public Task<int> UpdateRelatedDataAsync(WebEOCCredentials credentials, string BoardName, string InputViewName, string XmlData, string RelatedTable, int RelatedDataId, int DataId)
         {
-            return base.Channel.UpdateRelatedDataAsync(credentials, BoardName, InputViewName, XmlData, RelatedTable, RelatedDataId, DataId);
+            return Task.Run(() => base.Channel.UpdateRelatedData(credentials, BoardName, InputViewName, XmlData, RelatedTable, RelatedDataId, DataId));
         }
 
         public FileAttachment GetAttachment(WebEOCCredentials credentials, string boardName, string displayViewName, string attachmentFieldName, int dataId)
@@ -362,7 +362,7 @@ namespace Iris.Core.WebEocWebService
 
         public Task<string> GetFilteredDataAsync(WebEOCCredentials credentials, string BoardName, string DisplayViewName, string[] ViewFilterNames, string XmlUserFilter)
         {
-            return base.Channel.GetFilteredDataAsync(credentials, BoardName, DisplayViewName, ViewFilterNames, XmlUserFilter);
+            return Task.Run(() => base.Channel.GetFilteredData(credentials, BoardName, DisplayViewName, ViewFilterNames, XmlUserFilter));
         }
 
         public string GetFilteredDataV2(WebEOCCredentials credentials, string BoardName, string DisplayViewName, string[] ViewFilterNames, string XmlUserFilter, CustomFilter CustomFilter)
@@ -392,7 +392,7 @@ namespace Iris.Core.WebEocWebService
 
         public Task<string> GetDataByDataIdAsync(WebEOCCredentials credentials, string BoardName, string DisplayViewName, int DataId)
         {
-            return base.Channel.GetDataByDataIdAsync(credentials, BoardName, DisplayViewName, DataId);
+            return Task.Run(() => base.Channel.GetDataByDataId(credentials, BoardName, DisplayViewName, DataId));
         }
 
         public string Ping(WebEOCCredentials credentials)
@@ -402,7 +402,7 @@ namespace Iris.Core.WebEocWebService
 
         public Task<string> PingAsync(WebEOCCredentials credentials)
         {
-            return base.Channel.PingAsync(credentials);
+            return Task.Run(() => base.Channel.Ping(credentials));
         }
 
         public void PostStandardData(WebEOCCredentials credentials, string XmlStandardData)

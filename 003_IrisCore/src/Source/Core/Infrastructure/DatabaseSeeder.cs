@@ -32,7 +32,7 @@ namespace Iris.Core.Infrastructure
                         typeof(Resource),
                         new[]
                         {
-                            OperationType.Update
+                            OperationType.Read
                         }
                     }
                 });
@@ -101,19 +101,19 @@ namespace Iris.Core.Infrastructure
                     controller, "ExportCsvSearch", modelEntityType, CustomOperationType.Read);
             }
 
-            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "Resource",
+            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "DefinitionResource",
                 "Definition", "AddCoreCapability", typeof(DefinitionResource), CustomOperationType.Update);
 
-            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "Resource",
+            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "DefinitionResource",
                 "Definition", "RemoveCoreCapability", typeof(DefinitionResource), CustomOperationType.Update);
 
-            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "Resource",
+            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "DefinitionResource",
                 "Definition", "AddNote", typeof(DefinitionResource), CustomOperationType.Update);
 
-            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "Resource",
+            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "DefinitionResource",
                 "Definition", "UpdateNote", typeof(DefinitionResource), CustomOperationType.Update);
 
-            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "Resource",
+            CreateActionPermission(actionPermissionDbSet, targetsDictionary, "DefinitionResource",
                 "Definition", "RemoveNote", typeof(DefinitionResource), CustomOperationType.Update);
 
             CreateActionPermission(actionPermissionDbSet, targetsDictionary, "",

@@ -59,17 +59,17 @@ namespace Iris.Core.Infrastructure
             int externalApiRoleId = context.Set<Role>().Where(r => r.Name.Equals(externalApiRoleName, StringComparison.OrdinalIgnoreCase)).Select(r => r.Id).SingleOrDefault();
             if (apiRoleId != default(int))
             {
-                // Add rights to delete people
+                // Add rights to read people
                 rolePermissionSet.AddOrUpdate(
                     m => new { m.ParentId, m.TargetId, m.OperationId },
-                    new RolePermission { RoleId = apiRoleId, TargetId = personTarget, OperationId = (int)OperationType.Delete });
+                    new RolePermission { RoleId = apiRoleId, TargetId = personTarget, OperationId = (int)OperationType.Read });
             }
             if (externalApiRoleId != default(int))
             {
-                // Add rights to delete people
+                // Add rights to read people
                 rolePermissionSet.AddOrUpdate(
                     m => new { m.ParentId, m.TargetId, m.OperationId },
-                    new RolePermission { RoleId = externalApiRoleId, TargetId = personTarget, OperationId = (int)OperationType.Delete });
+                    new RolePermission { RoleId = externalApiRoleId, TargetId = personTarget, OperationId = (int)OperationType.Read });
 
             }
 
@@ -320,6 +320,17 @@ namespace Iris.Core.Infrastructure
             CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "UpdateReference", typeof(DefinitionPosition), CustomOperationType.Update);
             CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "View", typeof(DefinitionPosition), CustomOperationType.Read);
             CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "ViewExternal", typeof(DefinitionPosition), CustomOperationType.Read);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "AddCoreCapability", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "RemoveCoreCapability", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "AddType", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "UpdateType", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "RemoveType", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "AddOrdering", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "UpdateOrdering", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "RemoveOrdering", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "AddNote", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "UpdateNote", typeof(DefinitionPosition), CustomOperationType.Update);
+            CreateActionPermission(actionPermissionSet, targetSet, "Definition", "Position", "RemoveNote", typeof(DefinitionPosition), CustomOperationType.Update);
 
             #endregion Definition Area
 

@@ -12,7 +12,8 @@ namespace Iris.Service.V1
 	/// Provides an interface to the Web Service
 	/// </summary>
 	[ServiceContract(Name = "WebService", Namespace = "http://www.ptaccenter.org/Iris.Core.Api.V1")]
-	public interface IWebService : Service.IWebService, IDisposable
+	// no base interfaces: Mono's WCF recurses without end over a contract's non-contract bases (the class has them through Service.WebService)
+	public interface IWebService
 	{ 
 		/// <summary>
 		/// Returns instance information

@@ -178,11 +178,11 @@ namespace Iris.Mvc.Areas.Definition.Controllers
         }
 
         //
-        // GET: /Definition/Position/RemoveType/5?order={order}
+        // GET: /Definition/Position/RemoveType/5?typeId={typeId}
 
-        public ActionResult RemoveType(int definitionId, int order)
+        public ActionResult RemoveType(int definitionId, int typeId)
         {
-            return View("Delete", _positionService.Type.Get(definitionId, order));
+            return View("Delete", _positionService.Type.Get(definitionId, typeId));
         }
 
         //
@@ -266,7 +266,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
 
         public ActionResult UpdateCategory(int id)
         {
-            ViewBag.Categories = _positionService.GetCategories();
+            ViewBag.CriteriaCategories = _positionService.GetCriteriaCategories();
 
             return View("Edit", _positionService.Category.Get(id));
         }

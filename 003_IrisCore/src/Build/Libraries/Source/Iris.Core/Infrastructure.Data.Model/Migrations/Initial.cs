@@ -86,7 +86,7 @@ namespace Iris.Core.Infrastructure.Migration
 					})
 				.PrimaryKey(t => t.Id)
 				.ForeignKey("dbo.MimeTypes", t => t.MimeTypeId)
-				.Index(t => t.Name, unique: true)
+				.Index(t => t.Name)
 				.Index(t => t.MimeTypeId);
 
 			CreateTable(
@@ -124,7 +124,7 @@ namespace Iris.Core.Infrastructure.Migration
 						Address = c.String(nullable: false, maxLength: 2000),
 					})
 				.PrimaryKey(t => t.Id)
-				.Index(t => t.Name, unique: true);
+				.Index(t => t.Name);
 
 			CreateTable(
 				"dbo.ActionPermissions",
@@ -265,7 +265,7 @@ namespace Iris.Core.Infrastructure.Migration
 				.ForeignKey("dbo.DefinitionStatus", t => t.StatusId)
 				.Index(t => new { t.Name, t.IsPublished }, unique: true)
 				.Index(t => new { t.FemaId, t.IsPublished }, unique: true)
-				.Index(t => t.Name, unique: true)
+				.Index(t => t.Name)
 				.Index(t => t.CoreCapabilityPrimaryId)
 				.Index(t => t.CoreCapabilitySecondaryId)
 				.Index(t => t.DisciplineId)
@@ -455,7 +455,7 @@ namespace Iris.Core.Infrastructure.Migration
 				.ForeignKey("dbo.DefinitionStatus", t => t.StatusId)
 				.Index(t => new { t.Name, t.IsPublished }, unique: true)
 				.Index(t => new { t.FemaId, t.IsPublished }, unique: true)
-				.Index(t => t.Name, unique: true)
+				.Index(t => t.Name)
 				.Index(t => t.CategoryId)
 				.Index(t => t.CoreCapabilityPrimaryId)
 				.Index(t => t.CoreCapabilitySecondaryId)
