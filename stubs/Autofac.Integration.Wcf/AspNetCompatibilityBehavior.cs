@@ -1,7 +1,8 @@
 // Stand-in for the parts of .NET's WCF hosting that Mono's WCF lacks (added by AutofacHostFactory to every host):
 // with aspNetCompatibilityEnabled .NET runs each call with HttpContext.Current set, calls the service's
-// ServiceAuthorizationManager (Mono sets it but never calls it), gives the message the caller's address and answers a REST call that failed with an
-// HTTP status (Mono writes a SOAP fault through the REST encoder, which throws and ends the process).
+// ServiceAuthorizationManager (Mono sets it but never calls it), gives the message the caller's address, and
+// answers a REST call that failed with an HTTP status (Mono writes a SOAP fault through the REST encoder, which
+// throws and ends the process).
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -64,10 +65,13 @@ namespace Autofac.Integration.Wcf
 
             public object AfterReceiveRequest(ref Message request, IClientChannel channel, InstanceContext instanceContext)
             {
-                // Mono keeps the request's HttpContext in its request context (Context.Source)
+                // Mono keeps the request's HttpContext in its request context (Context.Source); a host outside ASP.NET has none
                 object requestContext = OperationContext.Current.RequestContext;
-                object contextInfo = GetProperty(requestContext, "Context");
-                HttpContext.Current = GetProperty(contextInfo, "Source") as HttpContext;
+                var httpContext = GetProperty(GetProperty(requestContext, "Context"), "Source") as HttpContext;
+                if (httpContext != null)
+                {
+                    HttpContext.Current = httpContext;
+                }
                 // .NET gives each message the caller's address; Mono's ASP.NET channel doesn't
                 if (HttpContext.Current != null && !request.Properties.ContainsKey(RemoteEndpointMessageProperty.Name))
                 {
