@@ -34,6 +34,7 @@ namespace Iris.Tests
                 DatabaseFixture.Start();
                 var appSettings = new ApplicationSettings(ConfigurationManager.AppSettings);
                 appSettings[Settings.BasePath.ToString()] = AppDomain.CurrentDomain.BaseDirectory;
+                Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Uploads")); // as start.sh makes it for the site
                 _container = MvcApplication.BuildContainer(appSettings);
             }
             Request(username);
