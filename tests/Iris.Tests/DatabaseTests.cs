@@ -23,6 +23,8 @@ namespace Iris.Tests
         public DatabaseFixture()
         {
             Database.Delete("DatabaseContext");
+            var appData = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data"); // the uploads and backups of the database dropped
+            if (System.IO.Directory.Exists(appData)) System.IO.Directory.Delete(appData, true);
             Start();
         }
 

@@ -27,15 +27,6 @@ namespace Iris.Tests
         // The stand-in's example: two resource definitions and one position definition.
         private static readonly string Example = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "definitions.xml"));
 
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         /// <summary>The Belrelin stand-in serving the given definitions on the given port, until disposed.</summary>
         private sealed class Library : IDisposable
         {
@@ -45,9 +36,7 @@ namespace Iris.Tests
             public Library(string definitions, int port)
             {
                 File.WriteAllText(_file, definitions);
-                _process = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Belrelin.exe")}\" {port} \"{_file}\"")
-                    { UseShellExecute = false, RedirectStandardOutput = true });
-                _process.StandardOutput.ReadLine(); // "... listening on ..."
+                _process = StandIn.Start("Belrelin.exe", $"{port} \"{_file}\"");
             }
 
             public void Dispose()
@@ -92,7 +81,7 @@ namespace Iris.Tests
             using (var site = new Site())
             using (new ClientConfiguration())
             {
-                var port = FreePort();
+                var port = StandIn.FreePort();
                 site.Controller<UpdaterController>("Definition").Edit("http://127.0.0.1:" + port + "/", 2);
                 using (new Library(Example, port))
                 {
@@ -124,7 +113,7 @@ namespace Iris.Tests
             using (var site = new Site())
             using (new ClientConfiguration())
             {
-                site.Controller<UpdaterController>("Definition").Edit("http://127.0.0.1:" + FreePort() + "/", 2);
+                site.Controller<UpdaterController>("Definition").Edit("http://127.0.0.1:" + StandIn.FreePort() + "/", 2);
                 var pending = Refresh(site, out _);
                 Assert.Contains(pending.Errors, e => e.Message.StartsWith("Definition Web Service is not available"));
             }
@@ -136,7 +125,7 @@ namespace Iris.Tests
             using (var site = new Site())
             using (new ClientConfiguration())
             {
-                var port = FreePort();
+                var port = StandIn.FreePort();
                 var settings = site.Resolve<ISystemSettingsProvider>();
                 settings.SetValue(CustomSettings.DefinitionServiceUrl, "http://127.0.0.1:" + port + "/");
                 settings.Save();

@@ -37,15 +37,9 @@ namespace Iris.Tests
             {
                 using (var stream = File.Create(_file))
                     new DataContractSerializer(typeof(List<ReleaseDto>)).WriteObject(stream, releases.ToList());
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                var port = StandIn.FreePort();
                 Url = $"http://127.0.0.1:{port}/";
-                _process = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IrisHub.exe")}\" {port} \"{_file}\"")
-                    { UseShellExecute = false, RedirectStandardOutput = true });
-                _process.StandardOutput.ReadLine(); // "... listening on ..."
-                Task.Run(() => _process.StandardOutput.ReadToEnd()); // one line per call: keep the pipe from filling
+                _process = StandIn.Start("IrisHub.exe", $"{port} \"{_file}\"");
             }
 
             public List<InstanceMetricDto> Metrics()

@@ -1,5 +1,9 @@
 using System;
 using System.Configuration;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using System.IO;
 using System.Reflection;
 using System.Security.Principal;
@@ -86,6 +90,28 @@ namespace Iris.Tests
             if (Http != null) (Http.Items[Autofac.Core.Lifetime.MatchingScopeLifetimeTags.RequestLifetimeScopeTag] as IDisposable)?.Dispose();
             HttpContext.Current = null;
             if (_previousResolver != null) DependencyResolver.SetResolver(_previousResolver);
+        }
+    }
+
+    /// <summary>A stand-in server program (copied to bin/ with the tests), run with mono on a free port of this machine.</summary>
+    public static class StandIn
+    {
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static Process Start(string program, string arguments)
+        {
+            var process = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program)}\" {arguments}")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            process.StandardOutput.ReadLine(); // "... listening on ..."
+            Task.Run(() => process.StandardOutput.ReadToEnd()); // one line per call: keep the pipe from filling
+            return process;
         }
     }
 }

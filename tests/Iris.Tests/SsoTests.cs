@@ -32,15 +32,9 @@ namespace Iris.Tests
 
             public OpenAm(Site site)
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                var port = StandIn.FreePort();
                 Url = $"http://127.0.0.1:{port}/";
-                _process = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OpenAm.exe")}\" {port} {Cookie}")
-                    { UseShellExecute = false, RedirectStandardOutput = true });
-                _process.StandardOutput.ReadLine(); // "... listening on ..."
-                Task.Run(() => _process.StandardOutput.ReadToEnd());
+                _process = StandIn.Start("OpenAm.exe", $"{port} {Cookie}");
                 _site = site;
                 Set(new Dictionary<Settings, string> { { Settings.SsoEnabled, "True" }, { Settings.OpenAmEndpoint, Url },
                     { Settings.OpenAmTokenCookie, Cookie }, { Settings.SsoSignInUrl, Url + "login" }, { Settings.SsoSignOutUrl, Url + "logout" } });

@@ -31,15 +31,9 @@ namespace Iris.Tests
 
             public StandIn()
             {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
+                var port = Iris.Tests.StandIn.FreePort();
                 Url = $"http://127.0.0.1:{port}/eoc7/api.asmx";
-                _process = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WebEoc.exe")}\" {port} {Username} {Password}")
-                    { UseShellExecute = false, RedirectStandardOutput = true });
-                _process.StandardOutput.ReadLine(); // "... listening on ..."
-                Task.Run(() => _process.StandardOutput.ReadToEnd()); // one line per call: keep the pipe from filling
+                _process = Iris.Tests.StandIn.Start("WebEoc.exe", $"{port} {Username} {Password}");
             }
 
             /// <summary>The records the board holds in a view (GetData), as WebEOC answers them: &lt;record dataid=... Field=... /&gt;.</summary>
