@@ -91,4 +91,29 @@ namespace Iris.Tests
             Assert.Equal(new[] { "Engine 1", "Ladder 3" }, found.ToArray());
         }
     }
+
+    public class ResourceCsvExportTests
+    {
+        [Fact]
+        public void ContactColumnsNameTheResourcesContactAndContactGroup()
+        {
+            var type = new ContactType { Name = "Deployment" };
+            var jane = new Contact { Name = "Jane", Title = "Chief" };
+            var crew = new ContactGroup { Name = "Crew", Contacts = new List<ContactGroupContact> { new ContactGroupContact { Contact = jane } } };
+            var resource = new Resource
+            {
+                Name = "Engine 1",
+                Contacts = new List<ResourceContact> { new ResourceContact { Contact = jane, Type = type } },
+                ContactGroups = new List<ResourceContactGroup> { new ResourceContactGroup { Group = crew, Type = type } }
+            };
+
+            var columns = new ResourceCsvExportColumnBuilder().Build(new[] { resource }).ToList();
+            Func<string, string> value = header => columns.Single(c => c.Header == header).GetValue(resource);
+
+            Assert.Equal("Jane (Deployment)", value("Contact 1"));
+            Assert.Equal("Chief", value("Contact 1 Title"));
+            Assert.Equal("Crew (Deployment)", value("Contact Group 1"));
+            Assert.Equal("Jane", value("Contact Group 1 Contact 1"));
+        }
+    }
 }

@@ -91,8 +91,9 @@ namespace Iris.Core.Model
         private static void AddContactColumns(List<CsvExportColumn<Resource>> columns, int maxContactCount, int maxContactPhoneCount)
         {
 
-            for (int cIndex0 = 0; cIndex0 < maxContactCount; cIndex0++)
+            for (int c = 0; c < maxContactCount; c++)
             {
+                var cIndex0 = c;
                 string columnLabel = "Contact " + (cIndex0 + 1);
                 columns.Add(new CsvExportColumn<Resource>(columnLabel, m => m.Contacts != null && cIndex0 < m.Contacts.Count ? m.Contacts[cIndex0].Contact.Name + " (" + m.Contacts[cIndex0].Type.Name + ")" : string.Empty));
                 columns.Add(new CsvExportColumn<Resource>(columnLabel + " Title", m => m.Contacts != null && cIndex0 < m.Contacts.Count ? m.Contacts[cIndex0].Contact.Title : string.Empty));
@@ -100,8 +101,9 @@ namespace Iris.Core.Model
                 columns.Add(new CsvExportColumn<Resource>(columnLabel + " E-mail", m => m.Contacts != null && cIndex0 < m.Contacts.Count ? m.Contacts[cIndex0].Contact.Email : string.Empty));
                 columns.Add(new CsvExportColumn<Resource>(columnLabel + " Notes", m => m.Contacts != null && cIndex0 < m.Contacts.Count ? m.Contacts[cIndex0].Contact.Notes : string.Empty));
 
-                for (int cpIndex0 = 0; cpIndex0 < maxContactPhoneCount; cpIndex0++)
+                for (int cp = 0; cp < maxContactPhoneCount; cp++)
                 {
+                    var cpIndex0 = cp;
                     string columnLabel2 = columnLabel + " Phone " + (cpIndex0 + 1);
                     columns.Add(new CsvExportColumn<Resource>(columnLabel2, m => m.Contacts != null && cIndex0 < m.Contacts.Count && m.Contacts[cIndex0].Contact.Phones != null && cpIndex0 < m.Contacts[cIndex0].Contact.Phones.Count ? m.Contacts[cIndex0].Contact.Phones[cpIndex0].Phone + " (" + m.Contacts[cIndex0].Contact.Phones[cpIndex0].Type.Name + ")" : string.Empty));
                 }
@@ -110,13 +112,15 @@ namespace Iris.Core.Model
 
         private static void AddContactGroupColumns(List<CsvExportColumn<Resource>> columns, int maxContactGroupCount, int maxContactGroupContactCount, int maxContactGroupContactPhoneCount)
         {
-            for (int cgIndex0 = 0; cgIndex0 < maxContactGroupCount; cgIndex0++)
+            for (int cg = 0; cg < maxContactGroupCount; cg++)
             {
+                var cgIndex0 = cg;
                 string columnLabel = "Contact Group " + (cgIndex0 + 1);
                 columns.Add(new CsvExportColumn<Resource>(columnLabel, m => m.ContactGroups != null && cgIndex0 < m.ContactGroups.Count ? m.ContactGroups[cgIndex0].Group.Name + " (" + m.ContactGroups[cgIndex0].Type.Name + ")" : string.Empty));
 
-                for (int cgcIndex0 = 0; cgcIndex0 < maxContactGroupContactCount; cgcIndex0++)
+                for (int cgc = 0; cgc < maxContactGroupContactCount; cgc++)
                 {
+                    var cgcIndex0 = cgc;
                     string columnLabel2 = columnLabel + " Contact " + (cgcIndex0 + 1);
 
                     columns.Add(new CsvExportColumn<Resource>(columnLabel2, m => m.ContactGroups != null && cgIndex0 < m.ContactGroups.Count && m.ContactGroups[cgIndex0].Group.Contacts != null && cgcIndex0 < m.ContactGroups[cgIndex0].Group.Contacts.Count ? m.ContactGroups[cgIndex0].Group.Contacts[cgcIndex0].Contact.Name : string.Empty));
@@ -125,8 +129,9 @@ namespace Iris.Core.Model
                     columns.Add(new CsvExportColumn<Resource>(columnLabel2 + " E-mail", m => m.ContactGroups != null && cgIndex0 < m.ContactGroups.Count && m.ContactGroups[cgIndex0].Group.Contacts != null && cgcIndex0 < m.ContactGroups[cgIndex0].Group.Contacts.Count ? m.ContactGroups[cgIndex0].Group.Contacts[cgcIndex0].Contact.Email : string.Empty));
                     columns.Add(new CsvExportColumn<Resource>(columnLabel2 + " Notes", m => m.ContactGroups != null && cgIndex0 < m.ContactGroups.Count && m.ContactGroups[cgIndex0].Group.Contacts != null && cgcIndex0 < m.ContactGroups[cgIndex0].Group.Contacts.Count ? m.ContactGroups[cgIndex0].Group.Contacts[cgcIndex0].Contact.Notes : string.Empty));
 
-                    for (int cgcpIndex0 = 0; cgcpIndex0 < maxContactGroupContactPhoneCount; cgcpIndex0++)
+                    for (int cgcp = 0; cgcp < maxContactGroupContactPhoneCount; cgcp++)
                     {
+                        var cgcpIndex0 = cgcp;
                         string columnLabel3 = columnLabel2 + " Phone " + (cgcpIndex0 + 1);
                         columns.Add(new CsvExportColumn<Resource>(columnLabel3, m => m.ContactGroups != null && cgIndex0 < m.ContactGroups.Count && m.ContactGroups[cgIndex0].Group.Contacts != null && cgcIndex0 < m.ContactGroups[cgIndex0].Group.Contacts.Count && m.ContactGroups[cgIndex0].Group.Contacts[cgcIndex0].Contact.Phones != null && cgcpIndex0 < m.ContactGroups[cgIndex0].Group.Contacts[cgcIndex0].Contact.Phones.Count ? m.ContactGroups[cgIndex0].Group.Contacts[cgcIndex0].Contact.Phones[cgcpIndex0].Phone + " (" + m.ContactGroups[cgIndex0].Group.Contacts[cgcIndex0].Contact.Phones[cgcpIndex0].Type.Name + ")" : string.Empty));
                     }
