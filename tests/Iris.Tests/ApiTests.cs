@@ -100,8 +100,9 @@ namespace Iris.Tests
                 Autofac.ILifetimeScope container;
                 using (var site = new Site())
                 {
+                    int station = site.Request().Resolve<IOrgService>().Add(new Org { Name = "Second station" }).Id;
                     var apiUser = site.Request().Controller<ApiUserController>();
-                    Require(apiUser.Create(new User { Name = "API Tester", Username = username, Type = UserType.Api }, password, new[] { 2 }, "save"));
+                    Require(apiUser.Create(new User { Name = "API Tester", Username = username, Type = UserType.Api }, password, new[] { 2, station }, "save"));
                     Require(site.Request().Controller<ResourceController>().Create(new Resource { Name = "Second pumper", OrgId = 2, StatusId = 1 }, "save", true));
                     Require(site.Request().Controller<PersonController>().Create(
                         new Person { Name = "Second firefighter", OrgId = 2, StatusId = 1, Contact = new Contact { OrgId = 2, Title = "Firefighter" } }, "save", true));
@@ -248,6 +249,33 @@ namespace Iris.Tests
         }
 
         [Fact]
+        public void TheFirstSyncAddsAllTheInstancesNewOrgs()
+        {
+            using (var site = new Site())
+            {
+                Site.WebPaths(); // the configuration (the client endpoints) back in place after the site's start
+                var repository = site.Request().Resolve<IRepository>();
+                var instance = repository.Add(new Instance { InstanceId = "N/A", Name = "Sync test", Version = "N/A", OperatingSystem = "N/A", Database = "N/A",
+                    IpAddress = "N/A", Updated = DateTime.Now, ApplicationApiUrl = _second.BaseUrl + "/v2/soap" });
+                repository.Save();
+                repository.Add(new InstanceApiUser { InstanceId = instance.Id, Username = ApiUsername, Password = ApiPassword });
+                repository.Save();
+
+                try
+                {
+                    new ExternalInstanceIrisClient(repository, site.Resolve<ISystemSettingsProvider>(), instance.Id).Update();
+
+                    Assert.Equal(new[] { "Default", "Second station" },
+                        repository.GetAll<InstanceOrg>().Where(o => o.ParentId == instance.Id).Select(o => o.Name).OrderBy(n => n).ToArray());
+                }
+                finally
+                {
+                    RemoveExternalInstance(site, instance.Id);
+                }
+            }
+        }
+
+        [Fact]
         public void AnInstanceAddedByItsV1OrV2UrlShowsItsOrgsAndItsResourcesAreFoundAndViewed()
         {
             using (var site = new Site())
@@ -271,8 +299,7 @@ namespace Iris.Tests
                         Assert.IsType<RedirectToRouteResult>(site.Request().Controller<ExternalInstanceController>().Edit(id, url, ApiUsername, "********", null, "save"));
                         var edit = (ViewResult)site.Request().Controller<ExternalInstanceController>().Edit(id);
                         Assert.Equal("IRIS Second", ((Instance)edit.Model).Name);
-                        var org = Assert.Single((IEnumerable<InstanceOrg>)edit.ViewBag.Orgs);
-                        Assert.Equal("Default", org.Name);
+                        var org = ((IEnumerable<InstanceOrg>)edit.ViewBag.Orgs).Single(o => o.Name == "Default");
 
                         var search = (ViewResult)site.Request().Controller<ResourceController>().SearchAdvanced(new ResourceQuery(), instanceOrgIds: new[] { "1-2", id + "-" + org.Id });
                         var found = ((IEnumerable<InstanceAssetHeader>)search.Model).Single(h => h.InstanceId == id);

@@ -258,7 +258,7 @@ namespace Iris.Core.Infrastructure
             List<InstanceOrg> instanceOrgs = _repository.GetAll<InstanceOrg>().Where(io => io.ParentId == _instance.Id).ToList();
             IEnumerable<InstanceOrg> wsInstanceOrgs = client.GetInstanceOrgs();
 
-            IEnumerable<InstanceOrg> added = wsInstanceOrgs.Except(instanceOrgs);
+            IEnumerable<InstanceOrg> added = wsInstanceOrgs.Where(io => !instanceOrgs.Contains(io));
             IEnumerable<InstanceOrg> updated = instanceOrgs.Intersect(wsInstanceOrgs);
             IEnumerable<InstanceOrg> removed = instanceOrgs.Except(wsInstanceOrgs);
 

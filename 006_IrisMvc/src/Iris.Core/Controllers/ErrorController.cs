@@ -55,7 +55,7 @@ namespace Iris.Mvc.Controllers
 			{
 				try
 				{
-					var logger = DependencyResolver.Current.GetService<ILogger>();
+					var logger = DependencyResolver.Current.GetService<IServiceResolver>().GetService<ILogger>();
 
 					var user = 0;
 					try

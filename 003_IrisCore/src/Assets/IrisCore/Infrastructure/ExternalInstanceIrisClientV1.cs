@@ -500,7 +500,9 @@ namespace Iris.Core.Infrastructure
                 Capabilities = new List<Belrelin.Core.Model.Resource.DefinitionResourceCapability>(),
                 Comments = new List<Belrelin.Core.Model.Resource.DefinitionResourceComment>(),
                 References = new List<Belrelin.Core.Model.Resource.DefinitionResourceReference>(),
-                Notes = new List<Belrelin.Core.Model.Resource.DefinitionResourceNote>()
+                Notes = new List<Belrelin.Core.Model.Resource.DefinitionResourceNote>(),
+                Files = new List<Belrelin.Core.Model.Resource.DefinitionResourceFile>(),
+                Links = new List<Belrelin.Core.Model.Resource.DefinitionResourceLink>()
             };
 
             if (!string.IsNullOrEmpty(proxyModel.SecondaryCoreCapability))

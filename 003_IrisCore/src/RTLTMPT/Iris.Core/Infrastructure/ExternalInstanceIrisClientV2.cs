@@ -435,6 +435,8 @@ namespace Iris.Core.Infrastructure
             definition.Comments = new List<Belrelin.Core.Model.Resource.DefinitionResourceComment>();
             definition.References = new List<Belrelin.Core.Model.Resource.DefinitionResourceReference>();
             definition.Notes = new List<Belrelin.Core.Model.Resource.DefinitionResourceNote>();
+            definition.Files = new List<Belrelin.Core.Model.Resource.DefinitionResourceFile>();
+            definition.Links = new List<Belrelin.Core.Model.Resource.DefinitionResourceLink>();
 
             if(!string.IsNullOrEmpty(proxyModel.SecondaryCoreCapability))
             {
@@ -659,6 +661,8 @@ namespace Iris.Core.Infrastructure
             definition.OrderingSpecifications =  new List<Belrelin.Core.Model.Position.DefinitionPositionOrdering>();
             definition.References = new List<Belrelin.Core.Model.Position.DefinitionPositionReference>();
             definition.Notes = new List<Belrelin.Core.Model.Position.DefinitionPositionNote>();
+            definition.Files = new List<Belrelin.Core.Model.Position.DefinitionPositionFile>();
+            definition.Links = new List<Belrelin.Core.Model.Position.DefinitionPositionLink>();
 
             if(!string.IsNullOrEmpty(proxyModel.SecondaryCoreCapability))
             {
