@@ -47,6 +47,27 @@ namespace Iris.Tests
         }
 
         [Fact]
+        public void DraftOfAPublishedResourceDefinitionKeepsItsFile()
+        {
+            using (var site = new Site())
+            {
+                int id = site.Resolve<IDefinitionResourceService>().Add(NewResource("0-508-deftest5", "Def test file")).Id;
+                var temp = System.IO.Path.GetTempFileName();
+                System.IO.File.WriteAllText(temp, "specs");
+                site.Request().Resolve<IDefinitionResourceService>().File.Add(new DefinitionResourceFile { ParentId = id,
+                    File = new Miroro.Common.Core.Model.File { Name = "specs.txt", MimeType = new Miroro.Common.Core.Model.MimeType { Name = "text/plain" }, Size = 5, Path = temp } });
+                Assert.IsType<RedirectToRouteResult>(site.Request().Controller<ResourceController>("Definition").Publish(id, new FormCollection()));
+
+                int draftId = (int)((RedirectToRouteResult)site.Request().Controller<ResourceController>("Definition").Edit(id)).RouteValues["id"];
+                int fileId = site.Request().Resolve<IDefinitionResourceService>().Get(draftId).Files.Single().FileId;
+                var file = site.Request().Controller<ResourceController>("Definition").GetFile(draftId, fileId);
+                Assert.Equal("specs", System.IO.File.ReadAllText(file.FileName));
+                Assert.IsType<RedirectToRouteResult>(site.Request().Controller<ResourceController>("Definition").Publish(draftId, new FormCollection()));
+                Assert.IsType<RedirectToRouteResult>(site.Request().Controller<ResourceController>("Definition").Edit(draftId));
+            }
+        }
+
+        [Fact]
         public void PositionDefinitionGetsACategoryOrderingAndType()
         {
             using (var site = new Site())

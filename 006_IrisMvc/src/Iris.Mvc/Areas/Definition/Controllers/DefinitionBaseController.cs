@@ -122,7 +122,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
             if (def.IsPublished)
             {
                 def = _definitionService.GetDefault(id);
-                def = _definitionService.Add(def);
+                def = _definitionService.AddUnified(def);
                 return RedirectToAction("Edit", new { id = def.Id });
             }
             InitEditorTemplateData(def);
@@ -186,8 +186,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ModelState.AddModelError(string.Empty, e.Message);
             }
 
-            InitEditorTemplateData(def);
-            return View(def);
+            return Edit(def.Id);
         }
 
         public override ActionResult Delete(int id)

@@ -38,12 +38,16 @@ namespace Iris.Mvc.Areas.Definition.Controllers
 
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public ActionResult Edit(string serviceUrl, double refreshInterval)
+        public ActionResult Edit(string serviceUrl, double? refreshInterval)
         {
             try
             {
-                _downloadService.Update(serviceUrl, refreshInterval);
-                return RedirectToAction("Index");
+                if (ModelState.IsValid)
+                {
+                    _downloadService.Update(serviceUrl, refreshInterval.Value);
+                    return RedirectToAction("Index");
+                }
+                ModelState.AddModelError(string.Empty, "Validation failed");
             }
             catch (UnauthorizedException)
             {

@@ -110,6 +110,11 @@ namespace Iris.Mvc.Areas.Definition.Controllers
 
         public ActionResult AddType(int id)
         {
+            var model = _positionService.Get(id);
+
+            ViewBag.DefinitionTypes = _positionService.GetTypes()
+                .Except(model.Types.Select(m => m.Type));
+
             return View("Create", _positionService.Type.GetDefault(id));
         }
 
@@ -146,6 +151,8 @@ namespace Iris.Mvc.Areas.Definition.Controllers
 
         public ActionResult UpdateType(int definitionId, int typeId)
         {
+            ViewBag.DefinitionTypes = _positionService.GetTypes();
+
             return View("Edit", _positionService.Type.Get(definitionId, typeId));
         }
 
