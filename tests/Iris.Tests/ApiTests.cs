@@ -249,7 +249,7 @@ namespace Iris.Tests
         }
 
         [Fact]
-        public void TheFirstSyncAddsAllTheInstancesNewOrgs()
+        public void ASyncAddsAllTheInstancesNewOrgsAndTakesTheNewNameOfOneItHas()
         {
             using (var site = new Site())
             {
@@ -263,8 +263,15 @@ namespace Iris.Tests
 
                 try
                 {
-                    new ExternalInstanceIrisClient(repository, site.Resolve<ISystemSettingsProvider>(), instance.Id).Update();
+                    var client = new ExternalInstanceIrisClient(repository, site.Resolve<ISystemSettingsProvider>(), instance.Id);
+                    client.Update();
+                    Assert.Equal(new[] { "Default", "Second station" },
+                        repository.GetAll<InstanceOrg>().Where(o => o.ParentId == instance.Id).Select(o => o.Name).OrderBy(n => n).ToArray());
 
+                    // the stored org's name is not the remote's (as after a rename there): the next sync takes the remote's
+                    repository.GetAll<InstanceOrg>().Single(o => o.ParentId == instance.Id && o.Name == "Second station").Name = "Old name";
+                    repository.Save();
+                    client.Update();
                     Assert.Equal(new[] { "Default", "Second station" },
                         repository.GetAll<InstanceOrg>().Where(o => o.ParentId == instance.Id).Select(o => o.Name).OrderBy(n => n).ToArray());
                 }

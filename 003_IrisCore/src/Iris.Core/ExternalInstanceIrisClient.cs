@@ -259,7 +259,7 @@ namespace Iris.Core.Infrastructure
             IEnumerable<InstanceOrg> wsInstanceOrgs = client.GetInstanceOrgs();
 
             IEnumerable<InstanceOrg> added = wsInstanceOrgs.Where(io => !instanceOrgs.Contains(io));
-            IEnumerable<InstanceOrg> updated = instanceOrgs.Intersect(wsInstanceOrgs);
+            IEnumerable<InstanceOrg> updated = wsInstanceOrgs.Intersect(instanceOrgs);
             IEnumerable<InstanceOrg> removed = instanceOrgs.Except(wsInstanceOrgs);
 
             foreach (InstanceOrg instanceOrg in added)
