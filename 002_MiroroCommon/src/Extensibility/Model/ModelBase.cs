@@ -41,19 +41,21 @@ namespace Miroro.Common.Core.Model
         public object[] GetKeyValues()
         {
             var modelType = GetModelType(); // get the full model type
-            if (!_keyMap.ContainsKey(modelType))
+            PropertyInfo[] modelKeyProperties;
+            lock (_staticFieldLock)
+                _keyMap.TryGetValue(modelType, out modelKeyProperties);
+            if (modelKeyProperties == null)
             {
                 // fetch key properties [ordered]
 
                 var keyAttribute = typeof(KeyAttribute);
                 var keyProps = modelType.GetProperties().Where(p => Attribute.IsDefined(p, keyAttribute, true))
-                    .OrderBy(p => p.GetCustomAttribute<ColumnAttribute>().Order).ToArray();
+                    .OrderBy(p => { var column = p.GetCustomAttribute<ColumnAttribute>(); return column != null ? column.Order : -1; }).ToArray();
 
                 lock (_staticFieldLock)
                     _keyMap[modelType] = keyProps;
+                modelKeyProperties = keyProps;
             }
-
-            var modelKeyProperties = _keyMap[modelType];
             var keyValues = new object[modelKeyProperties.Length];
             for (int i = 0; i < modelKeyProperties.Length; i++)
                 keyValues[i] = modelKeyProperties[i].GetValue(this);
@@ -69,7 +71,10 @@ namespace Miroro.Common.Core.Model
         {
             var modelType = GetModelType(); // get the full model type
 
-            if (!_valueMap.ContainsKey(modelType))
+            IList<PropertyInfo> modelValueProperties;
+            lock (_staticFieldLock)
+                _valueMap.TryGetValue(modelType, out modelValueProperties);
+            if (modelValueProperties == null)
             {
                 // fetch properties that are does not have:
                 // key-, not-mapped-, or ignore value attributes 
@@ -88,9 +93,8 @@ namespace Miroro.Common.Core.Model
 
                 lock (_staticFieldLock)
                     _valueMap[modelType] = valueProps;
+                modelValueProperties = valueProps;
             }
-
-            var modelValueProperties = _valueMap[modelType];
             var values = new object[modelValueProperties.Count];
             for (int i = 0; i < modelValueProperties.Count; i++)
                 values[i] = modelValueProperties[i].GetValue(this);
@@ -153,7 +157,26 @@ namespace Miroro.Common.Core.Model
         /// <returns>A boolean value indicating if the specified object is the same as this one.</returns>
         public override bool Equals(object obj)
         {
-            return (obj != null && this.GetHashCode() == obj.GetHashCode());
+            var other = obj as ModelBase;
+            if (other == null || GetModelType() != other.GetModelType())
+                return false;
+            var keys = GetKeyValues();
+            var otherKeys = other.GetKeyValues();
+            if (keys.Length != otherKeys.Length)
+                return false;
+            for (int i = 0; i < keys.Length; i++)
+                if (!KeyValueEquals(keys[i], otherKeys[i]))
+                    return false;
+            return true;
+        }
+
+        private static bool KeyValueEquals(object a, object b)
+        {
+            var stringA = a as string;
+            var stringB = b as string;
+            if (stringA != null && stringB != null)
+                return stringA.ToLower() == stringB.ToLower();
+            return Object.Equals(a, b);
         }
 
         /// <summary>
