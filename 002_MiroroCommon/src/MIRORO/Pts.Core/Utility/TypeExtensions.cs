@@ -78,7 +78,7 @@ namespace Miroro.Common.Core.Utility
         public static string GetPluralDescription(this Type type)
         {
             PluralizationService service =
-                PluralizationService.CreateService(CultureInfo.CurrentCulture);
+                PluralizationService.CreateService(CultureInfo.GetCultureInfo("en"));
             return service.Pluralize(type.GetDescription());
         }
 
