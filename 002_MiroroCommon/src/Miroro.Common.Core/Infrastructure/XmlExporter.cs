@@ -24,7 +24,7 @@ namespace Miroro.Common.Core.Infrastructure
         private readonly HashSet<Type> _typeSet;
         private readonly IDictionary<Type, IEnumerable<ModelBase>> _modelMap;
         private readonly IDictionary<Type, IEnumerable<PropertyInfo>> _propertyMap;
-        private readonly HashSet<int> _exportedSet;
+        private readonly HashSet<ModelBase> _exportedSet;
 
         private readonly IDictionary<Type, DataContractSerializer> _serializerMap;
         private readonly MethodInfo _getAllMethod;
@@ -45,7 +45,7 @@ namespace Miroro.Common.Core.Infrastructure
             _typeSet = new HashSet<Type>();
             _modelMap = new Dictionary<Type, IEnumerable<ModelBase>>();
             _propertyMap = new Dictionary<Type, IEnumerable<PropertyInfo>>();
-            _exportedSet = new HashSet<int>();
+            _exportedSet = new HashSet<ModelBase>();
 
             _serializerMap = new Dictionary<Type, DataContractSerializer>();
             var repositoryType = typeof(IRepository);
@@ -89,21 +89,28 @@ namespace Miroro.Common.Core.Infrastructure
             var filePath = Path.GetTempFileName();
             var xw = OpenXmlFile(filePath);
 
-            foreach (var type in _repository.ModelTypes.Except(_ignoreTypeSet))
+            try
             {
-                AssertPermission(type);
-                
-                var models = (IEnumerable)_getAllMethod.MakeGenericMethod(type).Invoke(_repository, null);
-                var serializer = GetSerializer(type);
-                
-                foreach (ModelBase model in models)
+                foreach (var type in _repository.ModelTypes.Except(_ignoreTypeSet))
                 {
-                    SerializeModel(serializer, xw, type, model, false);
+                    AssertPermission(type);
+                
+                    var models = (IEnumerable)_getAllMethod.MakeGenericMethod(type).Invoke(_repository, null);
+                    var serializer = GetSerializer(type);
+                
+                    foreach (ModelBase model in models)
+                    {
+                        SerializeModel(serializer, xw, type, model, false);
+                    }
                 }
-            }
 
-            CloseXmlFile(xw);
-            _exportedSet.Clear();
+                CloseXmlFile(xw);
+            }
+            finally
+            {
+                xw.Dispose();
+                _exportedSet.Clear();
+            }
 
             return filePath;
         }
@@ -113,11 +120,18 @@ namespace Miroro.Common.Core.Infrastructure
             var filePath = Path.GetTempFileName();
             var xw = OpenXmlFile(filePath);
 
-            SerializeTypes(xw);
-            SerializeModels(xw);
+            try
+            {
+                SerializeTypes(xw);
+                SerializeModels(xw);
 
-            CloseXmlFile(xw);
-            _exportedSet.Clear();
+                CloseXmlFile(xw);
+            }
+            finally
+            {
+                xw.Dispose();
+                _exportedSet.Clear();
+            }
 
             return filePath;
         }
@@ -189,8 +203,7 @@ namespace Miroro.Common.Core.Infrastructure
         private void SerializeModel(DataContractSerializer serializer, XmlWriter xw, Type modelType, ModelBase model, bool includeRelated = true)
         {
             var m = model;
-            var key = model.GetHashCode();
-            if (_exportedSet.Contains(key)) return;
+            if (_exportedSet.Contains(model)) return;
 
             var type = model.GetType();
             if (type.BaseType != null && type.Namespace == "System.Data.Entity.DynamicProxies")
@@ -200,7 +213,7 @@ namespace Miroro.Common.Core.Infrastructure
             }
             
             serializer.WriteObject(xw, m);
-            _exportedSet.Add(key);
+            _exportedSet.Add(model);
 
             if (includeRelated)
                 SerializeRelatedModels(xw, modelType, model);
