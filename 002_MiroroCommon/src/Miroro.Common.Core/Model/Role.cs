@@ -58,8 +58,9 @@ namespace Miroro.Common.Core.Model
           {
             Permissions.Add(new RolePermission()
             {
-              ParentId    = keepIds ? rolePermission.ParentId : 0,
               RoleId      = rolePermission.RoleId,
+              ParentId    = keepIds ? rolePermission.ParentId : 0,
+              TargetId    = rolePermission.TargetId,
               OperationId = rolePermission.OperationId
             });
           }
