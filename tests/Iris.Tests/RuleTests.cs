@@ -15,13 +15,17 @@ namespace Iris.Tests
         [Fact]
         public void WeakPasswordIsRefusedWithEachBrokenRule()
         {
-            var service = Service(new MemoryFixture());
+            var f = new MemoryFixture();
+            var service = Service(f);
             var ex = Assert.Throws<Exception>(() => service.Validate("aaab"));
             Assert.Contains("at least 6 characters", ex.Message);
             Assert.Contains("3 consecutively repeating", ex.Message);
             Assert.Contains("number", ex.Message);
             Assert.Contains("special character", ex.Message);
             service.Validate("Str0ng!pass");
+            // a rule turned off in the system settings is not applied
+            f.Repository.Add(new SystemSetting { Name = Settings.PasswordSpecialRequired.ToString(), Value = false.ToString() });
+            Service(f).Validate("Str0ngpass");
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace Miroro.Common.Core.Infrastructure
 		public T GetValue<T>(string name, T defaultValue)
 		{
 			var value = GetValue<T>(name);
-			if (value == null || value.Equals(default(T)))
+			if (!ContainsKey(name) || value == null)
 				value = defaultValue;
 			return value;
 		}
@@ -85,7 +85,7 @@ namespace Miroro.Common.Core.Infrastructure
 		public virtual T GetValue<T>(string name)
 		{
 			var value = System.GetValue<T>(name);
-			if (value == null || value.Equals(default(T)))
+			if (!System.ContainsKey(name) || value == null)
 				value = Application.GetValue<T>(name);
 			return value;
 		}
@@ -93,7 +93,7 @@ namespace Miroro.Common.Core.Infrastructure
 		public T GetValue<T>(string name, T defaultValue)
 		{
 			var value = GetValue<T>(name);
-			if (value == null || value.Equals(default(T)))
+			if (value == null || value.Equals(default(T)) && !System.ContainsKey(name) && !Application.ContainsKey(name))
 				value = defaultValue;
 			return value;
 		}
