@@ -26,7 +26,7 @@ namespace Miroro.Common.Core.Infrastructure
         public override T GetValue<T>(string name)
         {
             T value = User.GetValue<T>(name);
-            if (value == null || value.Equals(default(T)))
+            if (!User.ContainsKey(name) || value == null)
             {
                 value = base.GetValue<T>(name);
             }
@@ -46,7 +46,7 @@ namespace Miroro.Common.Core.Infrastructure
             }
             else
             {
-                _repository.Add<TUserSetting>(new TUserSetting { Name = name, Value = value.ToString() });
+                _repository.Add<TUserSetting>(new TUserSetting { ParentId = _currentUser.CurrentUser.Id, Name = name, Value = value.ToString() });
             }
         }
 
