@@ -60,12 +60,16 @@ namespace Miroro.Common.Core.Infrastructure
 				using (XmlTextReader reader = new XmlTextReader(filePath))
 				{
 					reader.XmlResolver = null;
-					while (reader.Read())
+					bool skipRead = false;
+					while (skipRead || reader.Read())
 					{
+						skipRead = false;
 						if (reader.Depth == 1 && reader.NodeType == XmlNodeType.Element)
 						{
 							string typeName = this._nsPrefixMap[reader.Prefix] + reader.LocalName + this._nsSuffixMap[reader.Prefix];
+							int line = reader.LineNumber, pos = reader.LinePosition;
 							ImportModel(typeName, importManager, serializerMap, reader);
+							skipRead = reader.LineNumber != line || reader.LinePosition != pos;
 						}
 					}
 				}
