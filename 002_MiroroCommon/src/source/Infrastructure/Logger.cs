@@ -169,13 +169,16 @@ namespace Miroro.Common.Core.Infrastructure
 
         protected LogEventType GetEventType(int eventId)
         {
-            if (!_eventTypeMap.ContainsKey(eventId))
+            lock (_eventTypeMap)
             {
-                var @event = _repository.GetAll<Event>().Where(e => e.Id == eventId).Single();
-                _eventTypeMap[eventId] = @event.Type.Value;
-            }
+                if (!_eventTypeMap.ContainsKey(eventId))
+                {
+                    var @event = _repository.GetAll<Event>().Where(e => e.Id == eventId).Single();
+                    _eventTypeMap[eventId] = @event.Type.Value;
+                }
 
-            return _eventTypeMap[eventId];
+                return _eventTypeMap[eventId];
+            }
         }
 
         protected string GetTargetKeys(ModelBase model)
