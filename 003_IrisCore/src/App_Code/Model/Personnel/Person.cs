@@ -126,19 +126,19 @@ namespace Iris.Core.Model
         public override IEnumerable<string> GetMutualAidDeficiencies()
         {
             var readiness = base.GetMutualAidDeficiencies().ToList();
-            if (string.IsNullOrEmpty(Contact.Title))
+            if (string.IsNullOrEmpty(Contact?.Title))
             {
                 readiness.Add("Title");
             }
-            if (string.IsNullOrEmpty(Contact.Affiliation))
+            if (string.IsNullOrEmpty(Contact?.Affiliation))
             {
                 readiness.Add("Agency Affliliation");
             }
-            if (string.IsNullOrEmpty(Contact.Email))
+            if (string.IsNullOrEmpty(Contact?.Email))
             {
                 readiness.Add("Email");
             }
-            if (Contact.Phones == null || !Contact.Phones.Any())
+            if (Contact?.Phones == null || !Contact.Phones.Any())
             {
                 readiness.Add("Phone");
             }
