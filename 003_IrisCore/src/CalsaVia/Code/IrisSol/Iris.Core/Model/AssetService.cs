@@ -189,6 +189,11 @@ namespace Iris.Core.Model
 
             AssertPermission((int)OperationType.Read, asset);
 
+            if (asset.ImageId == null)
+            {
+                return null;
+            }
+
             return _imageManager.GetImage(asset.ImageId.Value);
         }
 
