@@ -161,12 +161,16 @@ namespace Iris.Core.Infrastructure
 
                 database.DatabaseOptions.RecoveryModel = recoveryModel;
 
+                string stagingPath = _fileUploadsPath.TrimEnd('\\', '/') + "." + Guid.NewGuid().ToString("N");
+
+                ZipFile.ExtractToDirectory(backup.FileUploadsPath, stagingPath);
+
                 if (System.IO.Directory.Exists(_fileUploadsPath))
                 {
                     System.IO.Directory.Delete(_fileUploadsPath, true);
                 }
 
-                ZipFile.ExtractToDirectory(backup.FileUploadsPath, _fileUploadsPath);
+                System.IO.Directory.Move(stagingPath, _fileUploadsPath);
             }
         }
 
