@@ -70,7 +70,7 @@ namespace Iris.Core.Infrastructure.Migration
             DropIndex("dbo.Training", "IX_Unique_OrgId_Type_Name");
             AlterColumn("dbo.Training", "Type", c => c.Int(nullable: false));
             AlterColumn("dbo.Training", "Name", c => c.String(nullable: false, maxLength: 50));
-            CreateIndex("dbo.Training", new[] { "OrgId", "Type", "Name" }, name: "IX_Unique_OrgId_Type_Name");
+            CreateIndex("dbo.Training", new[] { "OrgId", "Type", "Name" }, unique: true, name: "IX_Unique_OrgId_Type_Name");
             AddColumn("dbo.Training", "Description", c => c.String(maxLength: 500));
             DropColumn("dbo.Training", "RefreshAllowance");
 
