@@ -80,8 +80,11 @@ namespace Iris.Core.Model
         {
             var model = base.GetDefault(isTemplate);
 
-            model.OrgId = _userSession.CurrentOrg.Id;
-            model.Org = _userSession.CurrentOrg;
+            if (_userSession.CurrentOrg != null)
+            {
+                model.OrgId = _userSession.CurrentOrg.Id;
+                model.Org = _userSession.CurrentOrg;
+            }
 
             return model;
         }
