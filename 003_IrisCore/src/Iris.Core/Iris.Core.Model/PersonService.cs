@@ -106,7 +106,8 @@ namespace Iris.Core.Model {
 
         protected override Person AddInternal(Person model, bool isUnified = false) {
             // if no contact selected, create new contact
-            if (model.ContactId == 0 && model.Contact != null) {
+            bool contactCreated = model.ContactId == 0 && model.Contact != null;
+            if (contactCreated) {
                 model.Contact.Name = model.Name;
                 model.Contact = Contact.Contact.AddUnified(model.Contact);
                 model.ContactId = model.Contact.Id;
@@ -117,7 +118,7 @@ namespace Iris.Core.Model {
                 model = base.AddInternal(model, isUnified);
             }
             catch (Exception) {
-                if (model.ContactId != 0) {
+                if (contactCreated && model.ContactId != 0) {
                     // remove contact on error
                     Contact.Contact.Remove(model.ContactId);
                 }
