@@ -30,6 +30,7 @@ namespace Iris.Core.Model
                         throw new Exception("Phone Type for " + model.Phone + " is already in use.");
 
                     model.TypeId = FallbackTypeId;
+                    MakeDistinct(model);
                 }
             }
         }
