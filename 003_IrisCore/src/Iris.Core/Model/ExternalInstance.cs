@@ -194,6 +194,7 @@ namespace Iris.Core.Model
 
         public InstanceResourceDefinition GetResourceDefinition(int instanceId, int resourceId, int definitionId)
         {
+            GetResource(instanceId, resourceId);
             ExternalInstanceIrisClient client = new ExternalInstanceIrisClient(_repository, _settings, instanceId);
             return client.GetResourceDefinition(resourceId, definitionId);
         }
@@ -248,6 +249,7 @@ namespace Iris.Core.Model
 
         public InstancePersonDefinition GetPersonDefinition(int instanceId, int personId, int definitionId)
         {
+            GetPerson(instanceId, personId);
             ExternalInstanceIrisClient client = new ExternalInstanceIrisClient(_repository, _settings, instanceId);
             return client.GetPersonDefinition(personId, definitionId);
         }
