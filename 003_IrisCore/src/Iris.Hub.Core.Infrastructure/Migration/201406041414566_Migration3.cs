@@ -299,7 +299,7 @@ namespace Iris.Core.Infrastructure.Migration
         {
             DropIndex("dbo.ActionPermissions", new[] { "Area", "Controller", "Action", "TargetId", "OperationId" });
             DropForeignKey("dbo.UserSettings", "UserId", "dbo.Users");
-            DropIndex("dbo.UserSettings", new[] { "Name" });
+            DropIndex("dbo.UserSettings", new[] { "UserId", "Name" });
             RenameTable(name: "dbo.UserSettings", newName: "UserSettingsNew");
             
             CreateTable(
