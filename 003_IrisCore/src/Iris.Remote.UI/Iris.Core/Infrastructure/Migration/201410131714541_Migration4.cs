@@ -187,7 +187,7 @@ namespace Iris.Core.Infrastructure.Migration
                 .PrimaryKey(t => t.Id)
                 .ForeignKey("dbo.Orgs", t => t.OrgId)
                 .Index(t => t.OrgId)
-                .Index(t => new { t.OrgId, t.Type, t.Name }, name: "IX_Unique_OrgId_Type_Name");
+                .Index(t => new { t.OrgId, t.Type, t.Name }, name: "IX_Unique_OrgId_Type_Name", unique: true);
             
             CreateTable(
                 "dbo.TrainingFiles",
