@@ -40,6 +40,7 @@ namespace Iris.Tests
             AddData(repository, webEoc, f.OrgA, edited.Id.ToString(), null, lastSent);
             AddData(repository, webEoc, f.OrgA, untouched.Id.ToString(), null, lastSent);
             AddData(repository, webEoc, f.OrgA, "99", null, lastSent);
+            AddData(repository, webEoc, f.OrgA, "98", (int)OperationType.Update, lastSent);
             var target = repository.Get<Target>(f.AddTarget<Resource>());
             var update = f.AddEvent((int)LogEvent.Update, OperationType.Update);
             repository.Add(new Log { Target = target, TargetKeys = edited.Id.ToString(), Event = update, Timestamp = lastSent.AddHours(1) });
@@ -53,6 +54,7 @@ namespace Iris.Tests
             Assert.Equal((int)OperationType.Update, operations[edited.Id.ToString()]);
             Assert.Null(operations[untouched.Id.ToString()]);
             Assert.Equal((int)OperationType.Delete, operations["99"]);
+            Assert.Equal((int)OperationType.Delete, operations["98"]);
             Assert.False(operations.ContainsKey(uncovered.Id.ToString()));
         }
     }

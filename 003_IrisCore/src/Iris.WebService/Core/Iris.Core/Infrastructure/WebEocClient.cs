@@ -56,7 +56,7 @@ namespace Iris.Core.Infrastructure
             {
                 foreach (var dataOperation in deleteDataOperations)
                 {
-                    if (dataOperation.OperationId.HasValue)
+                    if (dataOperation.OperationId == (int)OperationType.Create)
                     {
                         _repository.Remove(dataOperation);
                     }
