@@ -107,7 +107,7 @@ namespace Iris.Core.Infrastructure
 
 			this.CreateActionPermission(actionPermissions, targetMap, "", "Contract", "AddFile", typeof( Contract ), CustomOperationType.Update);
 			this.CreateActionPermission(actionPermissions, targetMap, "", "Contract", "AddLink", typeof( Contract ), CustomOperationType.Update);
-			this.CreateActionPermission(actionPermissions, targetMap, "", "Contract", "GetFile", typeof( Contract ), CustomOperationType.Update);
+			this.CreateActionPermission(actionPermissions, targetMap, "", "Contract", "GetFile", typeof( Contract ), CustomOperationType.Read);
 			this.CreateActionPermission(actionPermissions, targetMap, "", "Contract", "RemoveFile", typeof( Contract ), CustomOperationType.Update);
 			this.CreateActionPermission(actionPermissions, targetMap, "", "Contract", "RemoveLink", typeof( Contract ), CustomOperationType.Update);
 			this.CreateActionPermission(actionPermissions, targetMap, "", "Contract", "UpdateLink", typeof( Contract ), CustomOperationType.Update);
