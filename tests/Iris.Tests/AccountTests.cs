@@ -77,6 +77,10 @@ namespace Iris.Tests
                 controller.ModelState.Clear();
                 var home = (RedirectToRouteResult)controller.Login(new LoginModel { Username = "account.tester", Password = "Own-Pass2!" }, null);
                 Assert.Equal("Home", home.RouteValues["controller"]);
+
+                // a new user under a username that is taken is refused, and the account under it stays
+                Assert.ThrowsAny<Exception>(() => users.Add(new User { Username = "account.tester", Name = "Other Tester", Type = UserType.Standard }, "Other-Pass3!"));
+                Assert.True(WebSecurity.UserExists("account.tester"));
             }
             finally
             {

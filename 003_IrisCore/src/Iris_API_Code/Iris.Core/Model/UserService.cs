@@ -81,6 +81,7 @@ namespace Iris.Core.Model
         /// <returns>The resulting new user reference created.</returns>
         public User Add(User model, string password)
         {
+            bool accountExisted = _accountManager.AccountExists(model.Username);
             try
             {
                 model = base.Add(model);
@@ -120,7 +121,7 @@ namespace Iris.Core.Model
                         this.Remove(model.Id);
                     }
 
-                    if (_accountManager.AccountExists(model.Username))
+                    if (!accountExisted && _accountManager.AccountExists(model.Username))
                     {
                         _accountManager.DeleteAccount(model.Username);
                     }
