@@ -35,11 +35,13 @@ namespace Iris.Core.Infrastructure
 					Type = instanceTypeString.Name
 				}
 			);
+			context.SaveChanges();
+			targetMap = context.Set<Target>().ToDictionary( m => m.Type, m => m.Id );
 
 			// Set default WebEOC permissions
 			var roleName = _appSettings.GetValue( CustomSettings.ExternalApiRoleName, "External IRIS API" );
-			var adminRoleIds = context.Set<RolePermission>().Where( rp => !rp.Parent.IsReserved && ( ( rp.TargetId == 2 || rp.Target.Type == typeof( Iris.Core.Model.User ).Name ) && ( rp.OperationId == 1 || rp.OperationId == 4 ) ) ).Select( rp => rp.ParentId );
-			var roleIds = context.Set<RolePermission>().Where( rp => !rp.Parent.IsReserved && ( ( rp.TargetId == 2 || rp.Target.Type == typeof( Iris.Core.Model.Resource ).Name ) && ( rp.OperationId == 1 || rp.OperationId == 4 ) ) ).Select( rp => rp.ParentId );
+			var adminRoleIds = context.Set<RolePermission>().Where( rp => !rp.Parent.IsReserved && ( ( rp.TargetId == 2 || rp.Target.Type == typeof( Iris.Core.Model.User ).Name ) && ( rp.OperationId == 1 || rp.OperationId == 4 ) ) ).Select( rp => rp.ParentId ).Distinct();
+			var roleIds = context.Set<RolePermission>().Where( rp => !rp.Parent.IsReserved && ( ( rp.TargetId == 2 || rp.Target.Type == typeof( Iris.Core.Model.Resource ).Name ) && ( rp.OperationId == 1 || rp.OperationId == 4 ) ) ).Select( rp => rp.ParentId ).Distinct();
 
 			CreateRole(
 				context,
