@@ -31,8 +31,8 @@ namespace Iris.Hub.Core.Model
             {
                 Major = value.Major;
                 Minor = value.Minor;
-                Build = value.Build;
-                Revision = value.Revision;
+                Build = Math.Max(value.Build, 0);
+                Revision = Math.Max(value.Revision, 0);
             }
         }
 
