@@ -55,7 +55,7 @@ namespace Iris.Hub.Core.Api.Legacy
 
         public ReleaseDto(Release model)
         {
-            if (model == null || model.DownloadLink == null || model.DownloadLink.Link == null || model.HelpLink == null || model.HelpLink.Link == null)
+            if (model == null)
                 return;
 
             Major = model.Major;
@@ -63,8 +63,8 @@ namespace Iris.Hub.Core.Api.Legacy
             Build = model.Build;
             Revision = model.Revision;
             Description = model.Description;
-            DownloadUrl = model.DownloadLink.Link.Address;
-            HelpUrl = model.HelpLink.Link.Address;
+            DownloadUrl = model.DownloadLink != null && model.DownloadLink.Link != null ? model.DownloadLink.Link.Address : null;
+            HelpUrl = model.HelpLink != null && model.HelpLink.Link != null ? model.HelpLink.Link.Address : null;
         }
     }
 }
