@@ -33,8 +33,8 @@ namespace Iris.Hub.Core.Api.V1
             {
                 Major = value.Major;
                 Minor = value.Minor;
-                Build = value.Build;
-                Revision = value.Revision;
+                Build = Math.Max(0, value.Build);
+                Revision = Math.Max(0, value.Revision);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Iris.Hub.Core.Api.V1
 
         public ReleaseDto(Release model)
         {
-            if (model == null || model.DownloadLink == null || model.DownloadLink.Link == null || model.HelpLink == null || model.HelpLink.Link == null)
+            if (model == null)
                 return;
 
             Major = model.Major;
@@ -92,8 +92,8 @@ namespace Iris.Hub.Core.Api.V1
             Build = model.Build;
             Revision = model.Revision;
             Description = model.Description;
-            DownloadUrl = model.DownloadLink.Link.Address;
-            HelpUrl = model.HelpLink.Link.Address;
+            DownloadUrl = model.DownloadLink != null && model.DownloadLink.Link != null ? model.DownloadLink.Link.Address : null;
+            HelpUrl = model.HelpLink != null && model.HelpLink.Link != null ? model.HelpLink.Link.Address : null;
         }
     }
 }
