@@ -113,7 +113,7 @@ namespace Miroro.Common.Mvc.Extensions
                 if (HttpContext.Current.IsDebuggingEnabled)
                 {
                     return MvcHtmlString.Create("<span style=\"color: red; font-weight: bold;\">!" +
-                        "<!-- Unauthorized Action - Area:" + areaName + "; Controller:" + controllerName + "; Action:" + actionName + "; --></span>");
+                        "<!-- Unauthorized Action - Area:" + HttpUtility.HtmlEncode(areaName) + "; Controller:" + HttpUtility.HtmlEncode(controllerName) + "; Action:" + HttpUtility.HtmlEncode(actionName) + "; --></span>");
                 }
                 return MvcHtmlString.Empty;
             }
