@@ -48,7 +48,7 @@ namespace Miroro.Common.Mvc.Extensions
         public static MvcForm BeginFormTo(this HtmlHelper html, string actionName, string controllerName,
             object routeValues, FormMethod method, object htmlAttributes)
         {
-            return html.BeginFormTo(actionName, controllerName, HtmlHelper.AnonymousObjectToHtmlAttributes(routeValues),
+            return html.BeginFormTo(actionName, controllerName, new RouteValueDictionary(routeValues),
                 method, HtmlHelper.AnonymousObjectToHtmlAttributes(htmlAttributes));
         }
 
