@@ -136,7 +136,7 @@ namespace Miroro.Common.Mvc.Extensions
             Type modelType = html.ViewData.Model.GetType();
             if (typeof(IEnumerable<>).IsAssignableFromGeneric(modelType))
             {
-                modelType = modelType.GetGenericArguments()[0];
+                modelType = modelType.IsArray ? modelType.GetElementType() : modelType.GetGenericArguments()[0];
             }
             // Normally, not recommended,
             // having to use a while loop here sucks because of the
