@@ -28,7 +28,7 @@ namespace Miroro.Common.Mvc.Security
 
                 var adminUsername = GetDefault("AdminUsername", "admin");
 
-                var adminPassword = GetDefault("AdminPassword", "admin123");
+                var adminPassword = GetDefault("AdminPassword", null);
 
 
                 Database.SetInitializer<DbContext>(null);
@@ -41,7 +41,7 @@ namespace Miroro.Common.Mvc.Security
 
                 WebSecurity.InitializeDatabaseConnection(authConnectionStringName, authUserTable, authUserIdColumn, authUsernameColumn, true);
 
-                if (!WebSecurity.UserExists(adminUsername))
+                if (!string.IsNullOrEmpty(adminPassword) && !WebSecurity.UserExists(adminUsername))
                     WebSecurity.CreateUserAndAccount(adminUsername, adminPassword, null, false);
             }
             catch (Exception ex)
