@@ -89,7 +89,7 @@ namespace Miroro.Common.Mvc.Security
         public TValue GetValue<TValue>(string key)
         {
             if (_httpContext != null && _httpContext.Session != null)
-                return (TValue)_httpContext.Session[key];
+                return _httpContext.Session[key] == null ? default(TValue) : (TValue)_httpContext.Session[key];
             else
                 return default(TValue);
         }
