@@ -51,7 +51,7 @@ namespace Iris.Mvc.Controllers
 
 						if (_userSession.HasAccess(accessToken))
 						{
-							return Redirect("~/" + accessToken);
+							return Redirect("~/" + accessToken.TrimStart('/'));
 						}
 					}
 				}
