@@ -338,7 +338,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ModelState.AddModelError(string.Empty, exception.Message);
             }
 
-            return UpdateComment(model.DefinitionId, model.Order);
+            return UpdateComment(model.DefinitionId, orderOrig);
         }
 
         public ActionResult RemoveComment(int definitionId, int order)
@@ -429,7 +429,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ModelState.AddModelError(string.Empty, exception.Message);
             }
 
-            return UpdateReference(model.DefinitionId, model.Order);
+            return UpdateReference(model.DefinitionId, orderOrig);
         }
 
         public ActionResult RemoveReference(int definitionId, int order)
@@ -520,7 +520,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ModelState.AddModelError(string.Empty, exception.Message);
             }
 
-            return UpdateNote(model.DefinitionId, model.Order);
+            return UpdateNote(model.DefinitionId, orderOrig);
         }
 
         public ActionResult RemoveNote(int definitionId, int order)

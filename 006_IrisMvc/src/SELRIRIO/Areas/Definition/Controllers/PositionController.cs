@@ -181,7 +181,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ModelState.AddModelError(string.Empty, e.Message);
             }
 
-            return UpdateType(model.DefinitionId, model.TypeId);
+            return UpdateType(model.DefinitionId, typeIdOrig);
         }
 
         //
@@ -533,7 +533,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ModelState.AddModelError(string.Empty, e.Message);
             }
 
-            return UpdateOrdering(model.DefinitionId, model.Order);
+            return UpdateOrdering(model.DefinitionId, orderOrig);
         }
 
         //
@@ -641,7 +641,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ModelState.AddModelError(string.Empty, e.Message);
             }
 
-            return UpdateReference(model.DefinitionId, model.Order);
+            return UpdateReference(model.DefinitionId, orderOrig);
         }
 
         //
@@ -749,7 +749,7 @@ namespace Iris.Mvc.Areas.Definition.Controllers
                 ModelState.AddModelError(string.Empty, e.Message);
             }
 
-            return UpdateNote(model.DefinitionId, model.Order);
+            return UpdateNote(model.DefinitionId, orderOrig);
         }
 
         //
