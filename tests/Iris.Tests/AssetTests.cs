@@ -172,6 +172,11 @@ namespace Iris.Tests
                 Assert.Equal("Red", resource.CustomAttributeValues.Single().CustomAttributeValueName);
                 Assert.Equal("spec.txt", resource.Files.Single().FileName);
                 Assert.Equal("http://example.com/spec", resource.Links.Single().Link.Address);
+                // a change of a value that fails keeps the value
+                Assert.IsType<RedirectToRouteResult>(screen().AddCustomAttributeValue(id, attributeId, null, "Blue", new FormCollection()));
+                int redId = resource.CustomAttributeValues.Single().CustomAttributeValueId;
+                Assert.IsType<ViewResult>(screen().UpdateCustomAttributeValue(id, attributeId, null, "Blue", redId, new FormCollection()));
+                Assert.Equal(new[] { "Blue", "Red" }, site.Request().Resolve<IResourceService>().Get(id).CustomAttributeValues.Select(v => v.CustomAttributeValueName).OrderBy(n => n));
                 // a text is found by its kind (an enum key)
                 Assert.IsType<RedirectToRouteResult>(screen().RemoveText(id, ResourceTextType.Notes, new FormCollection()));
                 Assert.Empty(site.Request().Resolve<IResourceService>().Get(id).Text);

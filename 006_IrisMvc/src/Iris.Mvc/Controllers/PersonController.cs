@@ -664,13 +664,11 @@ namespace Iris.Mvc.Controllers
                         throw new Exception("You must specify an existing value or a new value.");
                     }
 
-                    _personService.PersonCustomAttributeValue.Remove(assetId, origCustomAttributeValueId);
-
                     if (!string.IsNullOrEmpty(newValueName))
                     {
                         _personService.PersonCustomAttributeValue.Add(assetId, customAttributeId, newValueName);
                     }
-                    else
+                    else if (existingValueId.Value != origCustomAttributeValueId)
                     {
                         _personService.PersonCustomAttributeValue.Add(
                             new PersonCustomAttributeValue()
@@ -679,6 +677,12 @@ namespace Iris.Mvc.Controllers
                                 CustomAttributeValueId = existingValueId.Value
                             });
                     }
+                    else
+                    {
+                        return RedirectToAction("Edit", new { id = assetId });
+                    }
+
+                    _personService.PersonCustomAttributeValue.Remove(assetId, origCustomAttributeValueId);
 
                     return RedirectToAction("Edit", new { id = assetId });
                 }

@@ -625,15 +625,12 @@ namespace Iris.Mvc.Controllers
                     if (!existingValueId.HasValue && String.IsNullOrEmpty(newValueName))
                         throw new Exception("You must specify an existing value or a new value.");
 
-                    // remove old value
-                    _resourceService.ResourceCustomAttributeValue.Remove(resourceId, origCustomAttributeValueId);
-
                     // add new value
                     if (!String.IsNullOrEmpty(newValueName))
                     {
                         _resourceService.ResourceCustomAttributeValue.Add(resourceId, customAttributeId, newValueName);
                     }
-                    else
+                    else if (existingValueId.Value != origCustomAttributeValueId)
                     {
                         _resourceService.ResourceCustomAttributeValue.Add(new ResourceCustomAttributeValue()
                         {
@@ -641,6 +638,13 @@ namespace Iris.Mvc.Controllers
                             CustomAttributeValueId = existingValueId.Value
                         });
                     }
+                    else
+                    {
+                        return RedirectToAction("Edit", new { id = resourceId });
+                    }
+
+                    // remove old value
+                    _resourceService.ResourceCustomAttributeValue.Remove(resourceId, origCustomAttributeValueId);
                     return RedirectToAction("Edit", new { id = resourceId });
                 }
                 ModelState.AddModelError(string.Empty, "Validation failed");
