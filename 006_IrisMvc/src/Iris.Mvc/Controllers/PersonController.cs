@@ -87,7 +87,7 @@ namespace Iris.Mvc.Controllers
             {
                 ModelState.AddModelError(string.Empty, ex.Message);
             }
-            return UpdatePhone(personId, contactPhone.ContactId, contactPhone.TypeId);
+            return UpdatePhone(personId, contactPhone.ContactId, origTypeId);
         }
 
         public ViewResult RemovePhone(int personId, int contactId, int typeId)
@@ -221,6 +221,7 @@ namespace Iris.Mvc.Controllers
             {
                 ModelState.AddModelError(string.Empty, ex.Message);
             }
+            model.DefinitionId = origDefinitionId;
             return UpdatePosition(model);
         }
 
@@ -451,7 +452,7 @@ namespace Iris.Mvc.Controllers
             {
                 ModelState.AddModelError(string.Empty, ex.Message);
             }
-            return UpdateContract(model.PersonId, model.ContractId);
+            return UpdateContract(model.PersonId, origContractId);
         }
 
         public ViewResult RemoveContract(PersonContract model)

@@ -186,6 +186,7 @@ namespace Iris.Mvc.Controllers
             }
             catch (UnauthorizedException) { throw; }
             catch (Exception ex) { ModelState.AddModelError(string.Empty, ex.Message); }
+            model.TypeId = origTypeId;
             return UpdateContact(model);
         }
 
@@ -293,6 +294,7 @@ namespace Iris.Mvc.Controllers
             }
             catch (UnauthorizedException) { throw; }
             catch (Exception ex) { ModelState.AddModelError(string.Empty, ex.Message); }
+            model.TypeId = origTypeId;
             return UpdateContactGroup(model);
         }
 

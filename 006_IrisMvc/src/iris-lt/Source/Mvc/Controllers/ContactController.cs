@@ -74,7 +74,7 @@ namespace Iris.Mvc.Controllers
             {
                 ModelState.AddModelError(string.Empty, ex.Message);
             }
-            return UpdatePhone(contactPhone.ContactId, contactPhone.TypeId);
+            return UpdatePhone(contactPhone.ContactId, origTypeId);
         }
 
         public ViewResult RemovePhone(int contactId, int typeId)
