@@ -173,7 +173,7 @@ namespace Belrelin.Core.Api.V1
 
         public override int GetHashCode()
         {
-            return Id.GetHashCode();
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(Id);
         }
 
         public override bool Equals(object obj)
