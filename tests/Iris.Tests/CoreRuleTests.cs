@@ -40,6 +40,27 @@ namespace Iris.Tests
         }
     }
 
+    public class CapabilityRuleTests
+    {
+        private static Func<Capability> Adder(MemoryFixture f)
+        {
+            f.AddTarget<Capability>();
+            f.AddEvent((int)LogEvent.Create).Message = "Created";
+            var component = f.Repository.Add(new Component { Name = "Engine" });
+            var metric = f.Repository.Add(new Metric { Name = "Pump" });
+            var service = new CapabilityService(f.Repository, new Authorizer(f.Repository, f.CurrentUser), new Logger<ICapabilityService>(f.Repository), f.UserSettings, null, null);
+            return () => service.Add(new Capability { ComponentId = component.Id, MetricId = metric.Id, Ability = "500 GPM" });
+        }
+
+        [Fact]
+        public void CapabilityIsAddedOnlyWithTheCreateRightAndAnIdenticalOneIsReused()
+        {
+            Assert.Throws<UnauthorizedException>(() => Adder(new MemoryFixture(targetId: 3, operationId: (int)OperationType.Update))());
+            var add = Adder(new MemoryFixture(targetId: 3, operationId: (int)OperationType.Create));
+            Assert.Equal(add().Id, add().Id);
+        }
+    }
+
     public class CsvImporterTests
     {
         [Fact]

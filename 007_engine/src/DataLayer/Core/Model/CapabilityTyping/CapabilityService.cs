@@ -48,10 +48,10 @@ namespace Belrelin.Core.Model.Resource
         public override Capability Add(Capability model)
         {
             //  Make sure we're authorized before anything else.
-            AssertPermission((int)OperationType.Update, model);
+            AssertPermission((int)OperationType.Create, model);
 
             //  Basic model logic handling may continue.
-            model = base.AddInternal(model);
+            model = AddInternal(model);
             return model;
         }
 
@@ -263,7 +263,7 @@ namespace Belrelin.Core.Model.Resource
             model = base.AddInternal(model, isUnified);
 
             //  Log this custom action.
-            Log((int)OperationType.Create, model);
+            Log((int)LogEvent.Create, model);
 
             //  Return the results.
             return model;
