@@ -28,7 +28,7 @@ using Instance = Iris.Hub.Core.Model.Instance;
 namespace Iris.Tests
 {
     /// <summary>
-    /// The web services V1 and V2 and the federation with another instance (issue 12). The other instance is this program again in its
+    /// The web services V1 and V2 and the federation with another instance. The other instance is this program again in its
     /// own application domain, with its own configuration and database, serving v1 and v2 as the site does (REST at rest, SOAP at soap).
     /// </summary>
     [Collection("Database")]

@@ -18,7 +18,7 @@ using DefinitionPositionController = Iris.Mvc.Areas.Definition.Controllers.Posit
 
 namespace Iris.Tests
 {
-    /// <summary>Resources and personnel from their screens (issue 10), through their controllers as the site joins them.</summary>
+    /// <summary>Resources and personnel from their screens, through their controllers as the site joins them.</summary>
     [Collection("Database")]
     public class AssetTests
     {

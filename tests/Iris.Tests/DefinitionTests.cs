@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Iris.Tests
 {
-    /// <summary>The Definition area's screens (issue 11), through their controllers as the site joins them.</summary>
+    /// <summary>The Definition area's screens, through their controllers as the site joins them.</summary>
     [Collection("Database")]
     public class DefinitionTests
     {

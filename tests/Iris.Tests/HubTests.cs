@@ -22,7 +22,7 @@ using File = System.IO.File;
 
 namespace Iris.Tests
 {
-    /// <summary>The IRIS Hub's jobs (issue 14) against the Hub stand-in: instance and metrics, directory, release check.</summary>
+    /// <summary>The IRIS Hub's jobs against the Hub stand-in: instance and metrics, directory, release check.</summary>
     [Collection("Database")]
     public class HubTests
     {

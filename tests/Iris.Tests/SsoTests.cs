@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Iris.Tests
 {
-    /// <summary>Single sign-on through the OpenAM stand-in (issue 17): the log-in page tries the OpenAM token cookie first.</summary>
+    /// <summary>Single sign-on through the OpenAM stand-in: the log-in page tries the OpenAM token cookie first.</summary>
     [Collection("Database")]
     public class SsoTests
     {
