@@ -16,8 +16,8 @@ namespace Iris.Core.Infrastructure
 			var userRoles = _repository.GetAll<UserOrgRole>();
 			var rolePerms = _repository.GetAll<RolePermission>();
 			var authorized = userRoles.Join(rolePerms, uor => uor.RoleId, rp => rp.ParentId, (uor, rp) => new { uor, rp })
-				.Where(x => x.uor.ParentId == userId && (x.rp.TargetId == 2 || x.rp.TargetId == targetId) 
-					&& (x.rp.OperationId == 1 || x.rp.OperationId == operationId))
+				.Where(x => x.uor.ParentId == userId && (x.rp.TargetId == Target.AllTargetsId || x.rp.TargetId == targetId) 
+					&& (x.rp.OperationId == (int)OperationType.All || x.rp.OperationId == operationId))
 				.Select(x => true).FirstOrDefault();
 
 			return authorized;

@@ -47,9 +47,9 @@ namespace Iris.Core.Infrastructure
 			var userRoles = _repository.GetAll<UserOrgRole>();
 			var rolePerms = _repository.GetAll<RolePermission>();
 			var authorized = userRoles.Join(rolePerms, uor => uor.RoleId, rp => rp.ParentId, (uor, rp) => new { uor, rp })
-				.Where(x => x.uor.ParentId == userId && (x.uor.OrgId == 1 || x.uor.OrgId == orgId)
-					&& (x.rp.TargetId == 2 || x.rp.TargetId == targetId) 
-					&& (x.rp.OperationId == 1 || x.rp.OperationId == operationId))
+				.Where(x => x.uor.ParentId == userId && (x.uor.OrgId == Org.AllOrgsId || x.uor.OrgId == orgId)
+					&& (x.rp.TargetId == Target.AllTargetsId || x.rp.TargetId == targetId) 
+					&& (x.rp.OperationId == (int)OperationType.All || x.rp.OperationId == operationId))
 				.Select(x => true).FirstOrDefault();
 
 			return authorized;
@@ -112,8 +112,8 @@ namespace Iris.Core.Infrastructure
 			var rolePerms = _repository.GetAll<RolePermission>();
 
 			var orgs = userRoles.Join(rolePerms, uor => uor.RoleId, rp => rp.ParentId, (uor, rp) => new { uor, rp })
-				.Where(x => x.uor.ParentId == userId && (x.rp.TargetId == 2 || x.rp.TargetId == targetId)
-					&& (x.rp.OperationId == 1 || x.rp.OperationId == operationId))
+				.Where(x => x.uor.ParentId == userId && (x.rp.TargetId == Target.AllTargetsId || x.rp.TargetId == targetId)
+					&& (x.rp.OperationId == (int)OperationType.All || x.rp.OperationId == operationId))
 					.OrderBy(x => x.uor.Org.Name)
 				.Select(x => x.uor.Org);
 

@@ -55,7 +55,7 @@ namespace Iris.Core.Infrastructure
 						OrgId = model.OrgId,
 						Type = type,
 						InternalIds = model.InternalIds,
-						OperationId = 2
+						OperationId = (int)OperationType.Create
 					});
 				}
 

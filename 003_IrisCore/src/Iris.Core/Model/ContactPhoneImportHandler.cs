@@ -12,7 +12,7 @@ namespace Iris.Core.Model
 
         private class ContactPhoneDistinctor : IModelDistinctor<ContactPhone>
         {
-            private const int FallbackTypeId = 4;
+            private const int FallbackTypeId = (int)PhoneTypeValue.Other;
 
             private readonly IRepository _repository;
 

@@ -6,84 +6,84 @@ namespace Iris.Core.Model
     public enum CustomLogEvent
     {
         //Backup
-        [Event(EventType = LogEventType.Information, OperationId = 100, Name = "Created backup", Message = "{Timestamp} - User '{UserFullName}' created backup '{EventData}'")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.BackupRestore, Name = "Created backup", Message = "{Timestamp} - User '{UserFullName}' created backup '{EventData}'")]
         CreateBackup = 100,
-        [Event(EventType = LogEventType.Information, OperationId = 100, Name = "Updated backup", Message = "{Timestamp} - User '{UserFullName}' updated backup '{EventData}'")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.BackupRestore, Name = "Updated backup", Message = "{Timestamp} - User '{UserFullName}' updated backup '{EventData}'")]
         UpdateBackup = 101,
-        [Event(EventType = LogEventType.Information, OperationId = 100, Name = "Deleted backup", Message = "{Timestamp} - User '{UserFullName}' deleted backup '{EventData}'")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.BackupRestore, Name = "Deleted backup", Message = "{Timestamp} - User '{UserFullName}' deleted backup '{EventData}'")]
         DeleteBackup = 102,
 
         //API
-        [Event(EventType = LogEventType.Warning, OperationId = 3, Name = "API - Authentication failure", Message = "{Timestamp} - System '{EventData[0]}' failed to authenticate with API user: {EventData[1]}")]
+        [Event(EventType = LogEventType.Warning, OperationId = (int)CustomOperationType.Read, Name = "API - Authentication failure", Message = "{Timestamp} - System '{EventData[0]}' failed to authenticate with API user: {EventData[1]}")]
         ApiAuthenticationFailure = 103,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Get instance", Message = "{Timestamp} - System '{EventData[0]}' requested instance: {TargetKeys}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Get instance", Message = "{Timestamp} - System '{EventData[0]}' requested instance: {TargetKeys}")]
         ApiV1GetInstance = 104,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Get organizations", Message = "{Timestamp} - System '{EventData[0]}' requested authorized organizations")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Get organizations", Message = "{Timestamp} - System '{EventData[0]}' requested authorized organizations")]
         ApiV1GetOrgs = 105,
 
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Get resource headers", Message = "{Timestamp} - System '{EventData[0]}' requested resource headers: {EventData[1]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Get resource headers", Message = "{Timestamp} - System '{EventData[0]}' requested resource headers: {EventData[1]}")]
         ApiV1GetResourceHeaders = 106,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Get organization resource headers", Message = "{Timestamp} - System '{EventData[0]}' requested organization '{EventData[1]}' resource headers: {EventData[2]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Get organization resource headers", Message = "{Timestamp} - System '{EventData[0]}' requested organization '{EventData[1]}' resource headers: {EventData[2]}")]
         ApiV1GetOrgResourceHeaders = 107,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Search resource headers", Message = "{Timestamp} - System '{EventData[0]}' searched resource headers with query: {EventData[1]}; {EventData[2]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Search resource headers", Message = "{Timestamp} - System '{EventData[0]}' searched resource headers with query: {EventData[1]}; {EventData[2]}")]
         ApiV1SearchResourceHeaders = 108,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Search organization resource headers", Message = "{Timestamp} - System '{EventData[0]}' searched organization '{EventData[1]}' resource headers with query: {EventData[2]}; {EventData[3]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Search organization resource headers", Message = "{Timestamp} - System '{EventData[0]}' searched organization '{EventData[1]}' resource headers with query: {EventData[2]}; {EventData[3]}")]
         ApiV1SearchOrgResourceHeaders = 109,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Search resource headers with advanced query", Message = "{Timestamp} - System '{EventData[0]}' searched resource headers with advanced query: {EventData[1]}; {EventData[2]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Search resource headers with advanced query", Message = "{Timestamp} - System '{EventData[0]}' searched resource headers with advanced query: {EventData[1]}; {EventData[2]}")]
         ApiV1SearchAdvancedResourceHeaders = 110,
 
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Get resources", Message = "{Timestamp} - System '{EventData[0]}' requested resources: {EventData[1]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Get resources", Message = "{Timestamp} - System '{EventData[0]}' requested resources: {EventData[1]}")]
         ApiV1GetResources = 111,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Get organization resources", Message = "{Timestamp} - System '{EventData[0]}' requested organization '{EventData[1]}' resources: {EventData[2]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Get organization resources", Message = "{Timestamp} - System '{EventData[0]}' requested organization '{EventData[1]}' resources: {EventData[2]}")]
         ApiV1GetOrgResources = 112,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Search resources", Message = "{Timestamp} - System '{EventData[0]}' searched resources with query: {EventData[1]}; {EventData[2]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Search resources", Message = "{Timestamp} - System '{EventData[0]}' searched resources with query: {EventData[1]}; {EventData[2]}")]
         ApiV1SearchResources = 113,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Search organization resources", Message = "{Timestamp} - System '{EventData[0]}' searched organization '{EventData[1]}' resources with query: {EventData[2]}; {EventData[3]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Search organization resources", Message = "{Timestamp} - System '{EventData[0]}' searched organization '{EventData[1]}' resources with query: {EventData[2]}; {EventData[3]}")]
         ApiV1SearchOrgResources = 114,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Search resources with advanced query", Message = "{Timestamp} - System '{EventData[0]}' searched resources with advanced query: {EventData[1]}; {EventData[2]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Search resources with advanced query", Message = "{Timestamp} - System '{EventData[0]}' searched resources with advanced query: {EventData[1]}; {EventData[2]}")]
         ApiV1SearchAdvancedResources = 115,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Get resource", Message = "{Timestamp} - System '{EventData[0]}' requested resource: {TargetKeys}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Get resource", Message = "{Timestamp} - System '{EventData[0]}' requested resource: {TargetKeys}")]
         ApiV1GetResource = 116,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V1 - Get resource definition", Message = "{Timestamp} - System '{EventData[0]}' requested resource definition: {TargetKeys}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V1 - Get resource definition", Message = "{Timestamp} - System '{EventData[0]}' requested resource definition: {TargetKeys}")]
         ApiV1GetResourceDefinition = 117,
 
         //WebEOC
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "Sent WebEOC data", Message = "{Timestamp} - Sent data from organization(s): {EventData}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "Sent WebEOC data", Message = "{Timestamp} - Sent data from organization(s): {EventData}")]
         WebEocSentData = 118,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "Purged WebEOC data", Message = "{Timestamp} - Purged this instance's data from WebEOC")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "Purged WebEOC data", Message = "{Timestamp} - Purged this instance's data from WebEOC")]
         WebEocPurgedData = 119,
 
         //API V2
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Get instance", Message = "{Timestamp} - System '{EventData[0]}' requested instance: {TargetKeys}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Get instance", Message = "{Timestamp} - System '{EventData[0]}' requested instance: {TargetKeys}")]
         ApiV2GetInstance = 120,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Get organizations", Message = "{Timestamp} - System '{EventData[0]}' requested authorized organizations")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Get organizations", Message = "{Timestamp} - System '{EventData[0]}' requested authorized organizations")]
         ApiV2GetOrgs = 121,
 
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Get {EventData[1]} headers", Message = "{Timestamp} - System '{EventData[0]}' requested {EventData[1]} headers: {EventData[2]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Get {EventData[1]} headers", Message = "{Timestamp} - System '{EventData[0]}' requested {EventData[1]} headers: {EventData[2]}")]
         ApiV2GetAssetHeaders = 122,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Get organization {EventData[1]} headers", Message = "{Timestamp} - System '{EventData[0]}' requested organization '{EventData[2]}' {EventData[1]} headers: {EventData[3]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Get organization {EventData[1]} headers", Message = "{Timestamp} - System '{EventData[0]}' requested organization '{EventData[2]}' {EventData[1]} headers: {EventData[3]}")]
         ApiV2GetOrgAssetHeaders = 123,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Search {EventData[1]} headers", Message = "{Timestamp} - System '{EventData[0]}' searched {EventData[1]} headers with query: {EventData[2]}; {EventData[3]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Search {EventData[1]} headers", Message = "{Timestamp} - System '{EventData[0]}' searched {EventData[1]} headers with query: {EventData[2]}; {EventData[3]}")]
         ApiV2SearchAssetHeaders = 124,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Search organization {EventData[1]} headers", Message = "{Timestamp} - System '{EventData[0]}' searched organization '{EventData[2]}' {EventData[1]} headers with query: {EventData[3]}; {EventData[4]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Search organization {EventData[1]} headers", Message = "{Timestamp} - System '{EventData[0]}' searched organization '{EventData[2]}' {EventData[1]} headers with query: {EventData[3]}; {EventData[4]}")]
         ApiV2SearchOrgAssetHeaders = 125,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Search {EventData[1]} headers with advanced query", Message = "{Timestamp} - System '{EventData[0]}' searched {EventData[1]} headers with advanced query: {EventData[2]}; {EventData[3]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Search {EventData[1]} headers with advanced query", Message = "{Timestamp} - System '{EventData[0]}' searched {EventData[1]} headers with advanced query: {EventData[2]}; {EventData[3]}")]
         ApiV2SearchAdvancedAssetHeaders = 126,
 
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Get {EventData[1]}s", Message = "{Timestamp} - System '{EventData[0]}' requested {EventData[1]}s: {EventData[2]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Get {EventData[1]}s", Message = "{Timestamp} - System '{EventData[0]}' requested {EventData[1]}s: {EventData[2]}")]
         ApiV2GetAssets = 127,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Get organization {EventData[1]}s", Message = "{Timestamp} - System '{EventData[0]}' requested organization '{EventData[2]}' {EventData[1]}s: {EventData[3]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Get organization {EventData[1]}s", Message = "{Timestamp} - System '{EventData[0]}' requested organization '{EventData[2]}' {EventData[1]}s: {EventData[3]}")]
         ApiV2GetOrgAssets = 128,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Search {EventData[1]}s", Message = "{Timestamp} - System '{EventData[0]}' searched {EventData[1]}s with query: {EventData[2]}; {EventData[3]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Search {EventData[1]}s", Message = "{Timestamp} - System '{EventData[0]}' searched {EventData[1]}s with query: {EventData[2]}; {EventData[3]}")]
         ApiV2SearchAssets = 129,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Search organization {EventData[1]}s", Message = "{Timestamp} - System '{EventData[0]}' searched organization '{EventData[2]}' {EventData[1]}s with query: {EventData[3]}; {EventData[4]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Search organization {EventData[1]}s", Message = "{Timestamp} - System '{EventData[0]}' searched organization '{EventData[2]}' {EventData[1]}s with query: {EventData[3]}; {EventData[4]}")]
         ApiV2SearchOrgAssets = 130,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Search {EventData[1]}s with advanced query", Message = "{Timestamp} - System '{EventData[0]}' searched {EventData[1]}s with advanced query: {EventData[2]}; {EventData[3]}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Search {EventData[1]}s with advanced query", Message = "{Timestamp} - System '{EventData[0]}' searched {EventData[1]}s with advanced query: {EventData[2]}; {EventData[3]}")]
         ApiV2SearchAdvancedAssets = 131,
 
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Get {EventData[1]}", Message = "{Timestamp} - System '{EventData[0]}' requested {EventData[1]}: {TargetKeys}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Get {EventData[1]}", Message = "{Timestamp} - System '{EventData[0]}' requested {EventData[1]}: {TargetKeys}")]
         ApiV2GetAsset = 132,
-        [Event(EventType = LogEventType.Information, OperationId = 3, Name = "API V2 - Get {EventData[1]} definition", Message = "{Timestamp} - System '{EventData[0]}' requested {EventData[1]} definition: {TargetKeys}")]
+        [Event(EventType = LogEventType.Information, OperationId = (int)CustomOperationType.Read, Name = "API V2 - Get {EventData[1]} definition", Message = "{Timestamp} - System '{EventData[0]}' requested {EventData[1]} definition: {TargetKeys}")]
         ApiV2GetAssetDefinition = 133,
     }
 

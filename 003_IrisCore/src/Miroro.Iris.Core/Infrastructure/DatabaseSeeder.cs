@@ -40,8 +40,8 @@ namespace Iris.Core.Infrastructure
 
 			// Set default WebEOC permissions
 			var roleName = _appSettings.GetValue( CustomSettings.ExternalApiRoleName, "External IRIS API" );
-			var adminRoleIds = context.Set<RolePermission>().Where( rp => !rp.Parent.IsReserved && ( ( rp.TargetId == 2 || rp.Target.Type == typeof( Iris.Core.Model.User ).Name ) && ( rp.OperationId == 1 || rp.OperationId == 4 ) ) ).Select( rp => rp.ParentId ).Distinct();
-			var roleIds = context.Set<RolePermission>().Where( rp => !rp.Parent.IsReserved && ( ( rp.TargetId == 2 || rp.Target.Type == typeof( Iris.Core.Model.Resource ).Name ) && ( rp.OperationId == 1 || rp.OperationId == 4 ) ) ).Select( rp => rp.ParentId ).Distinct();
+			var adminRoleIds = context.Set<RolePermission>().Where( rp => !rp.Parent.IsReserved && ( ( rp.TargetId == Target.AllTargetsId || rp.Target.Type == typeof( Iris.Core.Model.User ).Name ) && ( rp.OperationId == (int)OperationType.All || rp.OperationId == (int)OperationType.Update ) ) ).Select( rp => rp.ParentId ).Distinct();
+			var roleIds = context.Set<RolePermission>().Where( rp => !rp.Parent.IsReserved && ( ( rp.TargetId == Target.AllTargetsId || rp.Target.Type == typeof( Iris.Core.Model.Resource ).Name ) && ( rp.OperationId == (int)OperationType.All || rp.OperationId == (int)OperationType.Update ) ) ).Select( rp => rp.ParentId ).Distinct();
 
 			CreateRole(
 				context,

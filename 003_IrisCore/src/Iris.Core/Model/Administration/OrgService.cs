@@ -88,7 +88,7 @@ namespace Iris.Core.Model
 
 			return
 				from uor in _repository.GetAll<UserOrgRole>()
-				where !uor.Parent.Username.Equals("public", StringComparison.OrdinalIgnoreCase) && (uor.OrgId == 1 || uor.OrgId == id)
+				where !uor.Parent.Username.Equals("public", StringComparison.OrdinalIgnoreCase) && (uor.OrgId == Org.AllOrgsId || uor.OrgId == id)
 				orderby uor.Parent.Name, uor.Role.Name
 				select uor;
 		}
