@@ -11,7 +11,7 @@
 set -e
 cd "$(dirname "$0")"
 . ./env.sh
-SITE="$PWD/006_IrisMvc"
+SITE="$PWD/Iris.Mvc"
 RUN="${IRIS_RUN:-/tmp/iris-run}"
 PORT="${IRIS_PORT:-8080}"
 FCGI_PORT="${IRIS_FCGI_PORT:-9000}"
@@ -29,14 +29,14 @@ if [ "$1" = "stop" ]; then
 fi
 
 install_missing
-flock /tmp/iris-build.lock dotnet build 006_IrisMvc/Iris.Mvc.csproj -nologo -v q -clp:ErrorsOnly
+flock /tmp/iris-build.lock dotnet build Iris.Mvc/Iris.Mvc.csproj -nologo -v q -clp:ErrorsOnly
 start_postgres
 stop_iris
 mkdir -p "$RUN"
 if [ -n "$IRIS_DB" ] && [ "$IRIS_DB" != "iris" ]; then
   SITE="$RUN/site"
   mkdir -p "$SITE"
-  find 006_IrisMvc -mindepth 1 -maxdepth 1 ! -name src ! -name obj ! -name App_Data -exec cp -r {} "$SITE"/ \;
+  find Iris.Mvc -mindepth 1 -maxdepth 1 ! -name obj ! -name App_Data -exec cp -r {} "$SITE"/ \;
   sed -i "s/Database=iris;/Database=$IRIS_DB;/g" "$SITE/Web.config"
 fi
 mkdir -p "$SITE/App_Data/Uploads"  # UploadPath: FileManager moves uploaded files (images, attachments) there

@@ -1,4 +1,4 @@
-// Stand-in for the IRIS Hub, the REST server at the HubServiceUrl setting, written from its callers in 003_IrisCore:
+// Stand-in for the IRIS Hub, the REST server at the HubServiceUrl setting, written from its callers in Iris.Core:
 // InstanceHubClient (POST Instance, POST InstanceMetric: DataContract XML bodies, answered "true"),
 // ReleaseHubClient (GET Release -> the newest ReleaseDto) and DirectoryService (GET Directory?q&s&a&o&p ->
 // DirectoryListingSet of the instances posted with IsDirectoryListable, GET Directory/{instanceId} -> DirectoryListingDto).
