@@ -36,7 +36,7 @@ namespace Miroro.Common.Mvc.Security
             openAmEndpoint = settings.GetValue<string>(Settings.OpenAmEndpoint);
             openAmTokenCookie = settings.GetValue<string>(Settings.OpenAmTokenCookie);
 
-            var ssoEnabled = settings.GetValue<string>(Settings.SsoEnabled); // GetValue<bool>(…, true) would read a stored false as "not set"
+            var ssoEnabled = settings.GetValue<string>(Settings.SsoEnabled);
             Enabled = string.IsNullOrEmpty(ssoEnabled) ? SettingDefaults.SsoEnabled : System.Convert.ToBoolean(ssoEnabled);
             SignInUrl = settings.GetValue<string>(Settings.SsoSignInUrl);
             SignOutUrl = settings.GetValue<string>(Settings.SsoSignOutUrl);
