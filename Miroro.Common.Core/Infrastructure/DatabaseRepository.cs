@@ -117,7 +117,8 @@ namespace Miroro.Common.Core.Infrastructure
         public T Remove<T>(params object[] keyValues)
             where T : ModelBase
         {
-            return Remove(Get<T>(keyValues));
+            var model = Get<T>(keyValues);
+            return model == null ? null : Remove(model);
         }
 
         public T Remove<T>(T model)
