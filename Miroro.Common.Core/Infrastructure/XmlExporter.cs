@@ -143,6 +143,13 @@ namespace Miroro.Common.Core.Infrastructure
             _authorizer.AssertPermission(targetId, (int)OperationType.Read);
         }
 
+        private bool IsReadAuthorized(Type modelType)
+        {
+            var typeName = modelType.Name;
+            var target = _repository.GetAll<Target>(m => m.Type == typeName).SingleOrDefault();
+            return target == null || _authorizer.IsAuthorized(target.Id, (int)OperationType.Read);
+        }
+
         private XmlWriter OpenXmlFile(string filePath)
         {
             var xws = new XmlWriterSettings { Indent = true };
@@ -232,7 +239,7 @@ namespace Miroro.Common.Core.Infrastructure
 
             foreach (var parent in relatedParents)
             {
-                if (_ignoreTypeSet.Contains(parent.PropertyType)) continue;
+                if (_ignoreTypeSet.Contains(parent.PropertyType) || !IsReadAuthorized(parent.PropertyType)) continue;
 
                 var serializer = GetSerializer(parent.PropertyType);
 
@@ -241,7 +248,7 @@ namespace Miroro.Common.Core.Infrastructure
             }
 
             if (!_repository.ChildModelTypeMap.ContainsKey(modelType)) return;
-            var relatedModelTypes = _repository.ChildModelTypeMap[modelType].Except(_ignoreTypeSet);
+            var relatedModelTypes = _repository.ChildModelTypeMap[modelType].Except(_ignoreTypeSet).Where(IsReadAuthorized);
 
             foreach (var childModelType in relatedModelTypes)
             {
