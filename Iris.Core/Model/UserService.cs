@@ -491,14 +491,24 @@ namespace Iris.Core.Model
         /// <param name="userId">User ID.</param>
         public void UpdateDefaultOrgId(int userId)
         {
-            int selectedOrgId = _settings.GetValue<int>(CustomSettings.OrgId);
+            UserSetting setting = _repository.GetAll<UserSetting>().SingleOrDefault(us => us.ParentId == userId &&
+                us.Name.Equals(CustomSettings.OrgId.ToString(), StringComparison.OrdinalIgnoreCase));
+            int selectedOrgId = setting != null ? int.Parse(setting.Value) : 0;
             IQueryable<int> orgIds = _repository.GetAll<UserOrgRole>().Where(uor => uor.ParentId == userId).Select(uor => uor.OrgId);
 
             if (!orgIds.Any(orgId => orgId == selectedOrgId))
             {
                 int orgId = orgIds.Count() > 0 ? orgIds.First() : 1;
-                _settings.SetValue<int>(CustomSettings.OrgId, orgId);
-                _settings.Save();
+                if (setting == null)
+                {
+                    _repository.Add(new UserSetting { UserId = userId, Name = CustomSettings.OrgId.ToString(), Value = orgId.ToString() });
+                }
+                else
+                {
+                    setting.Value = orgId.ToString();
+                    _repository.UpdatePartial(setting).Set(m => m.Value).Update();
+                }
+                _repository.Save();
             }
         }
 

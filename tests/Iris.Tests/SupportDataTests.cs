@@ -150,9 +150,12 @@ namespace Iris.Tests
                 own = New(site, new Location { Name = "SD North Depot", OrgId = north.Id });
                 other = New(site, new Location { Name = "SD Default Depot", OrgId = 2 });
                 var clerk = New(site, new User { Username = "sd.clerk", Name = "SD Clerk", Type = UserType.Standard });
-                var repository = site.Resolve<IRepository>();
-                repository.Add(new UserOrgRole { ParentId = clerk.Id, OrgId = north.Id, RoleId = repository.GetByName<Role>("Resource Manager").Id });
-                repository.Save();
+                // the role added as UserService adds it (its account manager needs the site's membership provider): the org of the
+                // new role becomes the clerk's own default org setting
+                var orgRoles = new UserOrgRoleSubService(site.Request().Resolve<IRepository>(), site.Resolve<IAuthorizer>(), site.Resolve<IOrgAuthorizer>(),
+                    site.Resolve<ILogger<IUserService>>(), site.Resolve<IUserSettingsProvider>());
+                orgRoles.Add(new UserOrgRole { ParentId = clerk.Id, OrgId = north.Id, RoleId = site.Resolve<IRepository>().GetByName<Role>("Resource Manager").Id });
+                Assert.Equal(north.Id.ToString(), site.Request().Resolve<IRepository>().GetAll<UserSetting>().Single(s => s.ParentId == clerk.Id && s.Name == "OrgId").Value);
             }
             using (var site = new Site("sd.clerk"))
             {
@@ -162,6 +165,10 @@ namespace Iris.Tests
                 Assert.DoesNotContain("SD Default Depot", names);
                 Assert.IsType<ViewResult>(site.Request("sd.clerk").Controller<LocationController>().View(own.Id));
                 Assert.Throws<UnauthorizedException>(() => site.Request("sd.clerk").Controller<LocationController>().View(other.Id));
+                // the export holds the location, not its org, which the clerk's role may not read
+                var xml = System.Text.Encoding.UTF8.GetString(Download(site.Request("sd.clerk").Controller<LocationController>().ExportXml(own.Id)));
+                Assert.Contains("<ic:Location ", xml);
+                Assert.DoesNotContain("<ic:Org ", xml);
             }
         }
     }
