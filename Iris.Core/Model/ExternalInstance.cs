@@ -146,7 +146,7 @@ namespace Iris.Core.Model
 
         public void SearchResources(InstanceAssetQuery query)
         {
-            AssertPermission<Resource>((int)OperationType.Read, query.Query.OrgIds);
+            AssertPermission<Resource>((int)OperationType.Read, GetQueryOrgIds(query));
             SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -156,7 +156,7 @@ namespace Iris.Core.Model
 
         public Task SearchResources(IEnumerable<InstanceAssetQuery> queries)
         {
-            IEnumerable<int> orgIds = queries.Where(q => q.Query.OrgIds != null).Select(q => q.Query.OrgIds).SelectMany(orgId => orgId);
+            IEnumerable<int> orgIds = queries.Select(q => GetQueryOrgIds(q)).SelectMany(orgId => orgId);
             AssertPermission<Resource>((int)OperationType.Read, orgIds);
             return Task.WhenAll(queries.Select(query => Task.Run(() => SearchAssetsInternal(
                 _serviceResolver,
@@ -166,7 +166,7 @@ namespace Iris.Core.Model
 
         public void SearchResources(InstanceAssetQueryOffset query)
         {
-            AssertPermission<Resource>((int)OperationType.Read, query.Query.OrgIds);
+            AssertPermission<Resource>((int)OperationType.Read, GetQueryOrgIds(query));
             SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -176,7 +176,7 @@ namespace Iris.Core.Model
 
         public Task SearchResources(IEnumerable<InstanceAssetQueryOffset> queries)
         {
-            IEnumerable<int> orgIds = queries.Where(q => q.Query.OrgIds != null).Select(q => q.Query.OrgIds).SelectMany(orgId => orgId);
+            IEnumerable<int> orgIds = queries.Select(q => GetQueryOrgIds(q)).SelectMany(orgId => orgId);
             AssertPermission<Resource>((int)OperationType.Read, orgIds);
             return Task.WhenAll(queries.Select(query => Task.Run(() => SearchAssetsInternal(
                 _serviceResolver,
@@ -201,7 +201,7 @@ namespace Iris.Core.Model
 
         public void SearchPersonnel(InstanceAssetQuery query)
         {
-            AssertPermission<Person>((int)OperationType.Read, query.Query.OrgIds);
+            AssertPermission<Person>((int)OperationType.Read, GetQueryOrgIds(query));
             SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -211,7 +211,7 @@ namespace Iris.Core.Model
 
         public Task SearchPersonnel(IEnumerable<InstanceAssetQuery> queries)
         {
-            IEnumerable<int> orgIds = queries.Where(q => q.Query.OrgIds != null).Select(q => q.Query.OrgIds).SelectMany(orgId => orgId);
+            IEnumerable<int> orgIds = queries.Select(q => GetQueryOrgIds(q)).SelectMany(orgId => orgId);
             AssertPermission<Person>((int)OperationType.Read, orgIds);
             return Task.WhenAll(queries.Select(query => Task.Run(() => SearchAssetsInternal(
                 _serviceResolver,
@@ -221,7 +221,7 @@ namespace Iris.Core.Model
 
         public void SearchPersonnel(InstanceAssetQueryOffset query)
         {
-            AssertPermission<Person>((int)OperationType.Read, query.Query.OrgIds);
+            AssertPermission<Person>((int)OperationType.Read, GetQueryOrgIds(query));
             SearchAssetsInternal(
                 _serviceResolver,
                 query,
@@ -231,7 +231,7 @@ namespace Iris.Core.Model
 
         public Task SearchPersonnel(IEnumerable<InstanceAssetQueryOffset> queries)
         {
-            IEnumerable<int> orgIds = queries.Where(q => q.Query.OrgIds != null).Select(q => q.Query.OrgIds).SelectMany(orgId => orgId);
+            IEnumerable<int> orgIds = queries.Select(q => GetQueryOrgIds(q)).SelectMany(orgId => orgId);
             AssertPermission<Person>((int)OperationType.Read, orgIds);
             return Task.WhenAll(queries.Select(query => Task.Run(() => SearchAssetsInternal(
                 _serviceResolver,
@@ -377,6 +377,13 @@ namespace Iris.Core.Model
             {
                 throw new Exception("Not authorized for Organization ID: " + orgId);
             }
+        }
+
+        private IEnumerable<int> GetQueryOrgIds(InstanceAssetQuery query)
+        {
+            // A query that names no org searches all of the instance's orgs.
+            return query.Query.OrgIds != null && query.Query.OrgIds.Any() ? query.Query.OrgIds
+                : _repository.GetAll<InstanceOrg>().Where(io => io.ParentId == query.InstanceId).Select(io => io.Id).ToList();
         }
 
         private static TQuery CastQuery<TQuery>(AssetQuery query)

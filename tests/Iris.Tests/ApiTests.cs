@@ -315,6 +315,18 @@ namespace Iris.Tests
                         var view = (ViewResult)site.Request().Controller<ResourceController>().ViewExternal(id, found.AssetId);
                         Assert.Equal("Second pumper", ((Resource)view.Model).Name);
                     }
+
+                    // a viewer with a role in one of its orgs finds its resources there, and is refused a search that names no org (all of them)
+                    var repository = site.Request().Resolve<IRepository>();
+                    var viewer = repository.Add(new User { Username = "api.viewer", Name = "API Viewer", Type = UserType.Standard });
+                    int roleId = repository.GetByName<Miroro.Common.Core.Model.Role>("Resource Viewer").Id, orgId = repository.GetAll<InstanceOrg>().Single(o => o.ParentId == id && o.Name == "Default").Id;
+                    repository.Add(new UserOrgRole { ParentId = viewer.Id, OrgId = 2, RoleId = roleId });
+                    repository.Add(new UserInstanceOrgRole { ParentId = viewer.Id, InstanceId = id, OrgId = orgId, RoleId = roleId });
+                    repository.Save();
+                    var named = site.Request("api.viewer").Resolve<IResourceService>().Search(new[] { new InstanceAssetQuery(id, new ResourceQuery { OrgIds = new[] { orgId } }) });
+                    Assert.Equal("Second pumper", named.Single().AssetName);
+                    var refused = Assert.ThrowsAny<Exception>(() => site.Request("api.viewer").Resolve<IResourceService>().Search(new[] { new InstanceAssetQuery(id, new ResourceQuery()) }));
+                    Assert.StartsWith("Not authorized for Organization IDs", refused.GetBaseException().Message);
                 }
                 finally
                 {
