@@ -83,6 +83,22 @@ namespace Iris.Core.Model
                     });
                 }
             }
+
+            if (deep && user.InstanceOrgRoles != null && user.InstanceOrgRoles.Count > 0)
+            {
+                this.InstanceOrgRoles = new List<UserInstanceOrgRole>(user.InstanceOrgRoles.Count);
+
+                foreach (var instanceOrgRole in user.InstanceOrgRoles)
+                {
+                    InstanceOrgRoles.Add(new UserInstanceOrgRole
+                    {
+                        ParentId = keepIds ? instanceOrgRole.ParentId : 0,
+                        InstanceId = instanceOrgRole.InstanceId,
+                        OrgId = instanceOrgRole.OrgId,
+                        RoleId = instanceOrgRole.RoleId
+                    });
+                }
+            }
          
 
         }
